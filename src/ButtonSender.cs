@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+/// <summary>
+/// Forwards a UI Button click together with the clicked transform, so one handler can serve many
+/// buttons.
+/// </summary>
+public class ButtonSender : MonoBehaviour
+{
+    [System.Serializable]
+    public class EventSender : UnityEvent<Transform> { }
+    public EventSender onCLick = new EventSender();
+
+    void Start() => GetComponent<Button>().onClick.AddListener(SenderAction);
+    /// <summary>
+    /// Named Destroy rather than OnDestroy, so Unity does not call it by itself.
+    /// </summary>
+    void Destroy() => GetComponent<Button>().onClick.RemoveAllListeners();
+    void SenderAction() => onCLick.Invoke(this.transform);
+}

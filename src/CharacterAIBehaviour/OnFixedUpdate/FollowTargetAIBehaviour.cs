@@ -1,0 +1,23 @@
+using UnityEngine;
+
+namespace CharacterAIBehaviour.OnFixedUpdate
+{
+    /// <summary>
+    /// Walks toward the follow target and goes back to the previous state once the target is gone.
+    /// </summary>
+    public class FollowTargetAIBehaviour : AIBehaviour
+    {
+        public FollowTargetAIBehaviour(AICharacter character) : base(character) { }
+
+        public override void OnFixedUpdate()
+        {
+            if (_characterAI.FollowTarget == null)
+            {
+                _characterAI.ChangeState(_characterAI.PreviousState);
+                return;
+            }
+            _characterAI.FollowPoint = _characterAI.FollowTarget.position;
+            _characterAI.CurrentSpeed = _characterAI.walkSpeed;
+        }
+    }
+}

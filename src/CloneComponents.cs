@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class CloneComponents : MonoBehaviour
+{
+    /// <summary>
+    /// Holds only a target reference; this class defines no behaviour.
+    /// </summary>
+    public GameObject goTarget;
+}

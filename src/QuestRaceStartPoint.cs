@@ -1,0 +1,50 @@
+using UnityEngine;
+
+/// <summary>
+/// Race start: when the player's car enters, spawns the rival car driving to finish_point, enables
+/// the finish marker, then removes this component.
+/// </summary>
+public class QuestRaceStartPoint : MonoBehaviour
+{
+  public Transform enemieCarPref;
+  public Transform finish_point;
+  /// <summary>
+  /// Static so the finish point can find the rival; it holds only the last race started.
+  /// </summary>
+  public static Transform carEnemInst;
+  private bool isStarted;
+
+  private void Start()
+  {
+    this.isStarted = false;
+  }
+
+  private void OnTriggerEnter(Collider c)
+  {
+    // isStarted blocks a second start during the 3 seconds before this component is destroyed.
+    if (this.isStarted || !(bool) ((Object) Camera.main.transform.root.GetComponent<RCC_Camera>()) || (!Camera.main.transform.root.GetComponent<RCC_Camera>().enabled || !((Object) Camera.main.transform.root.GetComponent<RCC_Camera>().playerCar != (Object) null) || Camera.main.transform.root.GetComponent<RCC_Camera>().playerCar.GetInstanceID() != c.transform.root.GetInstanceID()))
+      return;
+    this.isStarted = true;
+    this.GetComponent<IndicateObjOnMap>().enabled = false;
+    this.finish_point.GetComponent<IndicateObjOnMap>().enabled = true;
+    // The finish collider is switched on only here, so the finish cannot be reached before the
+    // race starts.
+    this.finish_point.GetComponent<Collider>().enabled = true;
+    Transform transform = Object.Instantiate<Transform>(this.enemieCarPref, this.transform.position, this.transform.rotation);
+    RCC_AICarController component1 = transform.gameObject.AddComponent<RCC_AICarController>();
+    RCC_CarControllerV3 component2 = transform.gameObject.GetComponent<RCC_CarControllerV3>();
+    component2.canControl = true;
+    component1.limitSpeed = true;
+    component1.maximumSpeed = 100f;
+    component1.nextWaypointPassRadius = 3;
+    component1.sideRayLength = 3;
+    component1.tightRayLength = 5;
+    component1.wideRayLength = 5;
+    component1.SetTarget(this.finish_point);
+    if (!component2.engineRunning)
+      this.StartCoroutine(component2.StartEngine());
+    transform.GetComponent<Rigidbody>().velocity = transform.forward * 3f;
+    QuestRaceStartPoint.carEnemInst = transform;
+    Object.Destroy((Object) this, 3f);
+  }
+}

@@ -1,0 +1,56 @@
+using UnityEngine;
+
+/// <summary>
+/// Spawns an AI car at a random waypoint; the quest completes when that car is nearly stopped
+/// within 30 units of the camera.
+/// </summary>
+public class StopTheCarJob : MonoBehaviour
+{
+  public Transform car;
+  private Transform curJob;
+  private Rigidbody rbCar;
+
+  private void Start()
+  {
+    CarWayPoint[] objectsOfType = Object.FindObjectsOfType<CarWayPoint>();
+    // The int Range excludes its upper bound, so the last waypoint is never picked, and a single
+    // waypoint gives a range of 0 to 0.
+    CarWayPoint wayPoint = objectsOfType[Random.Range(0, objectsOfType.Length - 1)];
+    this.curJob = Object.Instantiate<Transform>(this.car, wayPoint.transform.position, new Quaternion());
+    this.curJob.LookAt(wayPoint.list_otm[0].transform.position);
+    RCC_AICarController component1 = this.curJob.gameObject.AddComponent<RCC_AICarController>();
+    RCC_CarControllerV3 component2 = this.curJob.gameObject.GetComponent<RCC_CarControllerV3>();
+    component2.canControl = true;
+    component1.limitSpeed = true;
+    component1.maximumSpeed = 100f;
+    component1.nextWaypointPassRadius = 3;
+    component1.sideRayLength = 3;
+    component1.tightRayLength = 5;
+    component1.wideRayLength = 5;
+    component1.SetTarget(wayPoint.transform);
+    if (!component2.engineRunning)
+      this.StartCoroutine(component2.StartEngine());
+    // An initial push of 10 keeps the car from being stopped at once, which would pass the speed
+    // check in Update straight away.
+    this.curJob.GetComponent<Rigidbody>().velocity = this.curJob.forward * 10f;
+    this.curJob.gameObject.AddComponent<IndicateObjOnMap>();
+    this.rbCar = this.curJob.GetComponent<Rigidbody>();
+  }
+
+  private void OnDestroy()
+  {
+    if (!(bool) ((Object) this.curJob))
+      return;
+    Object.Destroy((Object) this.curJob.gameObject.GetComponent<IndicateObjOnMap>());
+  }
+
+  private void Update()
+  {
+    // Below 0.5 speed and closer than 30 to the camera counts as the car being stopped.
+    if ((double) this.rbCar.velocity.magnitude >= 0.5 || (double) Vector3.Distance(this.curJob.position, Camera.main.transform.position) >= 30.0)
+      return;
+    this.GetComponent<BaseQuest>().Completed(true);
+    this.curJob.GetComponent<RCC_AICarController>().enabled = false;
+    Object.Destroy((Object) this.curJob.gameObject, 3f);
+  }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// The fields below are passed to RenderDistortion on every frame, so inspector edits show at once,
+/// even in edit mode.
+/// </summary>
+[ExecuteInEditMode]
+[AddComponentMenu("Image Effects/Vortex")]
+public class VortexEffect : ImageEffectBase {
+	public Vector2 radius = new Vector2(0.4f, 0.4f);
+	public float angle = 50;
+	public Vector2 center = new Vector2(0.5f, 0.5f);
+	
+	// Called by the camera to apply the image effect
+	void OnRenderImage (RenderTexture source, RenderTexture destination) {
+		ImageEffects.RenderDistortion (material, source, destination, angle, center, radius);		
+	}
+}
