@@ -24,9 +24,8 @@ public class CSVReader {
 	}
 
 	private void init() {
-		// Rows are split on commas and cells on tabs, so a comma ends a row rather than separating
-		// cells.
-		string[] rows = _text.Split (new char[] { ',' });
+		// Rows are split on line ends and cells on tabs.
+		string[] rows = _text.Split (new char[] { '\n' });
 
 		_data = new List<List<string>> ();
 		for (int row = 0; row < rows.Length; row++) {

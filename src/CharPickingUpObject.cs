@@ -14,7 +14,9 @@ public class CharPickingUpObject : MonoBehaviour
         none,
         lifting,
         holding,
-        throwing
+        throwing,
+        pickingUpCanseled,
+        gettingBy
     }
 
     private PickableObject       _currentObject;

@@ -393,6 +393,6 @@ public class CharSitInCarController : MonoBehaviour
     }
     public enum CharState
     {
-        movingToDoor, entering, sitting, exiting, exitComplited
+        movingToDoor, entering, sitting, exiting, exitComplited, cancel, gettingIn
     }
 }

@@ -35,13 +35,9 @@ public class MainMenu : MonoBehaviour
     private static bool noInternetWindowShowed;
     private static bool socialPanelShowed;
 
-    /// <summary>
-    /// The getter always returns false, so the interstitial in the Social case never shows; the
-    /// setter only records the flag.
-    /// </summary>
     private static bool ShowDiscardADS
     {
-        get { return false; }
+        get { return PlayerPrefs.GetInt("ShowDiscardADS", 0) == 1; }
         set { PlayerPrefs.SetInt("ShowDiscardADS", value ? 1 : 0); }
     }
 
@@ -236,8 +232,7 @@ public class MainMenu : MonoBehaviour
         settingsPanel.SetActive(state == State.Settings);
         levelsPanel.SetActive(state == State.Levels);
         loadingPanel.SetActive(state == State.Loading);
-        // exitPanel is never toggled here, so the Exit state turns other panels off without
-        // showing an exit panel.
+        exitPanel.SetActive(state == State.Exit);
         socialPanel.SetActive(state == State.Social);
         emailPanel.SetActive(state == State.Email);
         privacyPolicyPanel.SetActive(state == State.Privacy);

@@ -86,6 +86,8 @@ public class NpcTypes : MonoBehaviour
         shooters,
         bosses,
         criminals,
-        cops
+        cops,
+        footPassangersAggressive,
+        footWaliker
     }
 }

@@ -38,7 +38,7 @@ public class PlayerState : MonoBehaviour
         // bare hands with no target fall through to move.
         if (_mainChar && _mainChar.currentWeapon
             && (FightningController.Instance.PossibleTarget
-            || _mainChar.currentWeapon.weaponID != WeaponType.none))
+            || _mainChar.currentWeapon.weaponID != Weapon.WeaponID.noWeapon))
         {
             neededUIPanel = UIPanelState.fight;
             return;

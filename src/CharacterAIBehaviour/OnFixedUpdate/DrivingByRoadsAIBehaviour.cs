@@ -1,4 +1,3 @@
-using CharacterController.OnFixedUpdate;
 using UnityEngine;
 using UnityStandardAssets.Characters.ThirdPerson;
 

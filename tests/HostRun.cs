@@ -1,0 +1,48 @@
+// Runs a host script in process, each run in its own load context so the game's static state starts fresh.
+using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.Loader;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class HostRun
+{
+    class Fresh : AssemblyLoadContext
+    {
+        readonly string dir;
+        public Fresh(string dir) : base(isCollectible: true) { this.dir = dir; }
+        protected override Assembly Load(AssemblyName name)
+        {
+            string path = Path.Combine(dir, name.Name + ".dll");
+            return (name.Name == "Game" || name.Name == "Host") && File.Exists(path) ? LoadFromAssemblyPath(path) : null;
+        }
+    }
+
+    /// <summary>Runs the script lines through the host and returns everything it printed.</summary>
+    public static string Run(params string[] lines)
+    {
+        string dir = AppContext.BaseDirectory;
+        Fresh context = new Fresh(dir);
+        try
+        {
+            Type runner = context.LoadFromAssemblyPath(Path.Combine(dir, "Host.dll")).GetType("Host.Runner");
+            return (string)runner.GetMethod("RunScript").Invoke(null, new object[] { string.Join("\n", lines), dir });
+        }
+        finally
+        {
+            context.Unload();
+        }
+    }
+
+    /// <summary>Runs a script file of the examples/ folder, then the extra lines.</summary>
+    public static string RunFile(string name, params string[] more)
+    {
+        string text = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "examples", name));
+        string[] lines = new string[more.Length + 1];
+        lines[0] = text;
+        Array.Copy(more, 0, lines, 1, more.Length);
+        return Run(lines);
+    }
+}
