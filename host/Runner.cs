@@ -246,7 +246,8 @@ namespace Host
             }
         }
 
-        /// <summary>PATH.Type.member (an object's component) or Type.member (static).</summary>
+        /// <summary>PATH.Type.member (an object's component) or Type.member (static); the member may be one of a
+        /// chain (Type.Instance.member, PATH.Type.field.member).</summary>
         object ResolveTarget(string spec, out Type type, out string member)
         {
             string[] parts = spec.Split('.');
@@ -259,7 +260,21 @@ namespace Host
             }
             string typeName = parts[parts.Length - 2];
             string path = string.Join(".", parts.Take(parts.Length - 2));
-            GameObject go = Find(path);
+            GameObject go = TryFind(path);
+            if (go == null)
+            {
+                if (parts.Length == 3 && TypeFinder.Find(parts[0]) == null) throw new HostError("no object " + path);
+                string owner;
+                object o = ResolveTarget(string.Join(".", parts.Take(parts.Length - 1)), out type, out owner);
+                Type ot = o != null ? o.GetType() : type;
+                FieldInfo f = Member.Field(ot, owner);
+                PropertyInfo p = f == null ? Member.Property(ot, owner) : null;
+                if (f == null && p == null) throw new HostError("no object " + path);
+                object v = f != null ? f.GetValue(o) : p.GetValue(o);
+                if (v == null) throw new HostError(owner + " is null");
+                type = v.GetType();
+                return v;
+            }
             if (typeName == "GameObject") { type = typeof(GameObject); return go; }
             type = FindType(typeName);
             Component c = go.GetComponent(type);

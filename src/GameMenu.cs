@@ -198,14 +198,12 @@ public class GameMenu : MonoBehaviour
     {
         MediatorUnityAnalytics.ClickButton("onMenu");
         LevelsManager.LoadLevel("Menu");
-        // State becomes Loading before the check below, so that check never sees ReplayRequest
-        // here.
-        ChangeState(State.Loading);
         if (state == State.ReplayRequest)
         {
             if (AdsManager.Instance != null)
                 AdsManager.Instance.ShowInterstitial();
         }
+        ChangeState(State.Loading);
     }
 
     public void FBButton_OnClick()

@@ -52,6 +52,6 @@ public class Level : MonoBehaviour
 
     private void OnClick()
     {
-        if (unlocked) MainMenu.Instance.LoadLevel(levelID);
+        if (unlocked) MainMenu.Instance.LoadLevel(levelID - 1);
     }
 } // END

@@ -59,15 +59,15 @@ public class LevelsManager : ScriptableObject {
 	}
 
 	/// <summary>
-	/// For names containing "Level", CurrentLevel is parsed from the active scene name after its
-	/// first five characters, e.g. "Level7" gives 7; a failed parse or 0 keeps the old value.
+	/// For names containing "Level", CurrentLevel is parsed from levelID after its first five
+	/// characters; scene names are 1-based, so "Level7" gives 6; a failed parse or 0 keeps the old value.
 	/// </summary>
 	public static void LoadLevel(string levelID)
 	{ if (levelID.IndexOf("Level") > -1) {
 			int level;
-			int.TryParse (SceneManager.GetActiveScene ().name.Substring (5), out level);
+			int.TryParse (levelID.Substring (5), out level);
 			if (level > 0)
-				currentLevel = level;
+				currentLevel = level - 1;
 		}
 
 

@@ -12,7 +12,7 @@ public static class HostRun
     class Fresh : AssemblyLoadContext
     {
         readonly string dir;
-        public Fresh(string dir) : base(isCollectible: true) { this.dir = dir; }
+        public Fresh(string dir) : base(isCollectible: false) { this.dir = dir; }
         protected override Assembly Load(AssemblyName name)
         {
             string path = Path.Combine(dir, name.Name + ".dll");
@@ -24,16 +24,10 @@ public static class HostRun
     public static string Run(params string[] lines)
     {
         string dir = AppContext.BaseDirectory;
+        // Not collectible: XmlSerializer's generated code may not reference a collectible assembly.
         Fresh context = new Fresh(dir);
-        try
-        {
-            Type runner = context.LoadFromAssemblyPath(Path.Combine(dir, "Host.dll")).GetType("Host.Runner");
-            return (string)runner.GetMethod("RunScript").Invoke(null, new object[] { string.Join("\n", lines), dir });
-        }
-        finally
-        {
-            context.Unload();
-        }
+        Type runner = context.LoadFromAssemblyPath(Path.Combine(dir, "Host.dll")).GetType("Host.Runner");
+        return (string)runner.GetMethod("RunScript").Invoke(null, new object[] { string.Join("\n", lines), dir });
     }
 
     /// <summary>Runs a script file of the examples/ folder, then the extra lines.</summary>

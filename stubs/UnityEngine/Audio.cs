@@ -81,7 +81,9 @@ namespace UnityEngine.Audio
 
     public class AudioMixerGroup : Object
     {
-        public AudioMixer audioMixer { get; set; }
+        AudioMixer m_Mixer;
+        /// <summary>The mixer the group belongs to: a group always has one (a blank mixer unless set).</summary>
+        public AudioMixer audioMixer { get { return m_Mixer ?? (m_Mixer = new AudioMixer { name = name }); } set { m_Mixer = value; } }
     }
 
     public class AudioMixerSnapshot : Object
