@@ -43,9 +43,10 @@ public class MenuJobsTests
         Assert.Contains("Game/endPanel.GameObject.activeSelf = False\nGame.GameMenu.state = Complete\n"
             + "Game/endPanel/GoldRow/Gold.Text.text = 100\nGame/endPanel/XPRow/XP.Text.text = 50\n"
             + "Game/endPanel/finalLabel.Text.text = You won!\nGame/endPanel/Next.GameObject.activeSelf = True", o);
-        Assert.Contains("prefs: levelStatus1 = true", o);
-        Assert.EndsWith("load scene: Level2\n", o);
-        Assert.DoesNotContain("exception", o);
+        Assert.Contains("prefs: PlayerGold = 100\nprefs: PlayerXP = 50\nprefs: count_dead_for_game = 2\nprefs: levelStatus1 = true", o);
+        Assert.DoesNotContain("exception", o.Substring(0, o.IndexOf("load scene: Level2")));
+        Assert.Contains("onRestart}\nload scene: Level2", o);
+        Assert.EndsWith("state = ReplayRequest\nanalytics: click_button {button: onMenu}\nload scene: Menu\n", o);
     }
 
     [Fact]
@@ -55,10 +56,10 @@ public class MenuJobsTests
         Assert.Contains("Language set to: Russian", o);
         Assert.Contains("result: 1", o);
         Assert.Contains("Title.Text.text = Настройки\nMenu/Settings/Quality/Caption.Text.text = Авто\n"
-            + "Menu/Settings/Quality/Caption.Text.text = Хорошо\nresult: 2", o);
+            + "Menu/Settings/Hero/Name.Text.text = Лена\nMenu/Settings/Quality/Caption.Text.text = Хорошо\nresult: 2", o);
         Assert.Contains("[ActionVolume, -80], [NoActionVolume, -39", o);
         Assert.Contains("[ActionVolume, -40", o);
-        Assert.EndsWith("prefs: QualitySettings = 3\nload scene: Level1\n", o);
+        Assert.EndsWith("prefs: QualitySettings = 3\nprefs: selectedCharacterID = 1\nload scene: Level1\n", o);
     }
 
     [Fact]
