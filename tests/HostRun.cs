@@ -33,9 +33,8 @@ public static class HostRun
     /// <summary>Runs a script file of the examples/ folder, then the extra lines.</summary>
     public static string RunFile(string name, params string[] more)
     {
-        string text = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "examples", name));
         string[] lines = new string[more.Length + 1];
-        lines[0] = text;
+        lines[0] = "include examples/" + name;
         Array.Copy(more, 0, lines, 1, more.Length);
         return Run(lines);
     }
