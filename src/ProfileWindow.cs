@@ -44,8 +44,8 @@ public class ProfileWindow : MonoBehaviour {
         }
 
         // Fill is the share of the current level band: 150 XP with a floor of 100 and 200 to next
-        // gives 0.25.
-        playerXPBar.fillAmount = (float)(AchievementsManager.CurrentXP - AchievementsManager.CurrentXPFloor) / (float)AchievementsManager.XPToNextLevel;
+        // gives 0.5.
+        playerXPBar.fillAmount = (float)(AchievementsManager.CurrentXP - AchievementsManager.CurrentXPFloor) / (float)(AchievementsManager.XPToNextLevel - AchievementsManager.CurrentXPFloor);
         playerNameField.text = AppInfo.Instance.PlayerName;
         shopButton.SetActive(Shop.Instance.useShop);
     }
