@@ -159,8 +159,9 @@ public class CharParameters_Kostil : MonoBehaviour {
 		if (tpc)
 		{
 			tpc.staminaParam = max_stamina;
+			tpc.staminaMaxParam = max_stamina;
 			tpc.strangthParam = max_strangth;
-			tpc.m_AnimSpeedMultiplier = max_speed;
+			tpc.m_AnimSpeedMultiplier = 1 + Mathf.Sqrt((max_speed - 1) / 2);
 		}
 		if (clf)
 		{
