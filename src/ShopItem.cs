@@ -28,6 +28,7 @@ public class ShopItem
     public void AddCount()
     {
         CharParameters_Kostil.inst.Money += buyCount;
+        CurrentCount += buyCount;
         if (maxCount > 0)
             CurrentCount = Mathf.Clamp(CurrentCount, 0, maxCount);
 

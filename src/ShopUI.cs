@@ -132,7 +132,7 @@ public class ShopUI : MonoBehaviour {
         }
 
         if (Shop.Instance.items.Count > 0) {
-            for (int i = 0; i < 1; ++i) {
+            for (int i = 0; i < Shop.Instance.items.Count; ++i) {
                 ShopItem item = Shop.Instance.items[i];
                 // Items whose payment type is switched off in the shop are not shown.
                 if (CheckUseItem(item)) {
