@@ -171,6 +171,7 @@ public class CasinoController : MonoBehaviour
     public void Close()
     {
         casinoPanel.gameObject.SetActive(false);
+        OnLeaveCasino?.Invoke();
     }
 
     public void AddRate()

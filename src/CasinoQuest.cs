@@ -20,7 +20,6 @@ public class CasinoQuest : MonoBehaviour
     {
         CasinoController.Instance.OnWonMoney += WonMoney;
         CasinoController.Instance.OnLostMoney += LostMoney;
-        // OnLeaveCasino is never unsubscribed, unlike the other two events.
         CasinoController.Instance.OnLeaveCasino += LeaveCasino;
     }
 
@@ -28,12 +27,14 @@ public class CasinoQuest : MonoBehaviour
     {
         CasinoController.Instance.OnWonMoney -= WonMoney;
         CasinoController.Instance.OnLostMoney -= LostMoney;
+        CasinoController.Instance.OnLeaveCasino -= LeaveCasino;
     }
 
     private void OnDestroy()
     {
         CasinoController.Instance.OnWonMoney -= WonMoney;
         CasinoController.Instance.OnLostMoney -= LostMoney;
+        CasinoController.Instance.OnLeaveCasino -= LeaveCasino;
     }
 
     // Update is called once per frame
