@@ -65,9 +65,9 @@ public class CutsceneCharacterController : MonoBehaviour
     {
         if (currentWeapon)
         {
-            // Ammo is refilled on every shot, so cutscene fire never runs dry.
+            // Ammo is refilled, so cutscene fire does not run dry; LateUpdate keeps firing until StopShooting.
             currentWeapon.WeaponAmmo = 99;
-            currentWeapon.SingleAttack(0);
+            currentWeapon.StartAttack(0);
         }
     }
 
