@@ -44,6 +44,8 @@ public class PushButtonsTutorialStep : ShortTutorialStep
 
     public virtual void EndTutorialStep()
     {
+        foreach (UIElement element in buttonsToPush)
+            UIChanger.Instance.GetButtonByType(element).GetComponent<UnityEngine.UI.Button>().onClick.RemoveListener(CountUp);
         _tutorialUI.ClearUI();
 
         _tutorial.NextStep();

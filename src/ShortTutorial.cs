@@ -88,6 +88,8 @@ public class ShortTutorial : MonoBehaviour
 
     public virtual void EndTutorial(bool completed)
     {
+        _tutorialUI.ClearUI();
+        Destroy(_tutorialUI.gameObject);
         FEController.EndTutorial(type, completed);
         Destroy(gameObject);
     }

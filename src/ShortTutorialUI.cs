@@ -235,6 +235,7 @@ public class ShortTutorialUI : MonoBehaviour {
     {
         for (int i = customAnimations.Count - 1; i >= 0; i--)
             Destroy(customAnimations[i].gameObject);
+        customAnimations.Clear();
     }
 
     public void AddTitle(UIElement uiToTitle, string titleText, bool inside = true)
@@ -245,8 +246,7 @@ public class ShortTutorialUI : MonoBehaviour {
 
         if (inside)
         {
-            // Width and height are swapped here.
-            customTitle.sizeDelta = new Vector2(titledPanelsRectTr.rect.height, titledPanelsRectTr.rect.width);
+            customTitle.sizeDelta = new Vector2(titledPanelsRectTr.rect.width, titledPanelsRectTr.rect.height);
             customTitle.anchorMax = titledPanelsRectTr.anchorMax;
             customTitle.anchorMin = titledPanelsRectTr.anchorMin;
             customTitle.anchoredPosition = titledPanelsRectTr.anchoredPosition;
@@ -285,6 +285,7 @@ public class ShortTutorialUI : MonoBehaviour {
     {
         for (int i = customButtons.Count - 1; i >= 0; i--)
             Destroy(customButtons[i].gameObject);
+        customButtons.Clear();
     }
 
     /// <summary>

@@ -16,4 +16,19 @@ public class PresentationTests
         Assert.Contains("CurrentCutscene = null\nPlayer.Transform.position = (2, 0, -3)\nHUD/Joystick.GameObject.activeSelf = True\n"
             + "Cutscenes.CutsceneController.CurrentCutscene = null", o);
     }
+
+    [Fact]
+    public void ShortTutorialStepsAdvanceByTheirPressesAndEndWithTimeResumedAndProgressSaved()
+    {
+        string o = HostRun.Run("include examples/f2-tutorial-walk.txt");
+        Assert.Contains("Time.timeScale = 0\nShortTutorialUI(Clone)/MessageBox/Message.Text.text = Tap the quest button to take a job", o);
+        Assert.Contains("children: Quest, TutorialArrow(Clone), TutorialTap(Clone), TutorialNextButton(Clone), TutorialTitle(Clone), TutorialTap(Clone)", o);
+        Assert.Contains("TutorialTitle(Clone).RectTransform.sizeDelta = (160, 60)", o);
+        Assert.Contains("children: none\nShortTutorialUI(Clone)/MessageBox/Message.Text.text = Tap anywhere to go on\n"
+            + "ShortTutorialUI(Clone).ShortTutorialUI.customButtons = []\nShortTutorialUI(Clone)/MessageBox/Message.Text.text = Tap anywhere to go on\nTime.timeScale = 1", o);
+        Assert.Contains("children: Quest\nresult: False\nShortTutorialUI(Clone)/MessageBox/Message.Text.text = Tap here to get into the car", o);
+        Assert.Contains("Time.timeScale = 1\nHUD/Move [active]", o);
+        Assert.Contains("children: EnterCar\nprefs: TutorialNumber0 = 1\nprefs: TutorialNumber1 = 0\nprefs: TutorialNumber2 = 1", o);
+        Assert.DoesNotContain("exception", o);
+    }
 }
