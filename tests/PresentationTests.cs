@@ -31,4 +31,17 @@ public class PresentationTests
         Assert.Contains("children: EnterCar\nprefs: TutorialNumber0 = 1\nprefs: TutorialNumber1 = 0\nprefs: TutorialNumber2 = 1", o);
         Assert.DoesNotContain("exception", o);
     }
+
+    [Fact]
+    public void DialogsStackPauseAndCloseOnTheirButtonsAndToastsTakeTheirLayout()
+    {
+        string o = HostRun.Run("include examples/f3-dialogs.txt");
+        Assert.Contains("Windows/Shop.Canvas.sortingOrder = 5\nWindows/Profile.Canvas.sortingOrder = 6", o);
+        Assert.Contains("Time.timeScale = 0\nDialogWindow(Clone)/questionText.Text.text = Reset your skill points?", o);
+        Assert.Contains("alertText.Text.text = No connection\nDialogWindow(Clone).Canvas.sortingOrder = 0\nAlertWindow(Clone).Canvas.sortingOrder = 1\n"
+            + "result: False\nresult: True\nTime.timeScale = 1\nresult: DialogWindowExpPoint(Clone)\nTime.timeScale = 0\nTime.timeScale = 1", o);
+        Assert.Contains("joinButton.GameObject.activeSelf = False\nVkjoinGroupWindow(Clone)/closeButton.GameObject.activeSelf = True", o);
+        Assert.Contains("pivot = (0.5, 1)\nUINotification(Clone)/notificationPanel.RectTransform.sizeDelta = (400, 100)", o);
+        Assert.Contains("anchorMin = (0.5, 0)\nUINotification(Clone)/notificationPanel.RectTransform.sizeDelta = (400, 200)\nWindows/Shop.Canvas.sortingOrder = 7", o);
+    }
 }
