@@ -96,9 +96,7 @@ public class MAnimatedSprite : MSprite
         // 3..10, which are indices 2..9.
         _endFrame = endFrame <= 0 ? frames.Length - 1 : endFrame - 1;
         this.once = once;
-        // The completion callback is stored only for one-shot playback.
-        if (once)
-            _complete = complete;
+        _complete = complete;
 
         _current = _startFrame;
         showCurrentFrame();

@@ -84,7 +84,7 @@ public class MButton : MUIComponent {
 					mapForTouch.TryGetValue(touch.fingerId,out target);
 					mapForTouch.Remove (touch.fingerId);
 					if(target!=null)
-						target.GetComponent<MButton>().OnTouchBegan();
+						target.GetComponent<MButton>().OnTouchCanceled();
 				}
 
 				if(touch.phase==TouchPhase.Ended){

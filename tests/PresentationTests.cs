@@ -44,4 +44,16 @@ public class PresentationTests
         Assert.Contains("pivot = (0.5, 1)\nUINotification(Clone)/notificationPanel.RectTransform.sizeDelta = (400, 100)", o);
         Assert.Contains("anchorMin = (0.5, 0)\nUINotification(Clone)/notificationPanel.RectTransform.sizeDelta = (400, 200)\nWindows/Shop.Canvas.sortingOrder = 7", o);
     }
+
+    [Fact]
+    public void MFrameworkLaysSpritesOutAgainstTheViewAreaAndItsButtonsFireOnTouch()
+    {
+        string o = HostRun.Run("include examples/f4-mscene-walk.txt");
+        Assert.Contains("Back.Transform.localScale = (17.778, 17.778, 1)\nTitle.Transform.position = (0, 4.3, 0)\n"
+            + "Volume.Transform.position = (-8.189, -2.738, 0)\nVolume.MSlider.value = 0.5\nExit/No.Transform.position = (1.5, 0.181, 0)", o);
+        Assert.Contains("Coin.SpriteRenderer.sprite = coin2\nCoin.SpriteRenderer.sprite = coin4", o);
+        Assert.Contains("Coin.MAnimatedSprite.playing = False\nLevel1/Star1/Full.SpriteRenderer.enabled = True\nLevel1/Star2/Full.SpriteRenderer.enabled = False\n"
+            + "Exit.GameObject.activeSelf = True\nExit/No.Transform.localScale = (0.8, 0.8, 1)\nExit/No.Transform.localScale = (1, 1, 1)\n"
+            + "Exit.GameObject.activeSelf = False\nAnalytics.AdsManager.exitAds = True", o);
+    }
 }
