@@ -30,9 +30,8 @@ public class Fade : MonoBehaviour
         {
             if (defaultColor.a > 0.05f)
             {
-                // fadeDuration acts as a rate in alpha per second, not a duration: 1.0 fades from
-                // full opacity in about 1 second, and 2.0 in about half a second.
-                defaultColor.a = Mathf.MoveTowards(defaultColor.a, 0.0f, Time.deltaTime * fadeDuration);
+                // Full opacity fades out in about fadeDuration seconds.
+                defaultColor.a = Mathf.MoveTowards(defaultColor.a, 0.0f, Time.deltaTime / fadeDuration);
                 image.color = defaultColor;
             }
             else

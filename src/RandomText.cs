@@ -59,7 +59,8 @@ public class RandomText: MonoBehaviour
 	public void Stop()
 	{
 		StopAllCoroutines();
-		LeanTween.removeTween(0);
+		if (tween != null)
+			LeanTween.removeTween(tween.id);
 		m_Text.color = startColor;
 	}
 }

@@ -56,4 +56,19 @@ public class PresentationTests
             + "Exit.GameObject.activeSelf = True\nExit/No.Transform.localScale = (0.8, 0.8, 1)\nExit/No.Transform.localScale = (1, 1, 1)\n"
             + "Exit.GameObject.activeSelf = False\nAnalytics.AdsManager.exitAds = True", o);
     }
+
+    [Fact]
+    public void EffectsAndUiHelpersFadeScrollStretchAndStopOnlyTheirOwnTween()
+    {
+        string o = HostRun.Run("include examples/f5-effects.txt");
+        Assert.Contains("error: This script need an Image with a readbale Texture2D to work.", o);
+        Assert.Contains("aspectRatio = 2\nBg.Transform.localScale = (17.778, 17.778, 17.778)\nArrow.Transform.position = (3, 2.4, 0)\n"
+            + "Ui/Panel.RectTransform.anchoredPosition = (0, 200)\nTri.MeshRenderer.enabled = True\nFar.MeshRenderer.enabled = False", o);
+        Assert.Contains("Score.TextMesh.color = (1, 1, 1, 0.467)\nUi/Toast/Image.Image.color = (1, 0, 0, 0.75)\n"
+            + "Ui/Credits.ScrollRect.verticalNormalizedPosition = 0.911\nUi/Panel.RectTransform.anchoredPosition = (0, 15)", o);
+        Assert.Contains("Ui/Tips.Text.text = Buy better guns in the shop", o);
+        Assert.Contains("Ui/Tips.Text.text = Any car in the city can be yours", o);
+        Assert.Contains("children: Tips, Credits, Backdrop, Round, Panel, Popup (inactive), List, Palette", o);
+        Assert.EndsWith("Ui/Tips.Text.color = (1, 1, 1, 1)\nUi/Credits.ScrollRect.verticalNormalizedPosition = 0.322\n", o);
+    }
 }
