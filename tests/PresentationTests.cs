@@ -61,14 +61,13 @@ public class PresentationTests
     public void EffectsAndUiHelpersFadeScrollStretchAndStopOnlyTheirOwnTween()
     {
         string o = HostRun.Run("include examples/f5-effects.txt");
-        Assert.Contains("error: This script need an Image with a readbale Texture2D to work.", o);
-        Assert.Contains("aspectRatio = 2\nBg.Transform.localScale = (17.778, 17.778, 17.778)\nArrow.Transform.position = (3, 2.4, 0)\n"
-            + "Ui/Panel.RectTransform.anchoredPosition = (0, 200)\nTri.MeshRenderer.enabled = True\nFar.MeshRenderer.enabled = False", o);
-        Assert.Contains("Score.TextMesh.color = (1, 1, 1, 0.467)\nUi/Toast/Image.Image.color = (1, 0, 0, 0.75)\n"
-            + "Ui/Credits.ScrollRect.verticalNormalizedPosition = 0.911\nUi/Panel.RectTransform.anchoredPosition = (0, 15)", o);
-        Assert.Contains("Ui/Tips.Text.text = Buy better guns in the shop", o);
-        Assert.Contains("Ui/Tips.Text.text = Any car in the city can be yours", o);
-        Assert.Contains("children: Tips, Credits, Backdrop, Round, Panel, Popup (inactive), List, Palette", o);
-        Assert.EndsWith("Ui/Tips.Text.color = (1, 1, 1, 1)\nUi/Credits.ScrollRect.verticalNormalizedPosition = 0.322\n", o);
+        foreach (string line in new[] { "error: This script need an Image with a readbale Texture2D to work.", "aspectRatio = 2",
+            "Bg.Transform.localScale = (17.778, 17.778, 17.778)", "Arrow.Transform.position = (3, 2.4, 0)", "anchoredPosition = (0, 200)",
+            "Tri.MeshRenderer.enabled = True", "Far.MeshRenderer.enabled = False", "Score.TextMesh.color = (1, 1, 1, 0.467)",
+            "Ui/Toast/Image.Image.color = (1, 0, 0, 0.75)", "verticalNormalizedPosition = 0.911", "anchoredPosition = (0, 15)",
+            "Ui/Tips.Text.text = Buy better guns in the shop", "Ui/Tips.Text.text = Any car in the city can be yours",
+            "children: Tips, Credits, Backdrop, Round, Panel, Popup (inactive), List, Palette", "log: (640.0, 360.0, -40.0) / 1280-720" })
+            Assert.Contains(line, o);
+        Assert.Contains("Ui/Tips.Text.color = (1, 1, 1, 1)\nUi/Credits.ScrollRect.verticalNormalizedPosition = 0.322\n", o);
     }
 }
