@@ -70,4 +70,19 @@ public class PresentationTests
             Assert.Contains(line, o);
         Assert.Contains("Ui/Tips.Text.color = (1, 1, 1, 1)\nUi/Credits.ScrollRect.verticalNormalizedPosition = 0.322\n", o);
     }
+
+    [Fact]
+    public void EditorToolsRepaintPlaceAndLinkWaypointsRescaleCloneAndShoot()
+    {
+        string o = HostRun.Run("include examples/f6-editor-tools.txt");
+        Assert.Contains("Ui/Dark/Label.Text.color = (1, 0.8, 0, 1)\nUi/Light/Label.Text.color = (1, 1, 1, 1)", o);
+        Assert.Contains("log: The number of footpassangerSpawnPoints is 1\nlog: The number of carSpawnPlaces is 0\nlog: The number of waypoints is 3", o);
+        Assert.Contains("children: footpassangerSpawnPoint(-2.5, 0.5, 0.0)", o);
+        Assert.Contains("(-3.4, 0.5, 7.3).CarWayPoint.mark = left\nCity/Waypoints/trafficWayPoint(-3.4, 0.5, 7.3).CarWayPoint.list_otm = [trafficWayPoint(3.4, 0.5, 7.3)]", o);
+        Assert.Contains("(3.4, 0.5, 7.3).CarWayPoint.mark = right\nCity/Waypoints/trafficWayPoint(3.4, 0.5, 7.3).CarWayPoint.list_otm = [trafficWayPoint(-3.4, 0.5, 7.3)]", o);
+        Assert.Contains("children: none\nCar/Wheel.Transform.localPosition = (2, 0, 3)\nCar.BoxCollider.size = (2, 2, 2)\nCar/Wheel.WheelCollider.radius = 0.6", o);
+        Assert.Contains("children: Point, Waypoint\nRoad/Point.CarWayPoint.list_otm = [Waypoint]\nresult: Waypoint\nscreenshot: Screenshot_0.png", o);
+        Assert.Contains("useGravity = False\nWalker.Rigidbody.velocity = (0, 0.1, 0)", o);
+        Assert.EndsWith("onGraund = NIL\nWalker.Rigidbody.useGravity = True\n", o);
+    }
 }
