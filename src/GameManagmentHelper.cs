@@ -86,14 +86,13 @@ public class GameManagmentHelper {
 		float sum = 0;		
 		for (int i = 0; i < n; i++) 
 			sum += getAward(n * (index - 1) + i + 1); // a0 * gc[M/denom * (index-1) + 1]
-		// Rest is clamped to 0–1. When random is off, that fraction itself is subtracted, not a
-		// fraction of the sum.
+		// Rest is clamped to 0–1. When random is off, that fraction of the sum is subtracted.
 		float r = Mathf.Max(0, Mathf.Min(1, rest));
 		float restDeterm;
 		if (random) 
 			restDeterm = Random.Range(0, Mathf.RoundToInt(sum * r)); // сумма * рандом
 		else 
-			restDeterm = r;
+			restDeterm = sum * r;
 		return sum - restDeterm; 
 	}
 }

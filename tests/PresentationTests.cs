@@ -85,4 +85,14 @@ public class PresentationTests
         Assert.Contains("useGravity = False\nWalker.Rigidbody.velocity = (0, 0.1, 0)", o);
         Assert.EndsWith("onGraund = NIL\nWalker.Rigidbody.useGravity = True\n", o);
     }
+
+    [Fact]
+    public void LocalizationTableAndVisibilityTestDriveTextsAndALoopingStrip()
+    {
+        string o = HostRun.Run("include examples/f7-data.txt");
+        Assert.StartsWith("result: Any car in the city can be yours\nresult: Любая машина в городе может стать твоей\nresult: no_such_key\n"
+            + "result: True\nresult: False\n", o);
+        Assert.EndsWith("Strip/Town.Transform.position = (35.222, 0, 0)\nStrip/Sky.Transform.position = (35, 0, 0)\n"
+            + "Strip/Town.Transform.position = (17.222, 0, 0)\n", o);
+    }
 }

@@ -115,7 +115,36 @@ namespace UnityEngine
 
     public static class GeometryUtility
     {
-        public static Plane[] CalculateFrustumPlanes(Camera camera) { return new Plane[6]; }
-        public static bool TestPlanesAABB(Plane[] planes, Bounds bounds) { return true; }
+        /// <summary>Left, right, bottom, top, near and far planes of the camera's view, normals inward.</summary>
+        public static Plane[] CalculateFrustumPlanes(Camera camera)
+        {
+            Vector3[] c = new Vector3[8]; // corners: bit 0 = right, bit 1 = top, bit 2 = far
+            Vector3 mid = Vector3.zero;
+            for (int i = 0; i < 8; i++)
+            {
+                c[i] = camera.ViewportToWorldPoint(new Vector3(i & 1, (i >> 1) & 1, (i & 4) == 0 ? camera.nearClipPlane : camera.farClipPlane));
+                mid += c[i] / 8f;
+            }
+            int[,] faces = { { 0, 2, 4 }, { 1, 3, 5 }, { 0, 1, 4 }, { 2, 3, 6 }, { 0, 1, 2 }, { 4, 5, 6 } };
+            Plane[] planes = new Plane[6];
+            for (int f = 0; f < 6; f++)
+            {
+                Vector3 a = c[faces[f, 0]], n = Vector3.Cross(c[faces[f, 1]] - a, c[faces[f, 2]] - a);
+                if (Vector3.Dot(n, mid - a) < 0) n = -n;
+                planes[f] = new Plane(n, a);
+            }
+            return planes;
+        }
+
+        /// <summary>True unless the box lies wholly on the outer side of one of the planes.</summary>
+        public static bool TestPlanesAABB(Plane[] planes, Bounds bounds)
+        {
+            foreach (Plane p in planes)
+            {
+                Vector3 n = p.normal, far = bounds.center + new Vector3(Math.Sign(n.x) * bounds.extents.x, Math.Sign(n.y) * bounds.extents.y, Math.Sign(n.z) * bounds.extents.z);
+                if (p.GetDistanceToPoint(far) < 0f) return false;
+            }
+            return true;
+        }
     }
 }
