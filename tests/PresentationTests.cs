@@ -10,9 +10,10 @@ public class PresentationTests
         Assert.Contains("Cop.NavMeshAgent.destination = (4, 0, 6)", o);
         Assert.Contains("CutsceneUI(Clone)/Text.Text.text = The city \nGame.Canvas.enabled = False", o);
         Assert.Contains("Cop/Gun.RangedWeapon.shooting = True", o);
-        Assert.Contains("CurrentCutscene = null\nPlayer.Transform.position = (2, 0, -3)\nHUD/Joystick.GameObject.activeSelf = True\n"
-            + "Walker.GameObject.activeSelf = True\nCop/Gun.RangedWeapon.shooting = False\nGame.Canvas.enabled = True", o);
-        Assert.Contains("ads: interstitial shown", o);
+        Assert.Contains("Turret/Gun.RangedWeapon.WeaponAmmo = 99\nBus.Transform.position = (9.999, 0, 9.978)\nscreenshot: Assets\\Still0.png", o);
+        Assert.Contains("CurrentCutscene = null\nPlayer.Transform.position = (2, 0, -3)\nPlayer.Transform.rotation = (-0, 180, 0)\n"
+            + "HUD/Joystick.GameObject.activeSelf = True\nWalker.GameObject.activeSelf = True\nCop/Gun.RangedWeapon.shooting = False\nGame.Canvas.enabled = True", o);
+        Assert.Contains("screenshot: Assets\\Still1.png\nads: interstitial shown", o);
         Assert.Contains("CurrentCutscene = null\nPlayer.Transform.position = (2, 0, -3)\nHUD/Joystick.GameObject.activeSelf = True\n"
             + "Cutscenes.CutsceneController.CurrentCutscene = null", o);
     }
@@ -26,7 +27,8 @@ public class PresentationTests
         Assert.Contains("TutorialTitle(Clone).RectTransform.sizeDelta = (160, 60)", o);
         Assert.Contains("children: none\nShortTutorialUI(Clone)/MessageBox/Message.Text.text = Tap anywhere to go on\n"
             + "ShortTutorialUI(Clone).ShortTutorialUI.customButtons = []\nShortTutorialUI(Clone)/MessageBox/Message.Text.text = Tap anywhere to go on\nTime.timeScale = 1", o);
-        Assert.Contains("children: Quest\nresult: False\nShortTutorialUI(Clone)/MessageBox/Message.Text.text = Tap here to get into the car", o);
+        Assert.Contains("children: Quest\nresult: False\nShortTutorialUI(Clone)/MessageBox/Message.Text.text = Tap here to get into the car\n"
+            + "HUD/Universal/Quest.GameObject.activeSelf = False\nHUD/Universal/Quest.GameObject.activeSelf = True\nTime.timeScale = 1", o);
         Assert.Contains("Time.timeScale = 1\nHUD/Move [active]", o);
         Assert.Contains("children: EnterCar\nprefs: TutorialNumber0 = 1\nprefs: TutorialNumber1 = 0\nprefs: TutorialNumber2 = 1", o);
         Assert.DoesNotContain("exception", o);
