@@ -40,7 +40,7 @@ public class PresentationTests
         string o = HostRun.Run("include examples/f3-dialogs.txt");
         Assert.Contains("Windows/Shop.Canvas.sortingOrder = 5\nWindows/Profile.Canvas.sortingOrder = 6", o);
         Assert.Contains("Time.timeScale = 0\nDialogWindow(Clone)/Question.Text.text = Reset your skill points?", o);
-        Assert.Contains("alertText.Text.text = No connection\nDialogWindow(Clone).Canvas.sortingOrder = 0\nAlertWindow(Clone).Canvas.sortingOrder = 1\n"
+        Assert.Contains("Text.Text.text = No connection\nDialogWindow(Clone).Canvas.sortingOrder = 0\nAlertWindow(Clone).Canvas.sortingOrder = 1\n"
             + "result: False\nresult: True\nTime.timeScale = 1\nresult: DialogWindowExpPoint(Clone)\nTime.timeScale = 0\nTime.timeScale = 1", o);
         Assert.Contains("joinButton.GameObject.activeSelf = False\nVkjoinGroupWindow(Clone)/closeButton.GameObject.activeSelf = True", o);
         Assert.Contains("pivot = (0.5, 1)\nUINotification(Clone)/Panel.RectTransform.sizeDelta = (400, 100)", o);
