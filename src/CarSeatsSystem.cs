@@ -100,17 +100,6 @@ public class CarSeatsSystem : MonoBehaviour {
     }
 	void Start () {
 
-        // Zero-sized start bounds mean any renderer with positive volume replaces them; the
-        // largest one defines roof height.
-        Bounds getBiggestBounds = new Bounds(Vector3.zero, Vector3.zero);
-        foreach (var item in transform.root.GetComponentsInChildren<Renderer>(true))
-            if (GetBoundsVolume(getBiggestBounds) < GetBoundsVolume(item.bounds))
-            {
-                getBiggestBounds = item.bounds;
-                RecalcDistDriverSitPlaseToRoof(item.bounds);
-            }
-   
-
         // Without a seat point a hidden seat is made 0.5 m below the system origin, and the driver
         // is marked invisible.
         if (_driverSeatPlace == null)
@@ -123,6 +112,17 @@ public class CarSeatsSystem : MonoBehaviour {
             go.transform.localEulerAngles = Vector3.zero;
             _driverSeatPlace = go.transform;
         }
+
+        // Zero-sized start bounds mean any renderer with positive volume replaces them; the
+        // largest one defines roof height.
+        Bounds getBiggestBounds = new Bounds(Vector3.zero, Vector3.zero);
+        foreach (var item in transform.root.GetComponentsInChildren<Renderer>(true))
+            if (GetBoundsVolume(getBiggestBounds) < GetBoundsVolume(item.bounds))
+            {
+                getBiggestBounds = item.bounds;
+                RecalcDistDriverSitPlaseToRoof(item.bounds);
+            }
+   
 
         if (_driverEnterPoint == null)
         {
