@@ -196,7 +196,8 @@ public class FootPassangersGenerator : MonoBehaviour {
 		else
 			return false;
 
-		pointsToSpawn.Add( go.transform );
+		if ( Vector3.Distance( cameraPosition, go.transform.position ) < spawnDistance && CheckVisibility( relativeTo, go.transform, cameraPosition ) )
+			pointsToSpawn.Add( go.transform );
 
 		if ( pointsToSpawn.Count > 0 ) {
 			spawnPoint = pointsToSpawn[ Random.Range( 0, pointsToSpawn.Count ) ];

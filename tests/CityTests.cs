@@ -14,4 +14,28 @@ public class CityTests
         Assert.Contains("Hero.Rigidbody.isKinematic = False\nHero.PlayerState.neededUIPanel = move", o);
         Assert.Contains("Van/Car.CarSeatsSystem.HumanDriver = Hero\nVan/Car.CarSeatsSystem.IsCharVisible = False", o);
     }
+
+    [Fact]
+    public void TrafficSpawnsAtTheRoadEdgeWithDriversOutsideBlockedAreasAndFarCarsGo()
+    {
+        string o = HostRun.Run("include examples/e2-traffic.txt");
+        Assert.DoesNotContain("exception", o);
+        Assert.Contains("log: Add\nTraffic.TrafficCarsGenerator.spawnedObjects = []", o);
+        Assert.Contains("spawnedObjects = [CarSedan(Clone), CarSedan(Clone), CarSedan(Clone)]", o);
+        Assert.Contains("HumanDriver = NpcWoman(Clone)", o);
+        Assert.Contains("AICharacter.CurrentState = DrivingCar", o);
+        Assert.Contains("Traffic.TrafficCarsGenerator.spawnedObjects = []\nStayCar.listCarControllers = [CarVan(Clone)]", o);
+        Assert.Contains("Parked.EmptyCarsGenerator.spawnedObjects = [CarVan(Clone)]\nCarVan(Clone).Transform.position = (-0, 0, -77)", o);
+    }
+
+    [Fact]
+    public void PedestriansCopsAndCriminalsSpawnOnThePavementInRangeAndFarOnesGo()
+    {
+        string o = HostRun.Run("include examples/e3-people.txt");
+        Assert.DoesNotContain("exception", o);
+        Assert.Contains("spawnedObjects = [NpcCop(Clone), NpcWalker(Clone), NpcCop(Clone), NpcCriminal(Clone)]", o);
+        Assert.Contains("Marks.Peshehodes.chars = [NpcWoman(Clone)]", o);
+        Assert.Contains("NpcCop(Clone).CharLife.CurrentHealth = 120", o);
+        Assert.EndsWith("spawnedObjects = []\nMarks.Peshehodes.chars = []\nCharLife.charlifes = [Hero]\n", o);
+    }
 }

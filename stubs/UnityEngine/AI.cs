@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.AI (Unity engine) on a flat, open world: every point is on the NavMesh,
-// SamplePosition finds the point itself, CalculatePath gives a straight path, and a NavMeshAgent steers toward
+// SamplePosition finds the point itself, carving NavMeshObstacles cut the only edges (FindClosestEdge), CalculatePath gives a straight path, and a NavMeshAgent steers toward
 // its destination (desiredVelocity) and moves its transform there at its speed.
 using System;
 
@@ -44,11 +44,27 @@ namespace UnityEngine.AI
             return true;
         }
 
-        /// <summary>The open world has no edges.</summary>
+        /// <summary>The open world's only edges are the rims of the holes that carving NavMeshObstacles cut (a
+        /// block of houses and pavement beside the road): the nearest point of such a footprint, at the source's
+        /// height, the normal pointing out of the hole. No carving obstacle: no edge.</summary>
         public static bool FindClosestEdge(Vector3 sourcePosition, out NavMeshHit hit, int areaMask)
         {
             hit = new NavMeshHit { position = sourcePosition, normal = Vector3.zero, distance = float.PositiveInfinity, hit = false };
-            return false;
+            foreach (NavMeshObstacle o in Object.FindObjectsOfType<NavMeshObstacle>())
+            {
+                if (!o.carving || !o.enabled) continue;
+                Vector3 l = o.transform.InverseTransformPoint(sourcePosition) - o.center, e = o.size * 0.5f;
+                Vector3 p = new Vector3(Mathf.Clamp(l.x, -e.x, e.x), l.y, Mathf.Clamp(l.z, -e.z, e.z)), n;
+                if (p.x != l.x || p.z != l.z) n = new Vector3(l.x - p.x, 0f, l.z - p.z);
+                else if (e.x - Mathf.Abs(l.x) < e.z - Mathf.Abs(l.z)) { p.x = Mathf.Sign(l.x) * e.x; n = new Vector3(p.x, 0f, 0f); }
+                else { p.z = Mathf.Sign(l.z) * e.z; n = new Vector3(0f, 0f, p.z); }
+                Vector3 world = o.transform.TransformPoint(p + o.center), wn = o.transform.TransformDirection(n);
+                float d = Vector3.Distance(world, sourcePosition);
+                if (d >= hit.distance) continue;
+                wn.y = 0f;
+                hit = new NavMeshHit { position = world, normal = wn.normalized, distance = d, mask = 1, hit = true };
+            }
+            return hit.hit;
         }
 
         public static bool Raycast(Vector3 sourcePosition, Vector3 targetPosition, out NavMeshHit hit, int areaMask)
