@@ -89,7 +89,7 @@ public class AIPresidentController : MonoBehaviour {
             {
                 SetAttackForDefenders();
                 // First tries straight away from the hero, 25 units out.
-                target_pos = GetWayPoint(-mainHero.transform.position + transform.position, new_target_dist);
+                target_pos = GetWayPoint((-mainHero.transform.position + transform.position).normalized, new_target_dist);
 
                 int i = 0;
                 // Up to 10 random directions at 20%-100% of the distance if that fails; target may

@@ -38,4 +38,18 @@ public class CityTests
         Assert.Contains("NpcCop(Clone).CharLife.CurrentHealth = 120", o);
         Assert.EndsWith("spawnedObjects = []\nMarks.Peshehodes.chars = []\nCharLife.charlifes = [Hero]\n", o);
     }
+
+    [Fact]
+    public void NpcsWanderTakeCarsDragTheDriverOutAttackEscapeFollowAndGuardThePresident()
+    {
+        string o = HostRun.Run("include examples/e4-ai.txt");
+        Assert.DoesNotContain("exception", o);
+        Assert.Contains("Walker.AICharacter.CurrentState = Neutral\nWalker.AICharacter.FollowPoint = (21.921, 0, 13.511)", o);
+        Assert.Contains("Van/Car.CarSeatsSystem.HumanDriver = Criminal\nCriminal.AICharacter.CurrentState = DrivingCar\nVan.RCC_CarControllerV3.speed = 35", o);
+        Assert.Contains("Cop.AICharacter.CurrentState = GetOutFromCar", o);
+        Assert.Contains("Car/Seats.CarSeatsSystem.HumanDriver = null\nCop.AICharacter.CurrentState = Attack\nCop.AICharacter.AttackTarget = Hero", o);
+        Assert.Contains("Walker.AICharacter.CurrentState = Escape\nWalker.AICharacter.AttackTarget = Criminal\nWalker.AICharacter.CurrentState = Attack", o);
+        Assert.Contains("Walker.AICharacter.CurrentState = Follow\nWalker.AICharacter.FollowTarget = Hero", o);
+        Assert.Contains("target_pos = (-65, 0, 0)\nNpcCop(Clone).AICharacter.CurrentState = Attack", o);
+    }
 }

@@ -38,9 +38,7 @@ namespace CharacterAIBehaviour.OnFixedUpdate
             if (_characterAI.CurrentState != AICharacterState.Attack)
                 return resultOk;
 
-            // The component lookup runs before the null check on AttackTarget just below, so the
-            // caller must guarantee a non-null target.
-            RagdollHelper _currentRagdollHelper = _characterAI.AttackTarget.GetComponent<RagdollHelper>();
+            RagdollHelper _currentRagdollHelper = _characterAI.CurrentRagdollHelper;
 
             //если не на таран...
             if ((_characterController) && (_characterAI.AttackTarget) && (_currentRagdollHelper) && (!_currentRagdollHelper.ragdolled) &&
