@@ -52,4 +52,15 @@ public class CityTests
         Assert.Contains("Walker.AICharacter.CurrentState = Follow\nWalker.AICharacter.FollowTarget = Hero", o);
         Assert.Contains("target_pos = (-65, 0, 0)\nNpcCop(Clone).AICharacter.CurrentState = Attack", o);
     }
+
+    [Fact]
+    public void MinimapScrollsUnderTheCameraAndMarksFollowTheirTargetsWithinTheRim()
+    {
+        string o = HostRun.Run("include examples/e5-minimap.txt");
+        Assert.DoesNotContain("exception", o);
+        Assert.Contains("CarMark.RectTransform.anchoredPosition = (0, 10)", o);
+        Assert.Contains("CriminalMark.RectTransform.anchoredPosition = (0, 94.999)", o);
+        Assert.Contains("pivot = (0.75, 0.5)\nHUD/Map.RectTransform.eulerAngles = (-0, 0, 90)\nHUD/Map/Marks/CarMark.RectTransform.anchoredPosition = (0, -50)", o);
+        Assert.EndsWith("children: WalkerMark, CriminalMark\n", o);
+    }
 }
