@@ -12,7 +12,8 @@ public class TargetArrowCar : MonoBehaviour
         // The arrow follows this car's transform and removes itself once the car is destroyed.
         JoinArrow.TargetArrowCar(this.gameObject, type, isBigCar);
 
-        Destroy(this);
+        if (!destroyIsQuestComplete)
+            Destroy(this);
     }
 
     void OnEnable()

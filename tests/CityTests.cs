@@ -26,6 +26,7 @@ public class CityTests
         Assert.Contains("AICharacter.CurrentState = DrivingCar", o);
         Assert.Contains("Traffic.TrafficCarsGenerator.spawnedObjects = []\nStayCar.listCarControllers = [CarVan(Clone)]", o);
         Assert.Contains("Parked.EmptyCarsGenerator.spawnedObjects = [CarVan(Clone)]\nCarVan(Clone).Transform.position = (-0, 0, -77)", o);
+        Assert.Contains("components: Transform, TargetArrowCar\n  children: none\nArrow_npc_red(Clone).ArrowAnimation.targetGoal = QuestCar", o);
     }
 
     [Fact]
@@ -62,5 +63,17 @@ public class CityTests
         Assert.Contains("CriminalMark.RectTransform.anchoredPosition = (0, 94.999)", o);
         Assert.Contains("pivot = (0.75, 0.5)\nHUD/Map.RectTransform.eulerAngles = (-0, 0, 90)\nHUD/Map/Marks/CarMark.RectTransform.anchoredPosition = (0, -50)", o);
         Assert.EndsWith("children: WalkerMark, CriminalMark\n", o);
+    }
+
+    [Fact]
+    public void WorldPropsReactHydrantTreesEffectsWreckAndFollowers()
+    {
+        string o = HostRun.Run("include examples/e6-props.txt");
+        Assert.DoesNotContain("exception", o);
+        Assert.Contains("Hydrant/Water.GameObject.activeSelf = True\nfontan(Clone)", o);
+        Assert.Contains("Crate.BoxCollider.enabled = True\nDoor/Handle.Transform.localPosition = (0, 1, 0)\nParts [active]", o);
+        Assert.Contains("children: treesBlocs pos = (100.0, 0.0, 100.0), treesBlocs pos = (900.0, 0.0, 900.0) (inactive)", o);
+        Assert.Contains("Smoke.GameObject.activeSelf = False", o);
+        Assert.Contains("components: Transform, GidrantLife\n  children: Water\nHydrant.GameObject.activeSelf = False", o);
     }
 }
