@@ -34,7 +34,8 @@ public class CityTests
     {
         string o = HostRun.Run("include examples/e3-people.txt");
         Assert.DoesNotContain("exception", o);
-        Assert.Contains("spawnedObjects = [NpcCop(Clone), NpcWalker(Clone), NpcCop(Clone), NpcCriminal(Clone)]", o);
+        Assert.StartsWith("People.FootPassangersGenerator.spawnedObjects = []\n", o);
+        Assert.Contains("spawnedObjects = [NpcCop(Clone), NpcCriminal(Clone), NpcWalker(Clone), NpcCop(Clone)]", o);
         Assert.Contains("Marks.Peshehodes.chars = [NpcWoman(Clone)]", o);
         Assert.Contains("NpcCop(Clone).CharLife.CurrentHealth = 120", o);
         Assert.EndsWith("spawnedObjects = []\nMarks.Peshehodes.chars = []\nCharLife.charlifes = [Hero]\n", o);
