@@ -73,8 +73,7 @@ namespace UnityEngine
             float scale = dir.magnitude;
             if (scale < 1e-9f) return false;
             float t;
-            // as in Unity, neither a ray nor a sphere sweep hits a collider it starts inside
-            if (local.Contains(o)) return false;
+            if (local.Contains(o)) return false; // as in Unity: a cast starting inside a collider does not report it
             if (!local.IntersectRay(new Ray(o, dir), out t)) return false;
             distance = t / scale;
             Vector3 hitLocal = o + dir.normalized * t - local.center;

@@ -1,0 +1,80 @@
+using Xunit;
+
+public class CityTests
+{
+    [Fact]
+    public void PlayerGetsInDrivesAndLeavesCarsWithAndWithoutSeatPoints()
+    {
+        string o = HostRun.Run("include examples/e1-car.txt");
+        Assert.DoesNotContain("exception", o);
+        Assert.Contains("Hero.GTAThirdPersonCharacter.SitInCarController = null", o);
+        Assert.Contains("Car/Seats.CarSeatsSystem.HumanDriver = Hero\nCar/DoorL.CarInteractiveDoor.IsOpened = False\nHero.PlayerState.neededUIPanel = inCar", o);
+        Assert.Matches(@"RCC_CarControllerV3.speed = 7\d", o);
+        Assert.Contains("Car/Seats.CarSeatsSystem.HumanDriver = null", o);
+        Assert.Contains("Hero.Rigidbody.isKinematic = False\nHero.PlayerState.neededUIPanel = move", o);
+        Assert.Contains("Van/Car.CarSeatsSystem.HumanDriver = Hero\nVan/Car.CarSeatsSystem.IsCharVisible = False", o);
+    }
+
+    [Fact]
+    public void TrafficSpawnsAtTheRoadEdgeWithDriversOutsideBlockedAreasAndFarCarsGo()
+    {
+        string o = HostRun.Run("include examples/e2-traffic.txt");
+        Assert.DoesNotContain("exception", o);
+        Assert.Contains("log: Add\nTraffic.TrafficCarsGenerator.spawnedObjects = []", o);
+        Assert.Contains("spawnedObjects = [CarSedan(Clone), CarSedan(Clone), CarSedan(Clone)]", o);
+        Assert.Contains("HumanDriver = NpcWoman(Clone)", o);
+        Assert.Contains("AICharacter.CurrentState = DrivingCar", o);
+        Assert.Contains("Traffic.TrafficCarsGenerator.spawnedObjects = []\nStayCar.listCarControllers = [CarVan(Clone)]", o);
+        Assert.Contains("Parked.EmptyCarsGenerator.spawnedObjects = [CarVan(Clone)]\nCarVan(Clone).Transform.position = (-0, 0, -77)", o);
+        Assert.Contains("components: Transform, TargetArrowCar\n  children: none\nArrow_npc_red(Clone).ArrowAnimation.targetGoal = QuestCar", o);
+    }
+
+    [Fact]
+    public void PedestriansCopsAndCriminalsSpawnOnThePavementInRangeAndFarOnesGo()
+    {
+        string o = HostRun.Run("include examples/e3-people.txt");
+        Assert.DoesNotContain("exception", o);
+        Assert.StartsWith("People.FootPassangersGenerator.spawnedObjects = []\n", o);
+        Assert.Contains("spawnedObjects = [NpcCop(Clone), NpcCriminal(Clone), NpcWalker(Clone), NpcCop(Clone)]", o);
+        Assert.Contains("Marks.Peshehodes.chars = [NpcWoman(Clone)]", o);
+        Assert.Contains("NpcCop(Clone).CharLife.CurrentHealth = 120", o);
+        Assert.EndsWith("spawnedObjects = []\nMarks.Peshehodes.chars = []\nCharLife.charlifes = [Hero]\n", o);
+    }
+
+    [Fact]
+    public void NpcsWanderTakeCarsDragTheDriverOutAttackEscapeFollowAndGuardThePresident()
+    {
+        string o = HostRun.Run("include examples/e4-ai.txt");
+        Assert.DoesNotContain("exception", o);
+        Assert.Contains("Walker.AICharacter.CurrentState = Neutral\nWalker.AICharacter.FollowPoint = (21.921, 0, 13.511)", o);
+        Assert.Contains("Van/Car.CarSeatsSystem.HumanDriver = Criminal\nCriminal.AICharacter.CurrentState = DrivingCar\nVan.RCC_CarControllerV3.speed = 35", o);
+        Assert.Contains("Cop.AICharacter.CurrentState = GetOutFromCar", o);
+        Assert.Contains("Car/Seats.CarSeatsSystem.HumanDriver = null\nCop.AICharacter.CurrentState = Attack\nCop.AICharacter.AttackTarget = Hero", o);
+        Assert.Contains("Walker.AICharacter.CurrentState = Escape\nWalker.AICharacter.AttackTarget = Criminal\nWalker.AICharacter.CurrentState = Attack", o);
+        Assert.Contains("Walker.AICharacter.CurrentState = Follow\nWalker.AICharacter.FollowTarget = Hero", o);
+        Assert.Contains("target_pos = (-65, 0, 0)\nNpcCop(Clone).AICharacter.CurrentState = Attack", o);
+    }
+
+    [Fact]
+    public void MinimapScrollsUnderTheCameraAndMarksFollowTheirTargetsWithinTheRim()
+    {
+        string o = HostRun.Run("include examples/e5-minimap.txt");
+        Assert.DoesNotContain("exception", o);
+        Assert.Contains("CarMark.RectTransform.anchoredPosition = (0, 10)", o);
+        Assert.Contains("CriminalMark.RectTransform.anchoredPosition = (0, 94.999)", o);
+        Assert.Contains("pivot = (0.75, 0.5)\nHUD/Map.RectTransform.eulerAngles = (-0, 0, 90)\nHUD/Map/Marks/CarMark.RectTransform.anchoredPosition = (0, -50)", o);
+        Assert.EndsWith("children: WalkerMark, CriminalMark\n", o);
+    }
+
+    [Fact]
+    public void WorldPropsReactHydrantTreesEffectsWreckAndFollowers()
+    {
+        string o = HostRun.Run("include examples/e6-props.txt");
+        Assert.DoesNotContain("exception", o);
+        Assert.Contains("Hydrant/Water.GameObject.activeSelf = True\nfontan(Clone)", o);
+        Assert.Contains("Crate.BoxCollider.enabled = True\nDoor/Handle.Transform.localPosition = (0, 1, 0)\nParts [active]", o);
+        Assert.Contains("children: treesBlocs pos = (100.0, 0.0, 100.0), treesBlocs pos = (900.0, 0.0, 900.0) (inactive)", o);
+        Assert.Contains("Smoke.GameObject.activeSelf = False", o);
+        Assert.Contains("components: Transform, GidrantLife\n  children: Water\nHydrant.GameObject.activeSelf = False", o);
+    }
+}
