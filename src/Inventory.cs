@@ -25,12 +25,16 @@ public class Inventory : MonoBehaviour
     }
 
     /// <summary>
-    /// Reports how many rounds could be taken, capped by stock, without removing them.
+    /// Takes as many rounds as are asked for, capped by stock, out of the stock.
     /// </summary>
     public virtual int TakeBullets(Weapon.WeaponID weaponID, int amountNeeded)
     {
         if (availableBullets.ContainsKey(weaponID))
-            return Mathf.Min(availableBullets[weaponID], amountNeeded);
+        {
+            int taken = Mathf.Min(availableBullets[weaponID], amountNeeded);
+            availableBullets[weaponID] -= taken;
+            return taken;
+        }
 
         return 0;
     }

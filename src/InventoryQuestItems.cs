@@ -26,8 +26,8 @@ public class InventoryQuestItems : MonoBehaviour {
 
 	public void AddItem (int id, Sprite item, int count)
 	{
-		// The spawned icon is not parented here; its Text shows the count given now.
-		GameObject go = Instantiate (goEmpty) as GameObject;
+		// The spawned icon goes under this panel; its Text shows the count given now.
+		GameObject go = Instantiate (goEmpty, transform) as GameObject;
 		go.GetComponentInChildren<Text> ().text = count.ToString ();
 		go.GetComponent<Image> ().sprite = item;
 		listItems.Add (new ItemData (item, count, go.gameObject) { id = id });
@@ -63,8 +63,8 @@ public class InventoryQuestItems : MonoBehaviour {
 		}
 		if (index >= 0)
 		{
-			// Only the stored count changes; the icon's Text keeps its old number.
 			listItems [index].count = newCount;
+			listItems [index].goItem.GetComponentInChildren<Text> ().text = newCount.ToString ();
 		} else
 			Debug.LogError ("Not Finding item id: " + id);
 	}
