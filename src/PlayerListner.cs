@@ -155,6 +155,7 @@ public class PlayerListner : MonoBehaviour
     /// </summary>
     private void SlowDownTime()
     {
+        isTimeSlowedDown = true;
         StartCoroutine(SlowDownTimeCoroutine());
     }
 

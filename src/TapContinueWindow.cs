@@ -7,7 +7,7 @@ public class TapContinueWindow : MonoBehaviour {
     public Text countAid;
     public Text countEnergy;
     //-----------------------------------------------------
-    void Start() {
+    void Awake() {
         if (!Instance) {
             Instance = this;
         }
