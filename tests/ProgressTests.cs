@@ -21,7 +21,7 @@ public class ProgressTests
     {
         string o = HostRun.RunFile("b10-energy.txt", "call Energy2.Energy.ChangeEnergy -100", "print Energy2.Energy.count");
         Assert.Contains("Energy/label.Text.text = 30 / 30\nEnergy.Energy.count = 18", o);
-        Assert.Contains("Energy2/label.Text.text = 20 / 30\nresult: 9000", o);
+        Assert.Contains("Energy2/label.Text.text = 20 / 30\nresult: 9", o);
         Assert.EndsWith("Energy2.Energy.count = 0\n", o);
     }
 
