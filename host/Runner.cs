@@ -357,6 +357,17 @@ namespace Host
                 if (t == typeof(Rect)) return new Rect(n[0], n[1], n[2], n[3]);
                 throw new HostError("cannot make a " + t.Name + " of " + s);
             }
+            if (typeof(UnityEngine.Events.UnityEventBase).IsAssignableFrom(t))
+            {
+                // A scene UnityEvent's persistent calls: [@PATH.Type.Method, ...]
+                UnityEngine.Events.UnityEventBase ev = (UnityEngine.Events.UnityEventBase)Activator.CreateInstance(t);
+                foreach (string call in SplitList(s.Trim('[', ']')))
+                {
+                    int dot = call.LastIndexOf('.');
+                    ev.calls.Add(new UnityEngine.Events.PersistentCall { target = Reference(call.Substring(1, dot - 1), typeof(Object)), method = call.Substring(dot + 1) });
+                }
+                return ev;
+            }
             if (s.StartsWith("[") && s.EndsWith("]"))
             {
                 Type elem = t.IsArray ? t.GetElementType() : t.IsGenericType ? t.GetGenericArguments()[0] : null;

@@ -81,7 +81,5 @@ public class MissionCompleteWindow : MonoBehaviour {
             });
         else
             AlertWindow.Show(XLocalization.Get("not_connection"));
-
-        Instance.Close();
     }
 }

@@ -171,7 +171,7 @@ public class QuestUI : MonoBehaviour
 
         double dWait = GTAQuestSystem.inst.GetTimeOut();
         // The wait button is visible only while the quest system reports a positive timeout.
-        if (dWait == 0d && waitButton.gameObject.activeSelf)
+        if (dWait <= 0d && waitButton.gameObject.activeSelf)
             waitButton.gameObject.SetActive(false);
         else
         if (dWait > 0d && !waitButton.gameObject.activeSelf)

@@ -12,7 +12,7 @@ public static class HostRun
     class Fresh : AssemblyLoadContext
     {
         readonly string dir;
-        public Fresh(string dir) : base(isCollectible: true) { this.dir = dir; }
+        public Fresh(string dir) : base(isCollectible: false) { this.dir = dir; }
         protected override Assembly Load(AssemblyName name)
         {
             string path = Path.Combine(dir, name.Name + ".dll");
@@ -21,28 +21,26 @@ public static class HostRun
     }
 
     /// <summary>Runs the script lines through the host and returns everything it printed.</summary>
-    public static string Run(params string[] lines)
+    public static string Run(params string[] lines) { return RunIn(AppContext.BaseDirectory, lines); }
+
+    /// <summary>Runs the script lines with includes looked for in includeDir.</summary>
+    static string RunIn(string includeDir, string[] lines)
     {
         string dir = AppContext.BaseDirectory;
+        // Not collectible: XmlSerializer's generated code may not reference a collectible assembly.
         Fresh context = new Fresh(dir);
-        try
-        {
-            Type runner = context.LoadFromAssemblyPath(Path.Combine(dir, "Host.dll")).GetType("Host.Runner");
-            return (string)runner.GetMethod("RunScript").Invoke(null, new object[] { string.Join("\n", lines), dir });
-        }
-        finally
-        {
-            context.Unload();
-        }
+        Type runner = context.LoadFromAssemblyPath(Path.Combine(dir, "Host.dll")).GetType("Host.Runner");
+        return (string)runner.GetMethod("RunScript").Invoke(null, new object[] { string.Join("\n", lines), includeDir });
     }
 
     /// <summary>Runs a script file of the examples/ folder, then the extra lines.</summary>
     public static string RunFile(string name, params string[] more)
     {
-        string text = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "examples", name));
+        string examples = Path.Combine(AppContext.BaseDirectory, "examples");
+        string text = File.ReadAllText(Path.Combine(examples, name));
         string[] lines = new string[more.Length + 1];
         lines[0] = text;
         Array.Copy(more, 0, lines, 1, more.Length);
-        return Run(lines);
+        return RunIn(examples, lines);
     }
 }
