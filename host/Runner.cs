@@ -359,12 +359,14 @@ namespace Host
             }
             if (typeof(UnityEngine.Events.UnityEventBase).IsAssignableFrom(t))
             {
-                // A scene UnityEvent's persistent calls: [@PATH.Type.Method, ...]
+                // A scene UnityEvent's persistent calls: [@PATH.Type.Method, @PATH.Type.Method(fixed argument), ...]
                 UnityEngine.Events.UnityEventBase ev = (UnityEngine.Events.UnityEventBase)Activator.CreateInstance(t);
-                foreach (string call in SplitList(s.Trim('[', ']')))
+                foreach (string item in SplitList(s.Substring(1, s.Length - 2)))
                 {
-                    int dot = call.LastIndexOf('.');
-                    ev.calls.Add(new UnityEngine.Events.PersistentCall { target = Reference(call.Substring(1, dot - 1), typeof(Object)), method = call.Substring(dot + 1) });
+                    string[] call = item.TrimEnd(')').Split('(');
+                    int dot = call[0].LastIndexOf('.');
+                    ev.calls.Add(new UnityEngine.Events.PersistentCall { target = Reference(call[0].Substring(1, dot - 1), typeof(Object)),
+                        method = call[0].Substring(dot + 1), argument = call.Length > 1 ? call[1] : null });
                 }
                 return ev;
             }

@@ -72,11 +72,9 @@ public class OnTriggerEnterSender : MonoBehaviour
                 if (_lastTime == 0 || Time.time - _lastTime >= _timeNextEnter)
                 {
                     _lastTime = Time.time;
+                    _tempCountSender++;
                     return true;
                 }
-            // The counter also increments on successful sends' rejections only. A fire returns
-            // before this line, so only refused entries count here.
-            _tempCountSender++;
         }
 
         return false;

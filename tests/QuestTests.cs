@@ -17,4 +17,16 @@ public class QuestTests
         Assert.Contains("Quest started: quest_main_03_name\nquest_main_03_opening\nquest_main_03_ending\nQuest completed: quest_main_03_name", o);
         Assert.DoesNotContain("exception", o);
     }
+
+    [Fact]
+    public void HoldLeaveAndArmQuestsCompleteOneAfterAnother()
+    {
+        string o = HostRun.RunFile("c3-areas.txt");
+        Assert.Contains("Hold(Clone)/Count.TextMesh.text = 2\nHold(Clone)/Count.TextMesh.text = \n", o);
+        Assert.Contains("analytics: quest_complete {quest: quest_2_none}", o);
+        Assert.Contains("Car.Transform.position = (0, 0, 34.592)\nprefs: AchProgress_quests = 66", o);
+        Assert.Contains("prefs: CharInventoryWeapon = [0,2]\nprefs: CurQuest = 3\nprefs: EnergyDrinks = 0\nprefs: PlayerGold = 400", o);
+        Assert.EndsWith("Crate.OnTriggerEnterSender._tempCountSender = 1\nCrate.OnTriggerEnterSender._tempCountSender = 1\n", o);
+        Assert.DoesNotContain("exception", o);
+    }
 }
