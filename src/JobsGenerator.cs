@@ -116,7 +116,7 @@ public class JobsGenerator : MonoBehaviour
             messageDestrEnems.GetComponent<Text>().text = "Destroy Enemie";
 
             // prefs[0] is the enemy job and prefs[1] the car job.
-            curJob = Instantiate(prefs[i], points[Random.Range(0, points.Length - 1)], new Quaternion());
+            curJob = Instantiate(prefs[i], points[Random.Range(0, points.Length)], new Quaternion());
         }
 
         if (i == 1)
@@ -126,7 +126,7 @@ public class JobsGenerator : MonoBehaviour
             // At least one CarWayPoint must exist in the scene, with a non-empty list_otm. The car
             // faces its first entry and drives off at 10 units per second.
             CarWayPoint[] wayPoints = FindObjectsOfType<CarWayPoint>();
-            CarWayPoint wayPoint = wayPoints[Random.Range(0, wayPoints.Length - 1)];
+            CarWayPoint wayPoint = wayPoints[Random.Range(0, wayPoints.Length)];
 
             curJob = Instantiate(prefs[i], wayPoint.transform.position, new Quaternion());
             curJob.LookAt(wayPoint.list_otm[0].transform.position);
@@ -145,7 +145,7 @@ public class JobsGenerator : MonoBehaviour
 
     private void PromoLookCompleted()
     {
-        if (rating < 0) rating /= 2;
+        if (rating < 0) SetRating(rating / 2);
 
         MediatorUnityAnalytics.ShowRewardedVideo();
 

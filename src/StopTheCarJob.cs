@@ -13,9 +13,7 @@ public class StopTheCarJob : MonoBehaviour
   private void Start()
   {
     CarWayPoint[] objectsOfType = Object.FindObjectsOfType<CarWayPoint>();
-    // The int Range excludes its upper bound, so the last waypoint is never picked, and a single
-    // waypoint gives a range of 0 to 0.
-    CarWayPoint wayPoint = objectsOfType[Random.Range(0, objectsOfType.Length - 1)];
+    CarWayPoint wayPoint = objectsOfType[Random.Range(0, objectsOfType.Length)];
     this.curJob = Object.Instantiate<Transform>(this.car, wayPoint.transform.position, new Quaternion());
     this.curJob.LookAt(wayPoint.list_otm[0].transform.position);
     RCC_AICarController component1 = this.curJob.gameObject.AddComponent<RCC_AICarController>();

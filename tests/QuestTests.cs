@@ -29,4 +29,17 @@ public class QuestTests
         Assert.EndsWith("Crate.OnTriggerEnterSender._tempCountSender = 1\nCrate.OnTriggerEnterSender._tempCountSender = 1\n", o);
         Assert.DoesNotContain("exception", o);
     }
+
+    [Fact]
+    public void StopTheCarCompletesNearThePlayerAndHeroJobsKeepTheRating()
+    {
+        string o = HostRun.RunFile("c5-stopcar.txt");
+        Assert.Contains("RunawayCar(Clone).Rigidbody.velocity = (0, 0, 0)\nQuests.GTAQuestSystem.CurrentQuest = StopCar(Clone)", o);
+        Assert.Contains("prefs: CurQuest = 1", o);
+        Assert.Contains("HUD/Job.Text.text = Destroy Enemie", o);
+        Assert.Contains("prefs: SuperManRating = -6\nHUD/Rating.Text.color = (1, 0, 0, 1)\nHUD/RatingIcon.Image.sprite = badRat", o);
+        Assert.Contains("HUD/Rating.Text.text = -3", o);
+        Assert.EndsWith("HUD/Rating.Text.text = -2\nHUD/Job.GameObject.activeSelf = False\nJobs.JobsGenerator.curJob = null\n", o);
+        Assert.DoesNotContain("exception", o);
+    }
 }
