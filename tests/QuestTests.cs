@@ -42,4 +42,16 @@ public class QuestTests
         Assert.EndsWith("HUD/Rating.Text.text = -2\nHUD/Job.GameObject.activeSelf = False\nJobs.JobsGenerator.curJob = null\n", o);
         Assert.DoesNotContain("exception", o);
     }
+
+    [Fact]
+    public void RaceStartsOnlyForTheStoppedPlayerCarAndTheTimerOrTheFinishEndsIt()
+    {
+        string o = HostRun.RunFile("c6-race.txt");
+        Assert.Contains("Race(Clone)/Timer.Text.text = 00:15", o);
+        Assert.Contains("HUD/RaceCount.Text.text = 4\nCar.Rigidbody.isKinematic = True", o);
+        Assert.Contains("Race(Clone)/_positionText.Text.text = 2/2\nRace(Clone)/Timer.Text.text = 00:12", o);
+        Assert.Contains("analytics: quest_failed {quest: quest_1_none}", o);
+        Assert.Contains("prefs: CurQuest = 1\nprefs: PlayerGold = 100", o);
+        Assert.DoesNotContain("exception", o);
+    }
 }

@@ -38,7 +38,7 @@ namespace Quest.Racing {
 			int minutes = (int) (timeInSeconds / 60);
 			// For example 100 seconds shows as 1:40.
 			float seconds = timeInSeconds - minutes * 60;
-			text.text = string.Format ("{0}:{1}", minutes, seconds);
+			text.text = string.Format ("{0:00}:{1:00}", minutes, seconds);
 		}
 
 		void Update ()

@@ -110,10 +110,8 @@ namespace Quest.Racing {
 			var velocityOfCar = other.GetComponentInParent<Rigidbody> ().velocity;
 
 			// The start begins only when the car is close to stopped on every axis.
-			if (velocityOfCar.x > 0.05f || velocityOfCar.y > 0.05f || velocityOfCar.z > 0.05f)
+			if (Mathf.Abs (velocityOfCar.x) > 0.05f || Mathf.Abs (velocityOfCar.y) > 0.05f || Mathf.Abs (velocityOfCar.z) > 0.05f)
 				return;
-
-			_isStarting = true;
 
 			FindPlayerCar ();
 
@@ -128,6 +126,7 @@ namespace Quest.Racing {
 			// car.
 			if (other.transform.root == _targetCar) {
 				if (exactCar == null) {
+					_isStarting = true;
 					GetComponent <IndicateObjOnMap>().enabled = false;
 					enabled = true;
 
@@ -137,6 +136,7 @@ namespace Quest.Racing {
 					textTime.text = timeToStart.ToString ();
 					textTime.enabled = true;
 				} else if (_targetCar == exactCar) {
+					_isStarting = true;
 					GetComponent <IndicateObjOnMap>().enabled = false;
 					enabled = true;
 
