@@ -13,9 +13,6 @@ public class ButtonSender : MonoBehaviour
     public EventSender onCLick = new EventSender();
 
     void Start() => GetComponent<Button>().onClick.AddListener(SenderAction);
-    /// <summary>
-    /// Named Destroy rather than OnDestroy, so Unity does not call it by itself.
-    /// </summary>
-    void Destroy() => GetComponent<Button>().onClick.RemoveAllListeners();
+    void OnDestroy() => GetComponent<Button>().onClick.RemoveAllListeners();
     void SenderAction() => onCLick.Invoke(this.transform);
 }

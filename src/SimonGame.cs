@@ -217,11 +217,8 @@ public class SimonGame : MonoBehaviour
             yield return new WaitForEndOfFrame();
         }
 
-        // The same forfeit is taken from the timer and reported to the quest.
+        // The timer takes the forfeit from the quest's time.
         yield return _timerBomb.DecreaseTime(_timeForfeit);
-
-        var charEvent = FindObjectOfType<BaseQuest>();
-        charEvent.DecreasedTime(_timeForfeit);
 
         Destroy(_game);
 
@@ -261,13 +258,12 @@ public class SimonGame : MonoBehaviour
 
         public void StartGame(Transform panelButtons)
         {
-            // Indices start at 1, so child 0 is never picked. This needs at least 3 children for
-            // the do-while loops to end.
-            int indexA = Random.Range(1, panelButtons.childCount);
+            // This needs at least 2 children for the do-while loops to end.
+            int indexA = Random.Range(0, panelButtons.childCount);
             int indexB = 0;
             do
             {
-                indexB = Random.Range(1, panelButtons.childCount);
+                indexB = Random.Range(0, panelButtons.childCount);
             }
             while (indexA == indexB);
 
@@ -276,7 +272,7 @@ public class SimonGame : MonoBehaviour
             int indexC = 0;
             do
             {
-                indexC = Random.Range(1, panelButtons.childCount);
+                indexC = Random.Range(0, panelButtons.childCount);
             }
             while (indexC == indexB);
 

@@ -54,4 +54,18 @@ public class QuestTests
         Assert.Contains("prefs: CurQuest = 1\nprefs: PlayerGold = 100", o);
         Assert.DoesNotContain("exception", o);
     }
+
+    [Fact]
+    public void BombExplodesOnTimeOutAndThreeSimonStagesDefuseIt()
+    {
+        string o = HostRun.RunFile("c7-bomb.txt");
+        Assert.Contains("analytics: quest_failed {quest: quest_1_none}\n_prefabBigExplosion(Clone) [active]", o);
+        Assert.Contains("Red.SelectImage.enabled = True\nCanvasSimonGame(Clone)/Buttons/Green.SelectImage.enabled = False\n"
+            + "CanvasSimonGame(Clone).SimonGame._lastButtons = [Red]", o);
+        Assert.Contains("Bomb(Clone).BaseQuest.time = 134.43\nCanvasSimonGame(Clone)/Timer.Text.text = 01:52", o);
+        Assert.Contains("_lastButtons = [Yellow, Red, Blue]", o);
+        Assert.Contains("prefs: CurQuest = 1", o);
+        Assert.EndsWith("Player.Rigidbody.isKinematic = False\nPlayer.GTAThirdPersonUserControl.enabled = True\n", o);
+        Assert.DoesNotContain("exception", o);
+    }
 }
