@@ -52,6 +52,9 @@ public class QuestTests
         Assert.Contains("Race(Clone)/_positionText.Text.text = 2/2\nRace(Clone)/Timer.Text.text = 00:12", o);
         Assert.Contains("analytics: quest_failed {quest: quest_1_none}", o);
         Assert.Contains("prefs: CurQuest = 1\nprefs: PlayerGold = 100", o);
+        Assert.Contains("RivalCar(Clone).Transform.position = (-0, 0, -601.857)", o);
+        Assert.Contains("analytics: quest_complete {quest: quest_2_none}", o);
+        Assert.Contains("prefs: CurQuest = 2\nprefs: PlayerGold = 200", o);
         Assert.DoesNotContain("exception", o);
     }
 
