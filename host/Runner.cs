@@ -372,6 +372,19 @@ namespace Host
                 if (t == typeof(Rect)) return new Rect(n[0], n[1], n[2], n[3]);
                 throw new HostError("cannot make a " + t.Name + " of " + s);
             }
+            if (typeof(UnityEngine.Events.UnityEventBase).IsAssignableFrom(t))
+            {
+                // A scene UnityEvent's persistent calls: [@PATH.Type.Method, @PATH.Type.Method(fixed argument), ...]
+                UnityEngine.Events.UnityEventBase ev = (UnityEngine.Events.UnityEventBase)Activator.CreateInstance(t);
+                foreach (string item in SplitList(s.Substring(1, s.Length - 2)))
+                {
+                    string[] call = item.TrimEnd(')').Split('(');
+                    int dot = call[0].LastIndexOf('.');
+                    ev.calls.Add(new UnityEngine.Events.PersistentCall { target = Reference(call[0].Substring(1, dot - 1), typeof(Object)),
+                        method = call[0].Substring(dot + 1), argument = call.Length > 1 ? call[1] : null });
+                }
+                return ev;
+            }
             if (s.StartsWith("[") && s.EndsWith("]"))
             {
                 Type elem = t.IsArray ? t.GetElementType() : t.IsGenericType ? t.GetGenericArguments()[0] : null;
