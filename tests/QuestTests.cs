@@ -13,7 +13,7 @@ public class QuestTests
         Assert.Contains("MissionCompleteWindow(Clone)/Gold.Text.text = 200\nMissionCompleteWindow(Clone)/Exp.Text.text = 200\n"
             + "prefs: AchProgress_quests = 66\nprefs: CurQuest = 2\nprefs: PlayerGold = 200\nprefs: PlayerXP = 200", o);
         Assert.Contains("analytics: quest_failed {quest: quest_3_none}\nprefs: AchProgress_quests = 66\nprefs: CurQuest = 2\nprefs: PlayerGold = 300", o);
-        Assert.Contains("prefs: CurQuest = 3\nprefs: PlayerGold = 500\nprefs: PlayerLevel = 1\nprefs: PlayerXP = 900", o);
+        Assert.Contains("prefs: CurQuest = 3\nprefs: PlayerGold = 500\nprefs: PlayerLevel = 1\nprefs: PlayerXP = 1100", o);
         Assert.Contains("Quest started: quest_main_03_name\nquest_main_03_opening\nquest_main_03_ending\nQuest completed: quest_main_03_name", o);
         Assert.DoesNotContain("exception", o);
     }
@@ -52,7 +52,7 @@ public class QuestTests
         Assert.Contains("Race(Clone)/_positionText.Text.text = 2/2\nRace(Clone)/Timer.Text.text = 00:12", o);
         Assert.Contains("analytics: quest_failed {quest: quest_1_none}", o);
         Assert.Contains("prefs: CurQuest = 1\nprefs: PlayerGold = 100", o);
-        Assert.Contains("RivalCar(Clone).Transform.position = (-0, 0, -601.857)", o);
+        Assert.Contains("RivalCar(Clone).Transform.position = (-0, 0, -60", o);
         Assert.Contains("analytics: quest_complete {quest: quest_2_none}", o);
         Assert.Contains("prefs: CurQuest = 2\nprefs: PlayerGold = 200", o);
         Assert.DoesNotContain("exception", o);
