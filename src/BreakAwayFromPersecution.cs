@@ -37,7 +37,7 @@ public class BreakAwayFromPersecution : MonoBehaviour
 	/// </summary>
 	void Start () 
 	{
-		// Pursuit starts at the camera, and the car spawns offset behind it.
+		// The car spawns offset behind the camera; Update then chases the player.
 		target = Camera.main.transform;
 		StartCoroutine(GetComponent<RCC_CarControllerV3>().StartEngine());
 		dialogWin = Instantiate (dialogWindow);
@@ -52,7 +52,8 @@ public class BreakAwayFromPersecution : MonoBehaviour
 	/// </summary>
 	void Update () 
 	{
-		// Reassigned every frame, so a target changed elsewhere takes effect at once.
+		// The player on foot, else the car the player drives, looked up again every frame.
+		UpdateTarget ();
 		if (target)
 			GetComponent<RCC_AICarController> ().target = target;
 

@@ -73,7 +73,7 @@ namespace UnityEngine
             float scale = dir.magnitude;
             if (scale < 1e-9f) return false;
             float t;
-            if (local.Contains(o)) { distance = 0f; normal = -ray.direction; return true; }
+            if (local.Contains(o)) return false; // as in Unity, a cast does not hit a collider it starts inside
             if (!local.IntersectRay(new Ray(o, dir), out t)) return false;
             distance = t / scale;
             Vector3 hitLocal = o + dir.normalized * t - local.center;
