@@ -104,8 +104,6 @@ public class RunningToPath : MonoBehaviour
 		}
 
         _aiCharacter.FollowPoint = _pointsEscape [_index].position;
-		// The speed set from the inspector is replaced by run speed every frame.
-		_aiCharacter.CurrentSpeed = _aiCharacter.runSpeed;
 	}
 
 	private TypeWayPoint GetTypePoint (int indexPoint)

@@ -1,0 +1,78 @@
+using Xunit;
+
+public class MissionTests
+{
+    /// <summary>Runs an example through an include, so the files it includes are found beside it.</summary>
+    static string Walk(string example, params string[] more)
+    {
+        string[] lines = new string[more.Length + 1];
+        lines[0] = "include examples/" + example;
+        more.CopyTo(lines, 1);
+        return HostRun.Run(lines);
+    }
+
+    [Fact]
+    public void FindItemChainGivesMolotovsThenCompletes()
+    {
+        string o = Walk("c9-find-item.txt");
+        Assert.Contains("children: Box1, Box2 (inactive)\n", o);
+        Assert.Contains("children: Box1 (inactive), Box2\n", o);
+        Assert.Contains("prefs: CharInventoryBullets = {\"0\":0,\"6\":15}", o);
+        Assert.Contains("Quest completed: Find the molotovs", o);
+    }
+
+    [Fact]
+    public void BreakAwayChasesThePlayerThenItsCar()
+    {
+        string o = Walk("c9-break-away.txt");
+        Assert.Contains("PoliceCar.RCC_AICarController.target = Player\n", o);
+        Assert.Contains("PoliceCar.RCC_AICarController.target = PlayerCar\n", o);
+        Assert.Contains("Slider.Slider.value = 50.002\nQuests.GTAQuestSystem.CurrentQuest = Quest(Clone)\nanalytics: quest_complete", o);
+    }
+
+    [Fact]
+    public void FlyByWaypointsInOrderKeepsStamina()
+    {
+        string o = Walk("c9-fly-waypoints.txt");
+        Assert.Contains("staminaParam = 0.2", o);
+        Assert.Contains("children: P0 (inactive), P1, P2, P3, P4 (inactive)\nQuest(Clone)/Waypoints", o);
+        Assert.Contains("quest_complete {quest: quest_1_goto_point}", o);
+    }
+
+    [Fact]
+    public void SpyKeepsInspectorSpeedWarnsAndWinsAtPathEnd()
+    {
+        string o = Walk("c9-spy.txt");
+        Assert.Contains("Spy.AICharacter.CurrentSpeed = 0.5", o);
+        Assert.Contains("Spy_BottomMessage.Text.text = You are too close", o);
+        Assert.Contains("Timer.Text.text = 00:08", o);
+        Assert.Contains("quest_complete", o);
+    }
+
+    [Fact]
+    public void SpyNoticedAttacksAndFailsThreeSecondsLater()
+    {
+        string o = Walk("c9-spy-scene.txt", "set Player.Transform.position (0,0,19)", "frames 1",
+            "print CanvasTextMessage(Clone)/Spy_BottomMessage.Text.text", "print CanvasTextMessage(Clone)/Timer.GameObject.activeSelf",
+            "print Spy.AICharacter.AttackTarget", "wait 2.9", "print Quests.GTAQuestSystem.CurrentQuest", "wait 0.2", "print Spy");
+        Assert.Contains("text = You were seen\nCanvasTextMessage(Clone)/Timer.GameObject.activeSelf = False\nSpy.AICharacter.AttackTarget = Player\n"
+            + "Quests.GTAQuestSystem.CurrentQuest = Quest(Clone)\nanalytics: quest_failed {quest: quest_1_none}\nhost error (line 10)", o);
+    }
+
+    [Fact]
+    public void TrackDownShowsTrailFromStartMarkAndCompletesAtItsEnd()
+    {
+        string o = Walk("c9-track-down.txt");
+        Assert.Contains("T0.GameObject.activeSelf = False", o);
+        Assert.Contains("children: T0, T0(Clone), T0(Clone), T0(Clone), T1, T0(Clone)", o);
+        Assert.Contains("quest_complete", o);
+    }
+
+    [Fact]
+    public void SitInCarMarksTheCarThenTheGarage()
+    {
+        string o = Walk("c9-sit-in-car.txt");
+        Assert.Contains("externalTarget = Car\nCar.IndicateObjOnMap.externalTarget = Car\nCar.IndicateObjOnMap.externalTarget = Garage", o);
+        Assert.Contains("CurrentQuest = Quest(Clone)\nanalytics: quest_complete", o);
+    }
+}
