@@ -75,4 +75,15 @@ public class MissionTests
         Assert.Contains("externalTarget = Car\nCar.IndicateObjOnMap.externalTarget = Car\nCar.IndicateObjOnMap.externalTarget = Garage", o);
         Assert.Contains("CurrentQuest = Quest(Clone)\nanalytics: quest_complete", o);
     }
+
+    [Fact]
+    public void TalkTypesStepsLogsSpeakersAndRestoresThePlayer()
+    {
+        string o = Walk("c10-talk.txt");
+        Assert.Contains("TalkingUI._instance = null\nHUD.Canvas.enabled = False\nPlayer.Rigidbody.isKinematic = True\nPlayer.CharInventory.enabled = False", o);
+        Assert.Contains("Text.Text.text = H\nTalkingUI(Clone)/Text.Text.text = Hey! Got a minute?\nTalkingUI(Clone)/Text.Text.text = Sure\n", o);
+        Assert.Contains("HUD.Canvas.enabled = True\nPlayer.Rigidbody.isKinematic = False\nPlayer.CharInventory.enabled = True\nCameraRig/Main Camera.Transform.parent = CameraRig", o);
+        Assert.Contains("<color=#FFFFFF>Player:</color> <color=#FFFFFF>Sure. What is up?</color>\n<color=#FFFFFF>Ann:</color>", o);
+        Assert.Contains("Quest completed: Talk to Bob", o);
+    }
 }
