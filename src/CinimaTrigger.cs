@@ -40,6 +40,14 @@ public class CinimaTrigger : MonoBehaviour
         listCinimas.Remove(this);
     }
 
+    private void OnTriggerEnter(Collider c)
+    {
+        if (!c.CompareTag("Player") || (lastTime > 0 && Time.time - lastTime < limitTime))
+            return;
+        lastTime = Time.time;
+        DialogWindow.Show(XLocalization.Get(_messageWithAds), OnAccept, OnDiscard);
+    }
+
     private void OnAccept()
     {
         MediatorUnityAnalytics.ClickButton("RV_offer_Cinima");

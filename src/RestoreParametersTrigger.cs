@@ -12,6 +12,14 @@ public class RestoreParametersTrigger : MonoBehaviour
     [SerializeField] private string _messageWithAds;
     [SerializeField] private float _limitTime = 30;
 
+    private void OnTriggerEnter(Collider c)
+    {
+        if (!c.CompareTag("Player") || (_lastTime > 0 && Time.time - _lastTime < _limitTime))
+            return;
+        _lastTime = Time.time;
+        DialogWindow.Show(XLocalization.Get(_messageWithAds), OnAccept, OnDiscard);
+    }
+
     private void OnAccept()
     {
         MediatorUnityAnalytics.ClickButton("RV_offer_restore_trigger");

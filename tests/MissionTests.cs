@@ -86,4 +86,25 @@ public class MissionTests
         Assert.Contains("<color=#FFFFFF>Player:</color> <color=#FFFFFF>Sure. What is up?</color>\n<color=#FFFFFF>Ann:</color>", o);
         Assert.Contains("Quest completed: Talk to Bob", o);
     }
+
+    [Fact]
+    public void CinemaOfferRestoresCompletesAndWaitsLimitTime()
+    {
+        string o = Walk("c11-cinema.txt");
+        Assert.Contains("questionText.Text.text = Catch a movie?", o);
+        Assert.Contains("Time.timeScale = 0\nanalytics: click_button {button: RV_offer_Cinima}", o);
+        Assert.Contains("staminaParam = 1\nPlayer.CharLife.currentHealth = 100\nTime.timeScale = 1\nQuests.GTAQuestSystem.CurrentQuest = null\nTime.timeScale = 1\n", o);
+        Assert.Contains("quest_complete {quest: quest_1_goto_cinema}", o);
+        Assert.EndsWith("Player.GTAThirdPersonCharacter.staminaParam = 1\nTime.timeScale = 1\n", o);
+    }
+
+    [Fact]
+    public void EateryDeclinedRestoresNothingThenAcceptedAfterLimitTime()
+    {
+        string o = Walk("c11-eatery.txt");
+        Assert.Contains("Hungry? Watch a short video", o);
+        Assert.Contains("Player.CharLife.currentHealth = 30\nTime.timeScale = 1\n", o);
+        Assert.Contains("open_hotdog {health: 30, stamina: 1}", o);
+        Assert.Contains("Player.CharLife.currentHealth = 100\nQuests.GTAQuestSystem.CurrentQuest = null", o);
+    }
 }
