@@ -107,4 +107,17 @@ public class MissionTests
         Assert.Contains("open_hotdog {health: 30, stamina: 1}", o);
         Assert.Contains("Player.CharLife.currentHealth = 100\nQuests.GTAQuestSystem.CurrentQuest = null", o);
     }
+
+    [Fact]
+    public void TutorialRunsListedPointsInOrderThenCompletes()
+    {
+        string o = Walk("c13-tutorial.txt");
+        Assert.Contains("children: Look, Gun (inactive), Run (inactive)\nPedestrians.FootPassangersGenerator.limit = -10\n", o);
+        Assert.Contains("text = Swipe the screen to look around\nTutorialUI(Clone)/_progressImage.Image.fillAmount = 0\n", o);
+        Assert.Contains("sprite = _doneSprite\nTutorialUI(Clone)/_tutorialMessage.Text.text = Tap the weapon button to take a gun\nPlayer.GTAThirdPersonCharacter.canClimbing = True", o);
+        Assert.Contains("fillAmount = 0.68\nPlayer.CharInventory.availableWeapons = [noWeapon, pistol]\nTutorialUI(Clone)/_tutorialMessage.Text.text = Run to the marked spot\n"
+            + "Player.GTAThirdPersonCharacter.canClimbing = False\nPlayer.CharInventory.availableWeapons = [noWeapon]", o);
+        Assert.EndsWith("text = Well done! The city is yours\nanalytics: quest_complete {quest: quest_1_tutroial}\n"
+            + "Pedestrians.FootPassangersGenerator.limit = 6\n", o);
+    }
 }

@@ -74,6 +74,9 @@ namespace UnityEngine
                 dst.components.Add(copy);
                 map[c] = copy;
             }
+            // registered before the children, so a copy wakes parent first, as Unity's activation does
+            foreach (Component c in dst.components.ToArray())
+                if (!(c is Transform)) EngineLoop.ComponentAdded(c);
             foreach (Transform child in st.children.ToArray())
             {
                 GameObject cc = CloneTree(child.gameObject, map);
@@ -81,8 +84,6 @@ namespace UnityEngine
             }
             // Transform state (RectTransform's too) copied after the hierarchy exists
             Serializer.CopyFields(st, dt, map, 0);
-            foreach (Component c in dst.components.ToArray())
-                if (!(c is Transform)) EngineLoop.ComponentAdded(c);
             return dst;
         }
 
