@@ -108,8 +108,7 @@ public class CameraFollowChar: MonoBehaviour
             else
                 _distance += (_maxDistance - _distance) * Time.fixedDeltaTime;
 			
-            // This second easing runs after the mode easing in the same step, so outside a pickup
-            // the distance is also pulled toward _maxDistance on every tick.
+            // While an object is carried, the distance also eases toward a goal set by its mass.
             var pickingUpObjectController = target.transform.root.GetComponent<UnityStandardAssets.Characters.ThirdPerson.GTAThirdPersonCharacter>().PickUpObjectController;
             if (pickingUpObjectController != null && pickingUpObjectController.PickedObject != null)
             {
@@ -118,8 +117,6 @@ public class CameraFollowChar: MonoBehaviour
                 var newDis = pickingUpObjectController.PickedObject.GetComponent<Rigidbody>().mass * 2 / 1650 + 3 - 1;
                 _distance += (newDis - _distance) * Time.fixedDeltaTime;
             }
-            else
-                _distance += (_maxDistance - _distance) * Time.fixedDeltaTime;
             
             Quaternion rotation = Quaternion.identity;
             Vector3 position = Vector3.zero;

@@ -1,5 +1,6 @@
 // Stand-in for Unity's animation classes (Unity engine): no clips play. Animator parameters are stored and
-// read back; the state asked for by Play/CrossFade is the current state; GetBoneTransform gives a child named
+// read back; the state asked for by Play/CrossFade is the current state; each frame the scripts get
+// OnAnimatorMove (root motion zero) and OnAnimatorIK; GetBoneTransform gives a child named
 // after the bone (made blank on first use). Animation events are called by the host.
 using System;
 using System.Collections.Generic;
@@ -205,6 +206,14 @@ namespace UnityEngine
             GameObject go = new GameObject(bone);
             go.transform.SetParent(transform, false);
             return go.transform;
+        }
+
+        /// <summary>The animator's update: OnAnimatorMove, then OnAnimatorIK(0), on the enabled scripts of its object.</summary>
+        internal override bool WantsEngineUpdate { get { return true; } }
+        internal override void EngineUpdate()
+        {
+            foreach (MonoBehaviour mb in GetComponents<MonoBehaviour>())
+                if (mb.isActiveAndEnabled) { EngineLoop.Message(mb, "OnAnimatorMove"); EngineLoop.Message(mb, "OnAnimatorIK", 0); }
         }
 
         public void SetIKPosition(AvatarIKGoal goal, Vector3 goalPosition) { ikPos[goal] = goalPosition; }

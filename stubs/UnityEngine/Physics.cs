@@ -73,7 +73,8 @@ namespace UnityEngine
             float scale = dir.magnitude;
             if (scale < 1e-9f) return false;
             float t;
-            if (local.Contains(o)) { distance = 0f; normal = -ray.direction; return true; }
+            // Unity: a ray does not hit a collider it starts inside; a sphere sweep reports it at distance 0
+            if (local.Contains(o)) { distance = 0f; normal = -ray.direction; return radius > 0f; }
             if (!local.IntersectRay(new Ray(o, dir), out t)) return false;
             distance = t / scale;
             Vector3 hitLocal = o + dir.normalized * t - local.center;

@@ -1330,7 +1330,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 
             if (jump && moveVelocity.y < 0)
             {
-                _myTransform.LookAt(Vector3.Reflect(_myTransform.forward, _myTransform.position));
+                _myTransform.LookAt(_myTransform.position + Vector3.Reflect(_myTransform.forward, climbingHit.normal));
                 m_Rigidbody.AddForce((transform.up + transform.forward) * 200f, ForceMode.Impulse);
 
                 mClimbing = false;
@@ -1652,7 +1652,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
             }
 
             //Если персонаж лежит, то не толкаем
-            if (!GetComponent<RagdollHelper>() || GetComponent<RagdollHelper>().ragdolled || GetComponent<RagdollHelper>().AccessPushNPC())
+            if (!GetComponent<RagdollHelper>() || GetComponent<RagdollHelper>().ragdolled || !GetComponent<RagdollHelper>().AccessPushNPC())
             {
                 return;
             }            

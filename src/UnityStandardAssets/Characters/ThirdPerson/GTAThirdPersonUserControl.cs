@@ -355,7 +355,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
                 {
                     // The ray starts 2 units out and ends 1 unit short of the target, so only
                     // obstacles in between count.
-                    if (Physics.Raycast(transform.position + dir.normalized * 2, dir.normalized, dir.magnitude - 3))
+                    if (Physics.Raycast(transform.position + transform.TransformDirection(dir.normalized) * 2, transform.TransformDirection(dir.normalized), dir.magnitude - 3))
                         return true;
                     else
                         return false;
@@ -424,9 +424,8 @@ namespace UnityStandardAssets.Characters.ThirdPerson
             if (!_fightingMode || _targetFightingMode == null)
                 return 0f;
 
-            // The target is kept only within 2 units, tighter than the 4-unit search, or until its
-            // character component is gone.
-            if (Vector3.Distance(transform.position, _targetFightingMode.position) > 2f || _targetFightingModeTPC == null)
+            // The target is kept within the 4-unit search distance, until its character component is gone.
+            if (Vector3.Distance(transform.position, _targetFightingMode.position) > 4f || _targetFightingModeTPC == null)
             {
                 _fightingMode = false;
                 _targetFightingMode = null;
