@@ -164,7 +164,7 @@ public class CharLife : DestroyableObject, IFire {
             GetComponent <GTAThirdPersonCharacter> ().SetIsStandable (false);
         }
 
-        if (!isPlayer)
+        if (isPlayer)
             _difficultyParam = Mathf.Clamp(_difficultyParam * 0.8f, 0.3f, 2);
         else
         {

@@ -893,7 +893,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
                         if (hit.transform.root.GetComponent<CharLife>())
                         {
                             float koef = 1;
-                            if (knife != null && knife.activeSelf)
+                            if (currentWeapon && currentWeapon.weaponID == Weapon.WeaponID.knife)
                                 koef *= 3;
                             float punshType = 0.2f;
                             // A hit on the player passes 0 as the punch type instead of 0.2.
