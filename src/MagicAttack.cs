@@ -107,9 +107,7 @@ public class MagicAttack : RangedWeapon
         {
             var rightHandPosition = _animator.GetBoneTransform(rightHand).position;
             var leftHandPosition = _animator.GetBoneTransform(leftHand).position;
-            // This ray points away from the left hand, so the half-distance point lands on the far
-            // side of the right hand, not between the hands.
-            var ray = new Ray(rightHandPosition, rightHandPosition - leftHandPosition);
+            var ray = new Ray(rightHandPosition, leftHandPosition - rightHandPosition);
             var centerPoint = ray.GetPoint(Vector3.Distance(rightHandPosition, leftHandPosition) / 2);
             magicBall = CreateMagicBall(centerPoint);
         }

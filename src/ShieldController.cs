@@ -210,6 +210,7 @@ public class ShieldController : MonoBehaviour
         // flyingToTarget.
         if (_currentHitAmount >= _maxHitAmount)
         {
+            _shieldFlyingStage = ShieldFlyingStage.flyingToTarget;
             return _owner;
         }
         // Layer mask 16 selects only layer 4.

@@ -52,9 +52,9 @@ public class ThrowingWeapon : Weapon
         Vector3 missileStartPos = transform.position;
 
         var missile = Instantiate(itemPrefab, missileStartPos + transform.root.forward * 0.3f, Quaternion.identity) as GameObject;
-        // missileDirection is in the holder's local axes: x forward, y up, z right, scaled by
+        // missileDirection is in the holder's local axes: x right, y up, z forward, scaled by
         // missileVelocityMagnitude.
-        missile.GetComponent<Rigidbody>().velocity = (missileDirection.x * transform.root.forward + missileDirection.y * transform.root.up + missileDirection.z * transform.root.right) * missileVelocityMagnitude;
+        missile.GetComponent<Rigidbody>().velocity = (missileDirection.x * transform.root.right + missileDirection.y * transform.root.up + missileDirection.z * transform.root.forward) * missileVelocityMagnitude;
     }
 
 
