@@ -26,9 +26,9 @@ public class HintWeapons : Hint
         FindObjectOfType<StaminaIndicator>().gameObject.AddComponent<BarBlinking>();
         NPCEventMaster.Instance.OnNPCDied += OnNPCDied;
         GTAQuestSystem.OnQuestStarted += OnQuestStarted;
-        // Start does not call base.Start, so the inherited setup of text panel and blinking
-        // listener does not run here.
         GTAQuestSystem.OnQuestCompleted += OnQuestCompleted;
+
+        base.Start();
     }
 
     private void OnQuestStarted()
@@ -52,12 +52,13 @@ public class HintWeapons : Hint
         }
     }
 
-    private void Destroy()
+    void OnDestroy()
     {
         OnShow.RemoveListener(OnHintStartShow);
         OnHide.RemoveListener(OnHintHide);
 
         NPCEventMaster.Instance.OnNPCDied -= OnNPCDied;
+        base.OnDestroy();
     }
 
     void Update()

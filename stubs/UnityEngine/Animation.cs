@@ -208,9 +208,12 @@ namespace UnityEngine
             return go.transform;
         }
 
-        /// <summary>The animator's update: OnAnimatorMove, then OnAnimatorIK(0), on the enabled scripts of its object.</summary>
+        /// <summary>The animator's update (each frame, or each fixed step before the physics in AnimatePhysics mode):
+        /// OnAnimatorMove, then OnAnimatorIK(0), on the enabled scripts of its object.</summary>
         internal override bool WantsEngineUpdate { get { return true; } }
-        internal override void EngineUpdate()
+        internal override void EngineUpdate() { if (updateMode != AnimatorUpdateMode.AnimatePhysics) AnimatorUpdate(); }
+        internal override void EngineFixedUpdate() { if (updateMode == AnimatorUpdateMode.AnimatePhysics) AnimatorUpdate(); }
+        void AnimatorUpdate()
         {
             foreach (MonoBehaviour mb in GetComponents<MonoBehaviour>())
                 if (mb.isActiveAndEnabled) { EngineLoop.Message(mb, "OnAnimatorMove"); EngineLoop.Message(mb, "OnAnimatorIK", 0); }

@@ -23,6 +23,7 @@ namespace UnityEngine
         internal virtual void EngineEnable() { }
         internal virtual void EngineDisable() { }
         internal virtual void EngineUpdate() { }
+        internal virtual void EngineFixedUpdate() { }
         internal virtual bool WantsEngineUpdate { get { return false; } }
 
         /// <summary>Whether the component counts as enabled (always true where there is no enabled switch).</summary>

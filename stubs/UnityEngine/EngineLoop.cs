@@ -288,6 +288,8 @@ namespace UnityEngine
             {
                 inFixedStep = true;
                 foreach (MonoBehaviour mb in Running()) Message(mb, "FixedUpdate");
+                foreach (Component c in engineUpdaters.ToArray())
+                    if (!c.isDestroyed && c.IsEnabled && c.m_GameObject.activeInHierarchy) c.EngineFixedUpdate();
                 Physics.Step();
                 inFixedStep = false;
                 ResumeCoroutines(c => c.wait is WaitForFixedUpdate);
