@@ -283,7 +283,7 @@ public class CharPickingUpObject : MonoBehaviour
                 CurrentObject.transform.position = _parent.transform.position + _initialOffset * lerp + CurrentObject.Offset * (1 - lerp);
             else
                 CurrentObject.transform.position = _parent.transform.position + _initialOffset * lerp + CurrentObject.Offset * (1 - lerp)
-                    + (transform.position - CurrentObject.MainCollider.bounds.center);
+                    + (CurrentObject.transform.position - CurrentObject.MainCollider.bounds.center);
 
             Vector3 vec = new Vector3(0, _initialRotation.y + _parent.root.eulerAngles.y, 0);
             CurrentObject.transform.rotation = Quaternion.Euler(vec);
