@@ -1,0 +1,102 @@
+using Xunit;
+
+public class HeroTests
+{
+    static string Run(string example, params string[] more)
+    {
+        string[] lines = new string[more.Length + 1];
+        lines[0] = "include examples/" + example;
+        more.CopyTo(lines, 1);
+        return HostRun.Run(lines);
+    }
+
+    [Fact]
+    public void MoveJumpsClimbsKicksOffTheWallAndFlies()
+    {
+        string o = Run("d1-move.txt");
+        Assert.Contains("m_IsGrounded = True\nHero.GTAThirdPersonCharacter.m_IsGrounded = False\nresult: True", o);
+        Assert.Contains("Hero.Transform.rotation = (-0, 180, 0)\nHero.Rigidbody.velocity = (0, -0.502, -2.5)", o);
+        Assert.Contains("result: True\nHero.Rigidbody.velocity", o);
+        Assert.DoesNotContain("exception", o);
+    }
+
+    [Fact]
+    public void MeleeLocksOnPunchesCountsComboAndPaysForTheKill()
+    {
+        string o = Run("d2-melee.txt");
+        Assert.StartsWith("result: False\nresult: True\nHero.GTAThirdPersonUserControl.TargetFightingMode = Thug", o);
+        Assert.Contains("Thug.CharLife.CurrentHealth = 60\nHUD/Combo/Label.Text.text = Combo X 2", o);
+        Assert.Contains("Knife(Clone)\nThug.CharLife.CurrentHealth = 0", o);
+        Assert.Contains("prefs: PlayerGold = 100", o);
+    }
+
+    [Fact]
+    public void MeleeTargetIsKeptAsFarAsTheSearchReaches()
+    {
+        string o = Run("hero.txt", "include examples/target.txt", "set Thug.Transform.position (2,0,2)", "frames 1",
+            "input Fire1 down", "frames 1", "input Fire1 up", "wait 0.5", "print Hero.Transform.rotation");
+        Assert.Contains("Hero.Transform.rotation = (-0, 45", o);
+    }
+
+    [Fact]
+    public void ShootReloadsFromStockAimsAndFiresShotgunAndRocket()
+    {
+        string o = Run("d3-shoot.txt");
+        Assert.StartsWith("Hero/RightHand/Pistol(Clone).Pistol.WeaponAmmo = 0\nDummy.CharLife.CurrentHealth = 600\n"
+            + "Hero/RightHand/Pistol(Clone).Pistol.WeaponAmmo = 6\nDummy.CharLife.CurrentHealth = 450\nTargetImage.IsAimModeOn = True", o);
+        Assert.Contains("BattleTarget = Spine\nCameraRig.CameraFollowChar._distance = 0.6", o);
+        Assert.Contains("Dummy.CharLife.CurrentHealth = 390", o);
+        Assert.EndsWith("Dummy.CharLife.CurrentHealth = 324.062\n", o);
+    }
+
+    [Fact]
+    public void AutoAimSkipsTargetsBehindWalls()
+    {
+        string o = Run("hero.txt", "set Hero.Transform.rotation (0,90,0)", "new Dummy CharLife Animator CapsuleCollider",
+            "set Dummy.Transform.position (8,0,0)", "new Wall BoxCollider", "set Wall.Transform.position (4,1,0)", "set Wall.BoxCollider.size (0.5,3,3)",
+            "frames 1", "call Hero.CharInventory.AddWeapon pistol", "call Hero.GTAThirdPersonCharacter.TakeWeapon pistol", "wait 1.2",
+            "print Hero.GTAThirdPersonUserControl.BattleTarget", "active Wall false", "wait 1.2", "print Hero.GTAThirdPersonUserControl.BattleTarget");
+        Assert.Contains("BattleTarget = null\nHero.GTAThirdPersonUserControl.BattleTarget = Spine", o);
+    }
+
+    [Fact]
+    public void ThrowMolotovShieldAndMagicBall()
+    {
+        string o = Run("d4-throw.txt");
+        Assert.StartsWith("Thug.CharLife.CurrentHealth = 228", o);
+        Assert.Contains("Thrown = True\nHUD/ShieldButton/Button.GameObject.activeSelf = False\nThug.CharLife.CurrentHealth = 139", o);
+        Assert.Contains("Thrown = False\nHero/LeftLowerArm/Shield.ShieldController.Thrown = False\nerror: Not finding dataAniamtion!", o);
+        Assert.EndsWith("MagicBall(Clone).Transform.position = (2.788, 1.2, 2.788)\nHero.CharLife.CurrentHealth = 70\n", o);
+    }
+
+    [Fact]
+    public void DamageBlastRagdollGettingUpAndDeath()
+    {
+        string o = Run("d5-damage.txt");
+        Assert.Contains("Thug.CharLife.CurrentHealth = 74.149\nHero.CharLife.CurrentHealth = 87.025\nThug.RagdollHelper.ragdolled = True", o);
+        Assert.Contains("ragdolled = True\nThug.RagdollHelper.ragdolled = False\nHero.RagdollHelper.ragdolled = False", o);
+        Assert.Contains("Hero.CharLife.CurrentHealth = 0\nHero.RagdollHelper.ragdolled = True", o);
+        Assert.EndsWith("prefs: GameDifficultyParam = 0.8\n", o);
+    }
+
+    [Fact]
+    public void HudPanelsBarsHintsAndPause()
+    {
+        string o = Run("d6-hud.txt");
+        Assert.StartsWith("HUD.GTAUIManager.UIType = move", o);
+        Assert.Contains("HUD.GTAUIManager.UIType = fight\nHUD/_charFightPanel.GameObject.activeSelf = True", o);
+        Assert.Contains("fillAmount = 0.2\nHUD/Life.Image.color = (1, 1, 1, 0.95)\nHUD/Hints/Health.Text.text = Low health! Use an aid kit", o);
+        Assert.Contains("HUD/Hints/Weapons.Text.text = Buy a weapon in the gun shop", o);
+        Assert.EndsWith("UIType = character\nTime.timeScale = 0\nHUD/Points.Text.color = (0, 0, 0, 0)\n", o);
+    }
+
+    [Fact]
+    public void CarryLiftsThrowsAndHoldsTheKitten()
+    {
+        string o = Run("d7-carry.txt");
+        Assert.Contains("_pickingState = holding", o);
+        Assert.Contains("Crate.Transform.position = (0.3, 0.6, -0.3)\nCrate.Rigidbody.velocity = (21, 7, -0)", o);
+        Assert.Contains("ObjectInHand = Kitten\nresult: 1\nKitten.Transform.position = (0.3, 1.2, -0.3)\nHero.GTAThirdPersonCharacter.currentWeapon = Fist(Clone)", o);
+        Assert.EndsWith("ObjectInHand = null\nresult: 0\n", o);
+    }
+}
