@@ -15,7 +15,7 @@ public class HeroTests
     {
         string o = Run("d1-move.txt");
         Assert.Contains("m_IsGrounded = True\nHero.GTAThirdPersonCharacter.m_IsGrounded = False\nresult: True", o);
-        Assert.Contains("Hero.Transform.rotation = (-0, 180, 0)\nHero.Rigidbody.velocity = (0, -0.502, -2.5)", o);
+        Assert.Contains("Hero.Transform.rotation = (-0, 180, 0)\nHero.Rigidbody.velocity = (0, -0.5, -2.5)", o);
         Assert.Contains("result: True\nHero.Rigidbody.velocity", o);
         Assert.DoesNotContain("exception", o);
     }
@@ -39,12 +39,21 @@ public class HeroTests
     }
 
     [Fact]
+    public void FallenBodyKnocksDownAHeroJumpingIntoIt()
+    {
+        string o = Run("hero.txt", "include examples/target.txt", "set Thug.Transform.position (0,0,0.2)", "new Thug/Hips",
+            "set Thug/Hips.Transform.localPosition (0,2.4,0)", "wait 2", "call Thug.GTAThirdPersonCharacter.SetIsStandable false",
+            "frames 2", "input Jump down", "frames 3", "input Jump up", "wait 0.5", "print Hero.RagdollHelper.ragdolled");
+        Assert.Contains("Hero.RagdollHelper.ragdolled = True", o);
+    }
+
+    [Fact]
     public void ShootReloadsFromStockAimsAndFiresShotgunAndRocket()
     {
         string o = Run("d3-shoot.txt");
         Assert.StartsWith("Hero/RightHand/Pistol(Clone).Pistol.WeaponAmmo = 0\nDummy.CharLife.CurrentHealth = 600\n"
             + "Hero/RightHand/Pistol(Clone).Pistol.WeaponAmmo = 6\nDummy.CharLife.CurrentHealth = 450\nTargetImage.IsAimModeOn = True", o);
-        Assert.Contains("BattleTarget = Spine\nCameraRig.CameraFollowChar._distance = 0.6", o);
+        Assert.Contains("BattleTarget = Spine\nDummy/Spine.MeshRenderer.material = baseOutlineMaterial\nCameraRig.CameraFollowChar._distance = 0.6", o);
         Assert.Contains("Dummy.CharLife.CurrentHealth = 390", o);
         Assert.EndsWith("Dummy.CharLife.CurrentHealth = 324.062\n", o);
     }
