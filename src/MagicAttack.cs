@@ -150,8 +150,8 @@ public class MagicAttack : RangedWeapon
         {
             var rightHandPosition = _animator.GetBoneTransform(rightHand).position;
             var leftHandPosition = _animator.GetBoneTransform(leftHand).position;
-            var ray = new Ray(rightHandPosition, rightHandPosition - leftHandPosition);
-            var centerPoint = ray.GetPoint(Vector3.Distance(rightHandPosition, leftHandPosition));
+            var ray = new Ray(rightHandPosition, leftHandPosition - rightHandPosition);
+            var centerPoint = ray.GetPoint(Vector3.Distance(rightHandPosition, leftHandPosition) / 2);
             var directionToTarget = (GetTargetPosition(targetCharacterCharLife.transform) - centerPoint).normalized;
             // The sideways part of the aim is removed in the caster's local space, so the ball
             // flies in the caster's forward-up plane.
