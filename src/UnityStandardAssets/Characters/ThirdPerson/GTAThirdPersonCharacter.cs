@@ -893,7 +893,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
                         if (hit.transform.root.GetComponent<CharLife>())
                         {
                             float koef = 1;
-                            if (knife != null && knife.activeSelf)
+                            if (currentWeapon && currentWeapon.weaponID == Weapon.WeaponID.knife)
                                 koef *= 3;
                             float punshType = 0.2f;
                             // A hit on the player passes 0 as the punch type instead of 0.2.
@@ -1330,7 +1330,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 
             if (jump && moveVelocity.y < 0)
             {
-                _myTransform.LookAt(Vector3.Reflect(_myTransform.forward, _myTransform.position));
+                _myTransform.LookAt(_myTransform.position + Vector3.Reflect(_myTransform.forward, climbingHit.normal));
                 m_Rigidbody.AddForce((transform.up + transform.forward) * 200f, ForceMode.Impulse);
 
                 mClimbing = false;
@@ -1652,7 +1652,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
             }
 
             //Если персонаж лежит, то не толкаем
-            if (!GetComponent<RagdollHelper>() || GetComponent<RagdollHelper>().ragdolled || GetComponent<RagdollHelper>().AccessPushNPC())
+            if (!GetComponent<RagdollHelper>() || GetComponent<RagdollHelper>().ragdolled || !GetComponent<RagdollHelper>().AccessPushNPC())
             {
                 return;
             }            
