@@ -73,8 +73,8 @@ namespace UnityEngine
             float scale = dir.magnitude;
             if (scale < 1e-9f) return false;
             float t;
-            // Unity: a ray does not hit a collider it starts inside; a sphere sweep reports it at distance 0
-            if (local.Contains(o)) { distance = 0f; normal = -ray.direction; return radius > 0f; }
+            // as in Unity, neither a ray nor a sphere sweep reports a collider it starts inside
+            if (local.Contains(o)) return false;
             if (!local.IntersectRay(new Ray(o, dir), out t)) return false;
             distance = t / scale;
             Vector3 hitLocal = o + dir.normalized * t - local.center;
