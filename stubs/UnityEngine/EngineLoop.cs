@@ -453,9 +453,17 @@ namespace UnityEngine
         {
             if (c.awoken && c.IsEnabled && c.m_GameObject.activeInHierarchy && !c.m_GameObject.isAsset) Disable(c);
             MonoBehaviour mb = c as MonoBehaviour;
+            if (mb != null && mb.awoken) Message(mb, "OnDestroy");
+            c.m_GameObject.components.Remove(c);
+            Forget(c);
+        }
+
+        /// <summary>Drops a destroyed component from the loop: its coroutines, invokes and pending Start.</summary>
+        static void Forget(Component c)
+        {
+            MonoBehaviour mb = c as MonoBehaviour;
             if (mb != null)
             {
-                if (mb.awoken) Message(mb, "OnDestroy");
                 StopCoroutines(mb, co => true);
                 invokes.RemoveAll(e => e.owner == (object)mb);
                 scripts.Remove(mb);
@@ -463,7 +471,6 @@ namespace UnityEngine
                 started.Remove(mb);
             }
             engineUpdaters.Remove(c);
-            c.m_GameObject.components.Remove(c);
             c.OnEngineDestroy();
         }
 
@@ -489,20 +496,7 @@ namespace UnityEngine
             if (parent != null) parent.children.Remove(go.transform);
             foreach (GameObject g in all)
             {
-                foreach (Component c in g.components.ToArray())
-                {
-                    MonoBehaviour mb = c as MonoBehaviour;
-                    if (mb != null)
-                    {
-                        StopCoroutines(mb, co => true);
-                        invokes.RemoveAll(e => e.owner == (object)mb);
-                        scripts.Remove(mb);
-                        pendingStart.Remove(mb);
-                        started.Remove(mb);
-                    }
-                    engineUpdaters.Remove(c);
-                    c.OnEngineDestroy();
-                }
+                foreach (Component c in g.components.ToArray()) Forget(c);
                 g.OnEngineDestroy();
                 gameObjects.Remove(g);
             }
