@@ -94,7 +94,9 @@ public class PresentationTests
         string o = HostRun.Run("include examples/f7-data.txt");
         Assert.StartsWith("result: Any car in the city can be yours\nresult: Любая машина в городе может стать твоей\nresult: no_such_key\n"
             + "result: True\nresult: False\n", o);
-        Assert.EndsWith("Strip/Town.Transform.position = (35.222, 0, 0)\nStrip/Sky.Transform.position = (35, 0, 0)\n"
+        Assert.Contains("Strip/Town.Transform.position = (35.222, 0, 0)\nStrip/Sky.Transform.position = (35, 0, 0)\n"
             + "Strip/Town.Transform.position = (17.222, 0, 0)\n", o);
+        Assert.EndsWith("item.level = 4\nitem.cols = 6\nerror: [XmlInfo] Missing asset xml/missing\nresult: 11\nresult: 165\nresult: 82.5\n"
+            + "result: 1\nresult: City hero\n", o);
     }
 }
