@@ -333,8 +333,8 @@ namespace Host
             for (int i = 0; i < inner.Length; i++)
             {
                 char c = inner[i];
-                if (c == '(' || c == '[') depth++;
-                else if (c == ')' || c == ']') depth--;
+                if (c == '(' || c == '[' || c == '{') depth++;
+                else if (c == ')' || c == ']' || c == '}') depth--;
                 else if (c == ',' && depth == 0) { items.Add(inner.Substring(start, i - start).Trim()); start = i + 1; }
             }
             string last = inner.Substring(start).Trim();
@@ -384,6 +384,20 @@ namespace Host
                         method = call[0].Substring(dot + 1), argument = call.Length > 1 ? call[1] : null });
                 }
                 return ev;
+            }
+            if (s.StartsWith("{") && s.EndsWith("}"))
+            {
+                // A serializable class value: {field:VALUE,field:VALUE} (the other fields keep their defaults)
+                object o = Activator.CreateInstance(t, true);
+                Serializer.InitDefaults(o);
+                foreach (string item in SplitList(s.Substring(1, s.Length - 2)))
+                {
+                    int colon = item.IndexOf(':');
+                    FieldInfo f = colon < 0 ? null : Member.Field(t, item.Substring(0, colon).Trim());
+                    if (f == null) throw new HostError(t.Name + " has no field " + item);
+                    f.SetValue(o, Parse(item.Substring(colon + 1).Trim(), f.FieldType));
+                }
+                return o;
             }
             if (s.StartsWith("[") && s.EndsWith("]"))
             {

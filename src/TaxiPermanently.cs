@@ -108,10 +108,10 @@ public class TaxiPermanently : MonoBehaviour
             return;
         }
 
-        // A missing or dead passenger stalls the job here; no new passenger is spawned.
+        // A missing or dead passenger: the next one spawns after delayNextCar.
         if (passenger_charLige == null || passenger_charLige.CurrentHealth <= 0f)
         {
-            indexPosition = 0;
+            isWaitNextCar = true;
             return;
         }
         
