@@ -31,9 +31,8 @@ public class Fire : MonoBehaviour
         if (other.gameObject.GetComponent<IFire>() != null)
         {
             other.gameObject.GetComponent<IFire>().DealFireDamage(damage);
-            // Spreads only when resistance lands at exactly 0, and only if the target holds no
-            // Fire yet.
-            if (other.gameObject.GetComponent<IFire>().FireResistance == 0f) {
+            // Spreads once resistance is used up, and only if the target holds no Fire yet.
+            if (other.gameObject.GetComponent<IFire>().FireResistance <= 0f) {
                 if (other.transform.GetComponentsInChildren<Fire>().Length == 0) {
                     // Clones this fire object, including its elapsed lifetime.
                     var f = Instantiate(gameObject, Vector3.zero, Quaternion.identity) as GameObject;

@@ -44,7 +44,7 @@ public class FireQuestHelper : MonoBehaviour
         }
 
         // Carry mode shows the goal only while something is in the player's hand.
-        if (_characterForCarring != null)
+        if (_characterForCarring != null && _characterForCarring.Length > 0)
         {
             if (_player.ObjectInHand != null)
                 SetStateSphereEndPoint(true);
@@ -98,7 +98,7 @@ public class FireQuestHelper : MonoBehaviour
 
     void Start()
     {
-        if (_characterForCarring != null)
+        if (_characterForCarring != null && _characterForCarring.Length > 0)
         {
             foreach (var c in _characterForCarring)
             {

@@ -109,7 +109,7 @@ public class FollowToPlayerNPC : MonoBehaviour {
                     // character and raises OnTargetToMainPlayer if it has persistent listeners.
                     while (true)
                     {
-                        if((Vector3.Distance(transform.position, player.position) <= maxFollowRadius) && !tpc.enabled)
+                        if((Vector3.Distance(transform.position, player.position) <= startFollowRadius))
                         {
                             Ray r = new Ray(player.position, m_transform.position - player.position);
 
@@ -152,14 +152,14 @@ public class FollowToPlayerNPC : MonoBehaviour {
                             stageNPC = STAGE.LOST;
                         if (!player)
                             player = GameObject.FindObjectOfType<CharParameters_Kostil>().transform;
-                        if (!player && player.gameObject.activeSelf)
+                        if (!player || !player.gameObject.activeSelf)
                         {
                             yield return new WaitForSeconds(1f);
                             continue;
                         }
                         if (Vector3.Distance(transform.position, player.position) <= maxFollowRadius)
                         {
-                            if (OnTargetToMainPlayer != null && OnTargetToMainPlayer.GetPersistentEventCount() < 0)
+                            if (OnTargetToMainPlayer != null && OnTargetToMainPlayer.GetPersistentEventCount() > 0)
                                 OnTargetToMainPlayer.Invoke(gameObject);
                         }
                         else
