@@ -253,7 +253,7 @@ public class EQI_TalkWithNPC : EventQuestItem
             // An empty dialogue never starts, so the item never completes.
             if (this._steps.Count == 0) return;
             player = col.gameObject.GetComponent<Animator>();
-            TalkingUI.Show();
+            EQI_TalkingUI.Show();
             this.StartTalking();
         }
     }

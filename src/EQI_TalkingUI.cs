@@ -12,7 +12,7 @@ public class EQI_TalkingUI : MonoBehaviour
     private Text _talkingText;
     private EQI_TalkWithNPC _talkingWithNPC;
 
-    private static TalkingUI _instance;
+    private static EQI_TalkingUI _instance;
 
     [SerializeField]
     private float _talkingSpeed = 30;
@@ -66,7 +66,7 @@ public class EQI_TalkingUI : MonoBehaviour
     {
         if (_instance != null) return;
 
-        _instance = Instantiate(Resources.Load<TalkingUI>("EQI_TalkingUI"));
+        _instance = Instantiate(Resources.Load<EQI_TalkingUI>("EQI_TalkingUI"));
 
         UIManager.SetToFront(_instance.GetComponent<Canvas>());
     }

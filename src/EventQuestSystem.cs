@@ -62,8 +62,6 @@ public class EventQuestSystem : MonoBehaviour {
     /// </summary>
     private void SpawnNewEventQuest()
     {
-        _eventQuestActivated = true;
-
         List<EventQuestPoint> allVisiblePoints = new List<EventQuestPoint>();
         foreach (EventQuestPoint point in _allEventQuestPoints)
         {
@@ -71,8 +69,10 @@ public class EventQuestSystem : MonoBehaviour {
                 allVisiblePoints.Add(point);
         }
 
-        // Throws when no point is visible; the flag is already set, so the cooldown never runs
-        // again.
+        // With no point in view it tries again next frame.
+        if (allVisiblePoints.Count == 0)
+            return;
+        _eventQuestActivated = true;
         EventQuestPoint currentPoint = allVisiblePoints[UnityEngine.Random.Range(0, allVisiblePoints.Count)];
 
         var avaibleTypes = currentPoint.questType;

@@ -217,8 +217,8 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        [field: NonSerialized] public Vector3 velocity { get; set; } // physics state: a copy starts at rest
-        [field: NonSerialized] public Vector3 angularVelocity { get; set; }
+        public Vector3 velocity { get; set; }
+        public Vector3 angularVelocity { get; set; }
         public float mass { get; set; } = 1f;
         public float drag { get; set; }
         public float angularDrag { get; set; } = 0.05f;
