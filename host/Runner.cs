@@ -23,6 +23,8 @@ namespace Host
         bool layout;
         /// <summary>Components laid out since the scene began loading, with the fields set explicitly.</summary>
         readonly List<KeyValuePair<Component, HashSet<string>>> laidOut = new List<KeyValuePair<Component, HashSet<string>>>();
+        /// <summary>Results kept by "call NAME=...": plain objects the game's code makes no component of.</summary>
+        readonly Dictionary<string, object> named = new Dictionary<string, object>();
 
         public Runner(Action<string> output)
         {
@@ -255,6 +257,8 @@ namespace Host
             member = parts[parts.Length - 1];
             if (parts.Length == 2)
             {
+                object kept;
+                if (named.TryGetValue(parts[0], out kept)) { type = kept.GetType(); return kept; }
                 type = FindType(parts[0]);
                 return null;
             }
@@ -333,8 +337,8 @@ namespace Host
             for (int i = 0; i < inner.Length; i++)
             {
                 char c = inner[i];
-                if (c == '(' || c == '[') depth++;
-                else if (c == ')' || c == ']') depth--;
+                if (c == '(' || c == '[' || c == '{') depth++;
+                else if (c == ')' || c == ']' || c == '}') depth--;
                 else if (c == ',' && depth == 0) { items.Add(inner.Substring(start, i - start).Trim()); start = i + 1; }
             }
             string last = inner.Substring(start).Trim();
@@ -351,9 +355,11 @@ namespace Host
 
         static T ParseEnum<T>(string s) { return (T)Enum.Parse(typeof(T), s, true); }
 
-        static object Parse(string s, Type t)
+        object Parse(string s, Type t)
         {
             if (s == "null") return null;
+            object kept;
+            if (s.StartsWith("$") && named.TryGetValue(s.Substring(1), out kept)) return kept;
             if (t == typeof(string)) return s;
             if (t == typeof(object)) return s;
             if (t == typeof(bool)) return ParseBool(s);
@@ -384,6 +390,20 @@ namespace Host
                         method = call[0].Substring(dot + 1), argument = call.Length > 1 ? call[1] : null });
                 }
                 return ev;
+            }
+            if (s.StartsWith("{") && s.EndsWith("}"))
+            {
+                // A serializable class value: {field:VALUE,field:VALUE} (the other fields keep their defaults)
+                object o = Activator.CreateInstance(t, true);
+                Serializer.InitDefaults(o);
+                foreach (string item in SplitList(s.Substring(1, s.Length - 2)))
+                {
+                    int colon = item.IndexOf(':');
+                    FieldInfo f = colon < 0 ? null : Member.Field(t, item.Substring(0, colon).Trim());
+                    if (f == null) throw new HostError(t.Name + " has no field " + item);
+                    f.SetValue(o, Parse(item.Substring(colon + 1).Trim(), f.FieldType));
+                }
+                return o;
             }
             if (s.StartsWith("[") && s.EndsWith("]"))
             {
@@ -436,11 +456,23 @@ namespace Host
         }
 
         // ------------------------------------------------------------------ calls, clicks, input
+        /// <summary>call [NAME=]SPEC ARGS: SPEC.new makes a plain object; NAME keeps the result for later lines.</summary>
         void Call(string spec, List<string> args)
         {
+            string keep = null;
+            int eq = spec.IndexOf('=');
+            if (eq > 0) { keep = spec.Substring(0, eq); spec = spec.Substring(eq + 1); }
             Type type; string member;
             object target = ResolveTarget(spec, out type, out member);
             Type t = target != null ? target.GetType() : type;
+            if (member == "new" && target == null)
+            {
+                ConstructorInfo c = t.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).FirstOrDefault(x => x.GetParameters().Length == args.Count);
+                if (c == null) throw new HostError(t.Name + " has no constructor taking " + args.Count + " arguments");
+                object made = c.Invoke(c.GetParameters().Select((p, i) => Parse(args[i], p.ParameterType)).ToArray());
+                if (keep != null) named[keep] = made;
+                return;
+            }
             MethodInfo m = null;
             for (Type k = t; k != null && m == null; k = k.BaseType)
                 m = k.GetMethods(Any | BindingFlags.DeclaredOnly).FirstOrDefault(x => x.Name == member && x.GetParameters().Length == args.Count
@@ -465,6 +497,7 @@ namespace Host
                 mb.StartCoroutine((IEnumerator)result);
                 return;
             }
+            if (keep != null) named[keep] = result;
             if (m.ReturnType != typeof(void)) output("result: " + Format(result));
         }
 
