@@ -102,11 +102,11 @@ public class GameMenu : MonoBehaviour
 
     private void SetBuyBtn()
     {
-        // Moves the shared shop button under this menu and replaces its listeners so only this
-        // menu handles clicks.
-        AdsManager.Instance.ShopBtn.transform.parent = transform;
-        AdsManager.Instance.ShopBtn.GetComponentInChildren<Button>().onClick.RemoveAllListeners();
-        AdsManager.Instance.ShopBtn.GetComponentInChildren<Button>().onClick.AddListener(ShopButton_OnClick);
+        // Puts a copy of the shared shop button (kept under AdsManager across scene loads) under this
+        // menu, where it goes with the level, and replaces its listeners so only this menu handles clicks.
+        GameObject shopBtn = Instantiate(AdsManager.Instance.ShopBtn, transform, true);
+        shopBtn.GetComponentInChildren<Button>().onClick.RemoveAllListeners();
+        shopBtn.GetComponentInChildren<Button>().onClick.AddListener(ShopButton_OnClick);
     }
 
     public void ShopButton_OnClick()

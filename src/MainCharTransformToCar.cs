@@ -30,10 +30,10 @@ public class MainCharTransformToCar : MonoBehaviour
 	void FixedUpdate () 
     {
 		// When the character has no controller or has stopped sitting, the character id is reset
-		// and the car removed. This repeats on every physics step until the object is gone,
-		// spawning an effect each time.
+		// and the car removed, once: the id change replaces this character.
 		if(_carController == null || _carController.CurState != CharSitInCarController.CharState.sitting)
         {
+            enabled = false;
             MainCharacter.StaticParams.SetCharID(_setMainCharacterIDONExit);
             if (_carTransform) Destroy(_carTransform.gameObject);
             Instantiate(_effectPrefub, transform.position, transform.rotation);

@@ -36,7 +36,7 @@ public class MenuJobsTests
     public void InLevelMenuPausesReplaysAndEnds()
     {
         string o = HostRun.Run("include examples/a4-game-menu.txt");
-        Assert.Contains("Game/LeaderBoardButton [active]", o);
+        Assert.Contains("Game/LeaderBoardButton(Clone) [active]", o);
         Assert.Contains("Time.timeScale = 0\nanalytics: click_button {button: onBack}\nGame.GameMenu.state = Normal\nTime.timeScale = 1", o);
         Assert.Contains("Game.GameMenu.state = ReplayRequest", o);
         Assert.Contains("Game.GameMenu.state = ReplayDone", o);
@@ -44,7 +44,8 @@ public class MenuJobsTests
             + "Game/endPanel/GoldRow/Gold.Text.text = 100\nGame/endPanel/XPRow/XP.Text.text = 50\n"
             + "Game/endPanel/finalLabel.Text.text = You won!\nGame/endPanel/Next.GameObject.activeSelf = True", o);
         Assert.Contains("prefs: PlayerGold = 100\nprefs: PlayerXP = 50\nprefs: count_dead_for_game = 2\nprefs: levelStatus1 = true", o);
-        Assert.DoesNotContain("exception", o.Substring(0, o.IndexOf("load scene: Level2")));
+        Assert.DoesNotContain("exception", o);
+        Assert.Contains("gold: 100}\nShopUI(Clone).GameObject.activeSelf = True", o);
         Assert.Contains("onRestart}\nload scene: Level2", o);
         Assert.EndsWith("state = ReplayRequest\nanalytics: click_button {button: onMenu}\nload scene: Menu\n", o);
     }
