@@ -65,6 +65,8 @@ public class ProgressTests
         Assert.Contains("MainCharacterHeroine(Clone).Transform.position = (3, 0, 2)\nHud/Avatar/Face.Image.overrideSprite = HeroineFace\nHud/Avatar/Name.Text.text = Anna\nresult: 1", o);
         Assert.Contains("MainCharacterRobot(Clone).Transform.position = (0, 0, 0)\nHud/Avatar/Name.Text.text = Robo\nMainCharacterRobot(Clone)", o);
         Assert.Contains("prefs: selectedCharacterID = 5", o);
+        Assert.EndsWith("CarSedan(Clone).Transform.position = (6, 0, 4)\nCarSedan(Clone)/Seats.CarSeatsSystem.HumanDriver = MainCharacterCar(Clone)\n"
+            + "result: 0\nMainCharacterHero(Clone).Transform.position = (5.6, 0.4, 4.2)\nresult: null\nresult: [MainCharacterHero(Clone)]\n", o);
         Assert.DoesNotContain("host error", o);
     }
 
