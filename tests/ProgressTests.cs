@@ -35,6 +35,8 @@ public class ProgressTests
         Assert.Contains("sprite = Key\nHud/QuestItems/QuestItem(Clone)/Count.Text.text = 5", o);
         Assert.Contains("load scene: Level1\nresult: 28\nresult: True\nPlayer.CharInventory.AidKit = 2\nresult: 8\nresult: 0", o);
         Assert.Contains("prefs: CharInventoryBullets = {\"0\":0,\"2\":28,\"4\":0}", o);
+        Assert.Contains("children: AllWeapons\nresult: 110000\n", o);
+        Assert.Contains("{\"0\":0,\"2\":100028,\"4\":100000,\"5\":110000,\"3\":100000}", o);
     }
 
     [Fact]
