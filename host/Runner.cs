@@ -220,7 +220,7 @@ namespace Host
 
         static Type FindType(string name)
         {
-            Type t = TypeFinder.Find(name);
+            Type t = TypeFinder.Find(name) ?? Type.GetType(name);
             if (t == null) throw new HostError("no type " + name);
             return t;
         }
@@ -456,12 +456,15 @@ namespace Host
         }
 
         // ------------------------------------------------------------------ calls, clicks, input
-        /// <summary>call [NAME=]SPEC ARGS: SPEC.new makes a plain object; NAME keeps the result for later lines.</summary>
+        /// <summary>call [NAME=]SPEC ARGS: SPEC.new makes a plain object; NAME keeps the result for later lines;
+        /// SPEC.Method&lt;Type&gt; gives a generic method its type argument.</summary>
         void Call(string spec, List<string> args)
         {
-            string keep = null;
+            string keep = null, typeArg = null;
             int eq = spec.IndexOf('=');
             if (eq > 0) { keep = spec.Substring(0, eq); spec = spec.Substring(eq + 1); }
+            int lt = spec.IndexOf('<');
+            if (lt > 0 && spec.EndsWith(">")) { typeArg = spec.Substring(lt + 1, spec.Length - lt - 2); spec = spec.Substring(0, lt); }
             Type type; string member;
             object target = ResolveTarget(spec, out type, out member);
             Type t = target != null ? target.GetType() : type;
@@ -476,8 +479,15 @@ namespace Host
             MethodInfo m = null;
             for (Type k = t; k != null && m == null; k = k.BaseType)
                 m = k.GetMethods(Any | BindingFlags.DeclaredOnly).FirstOrDefault(x => x.Name == member && x.GetParameters().Length == args.Count
-                    && x.IsStatic == (target == null));
+                    && x.IsStatic == (target == null) && (typeArg == null || x.IsGenericMethodDefinition));
             if (m == null) throw new HostError(t.Name + " has no method " + member + " taking " + args.Count + " arguments");
+            if (m.IsGenericMethodDefinition)
+            {
+                // the type argument as given, else the type of the argument its type parameter types
+                int at = Array.FindIndex(m.GetParameters(), p => p.ParameterType == m.GetGenericArguments()[0]);
+                if (typeArg == null && at < 0) throw new HostError(member + " needs its type argument: " + member + "<Type>");
+                m = m.MakeGenericMethod(typeArg != null ? FindType(typeArg) : Parse(args[at], typeof(object)).GetType());
+            }
             ParameterInfo[] ps = m.GetParameters();
             object[] values = new object[ps.Length];
             for (int i = 0; i < ps.Length; i++) values[i] = Parse(args[i], ps[i].ParameterType);
@@ -523,6 +533,8 @@ namespace Host
         {
             GameObject go = TryFind(spec);
             if (go != null) { PrintObject(go, spec); return; }
+            object kept;
+            if (named.TryGetValue(spec, out kept)) { output(spec + " = " + Format(kept)); return; }
             Type type; string member;
             object target = ResolveTarget(spec, out type, out member);
             Type t = target != null ? target.GetType() : type;

@@ -96,7 +96,8 @@ public class PresentationTests
             + "result: True\nresult: False\n", o);
         Assert.Contains("Strip/Town.Transform.position = (35.222, 0, 0)\nStrip/Sky.Transform.position = (35, 0, 0)\n"
             + "Strip/Town.Transform.position = (17.222, 0, 0)\n", o);
-        Assert.EndsWith("item.level = 4\nitem.cols = 6\nerror: [XmlInfo] Missing asset xml/missing\nresult: 11\nresult: 165\nresult: 82.5\n"
+        Assert.Contains("item.level = 4\nitem.cols = 6\nerror: [XmlInfo] Missing asset xml/missing\nresult: 11\nresult: 165\nresult: 82.5\n"
             + "result: 1\nresult: City hero\n", o);
+        Assert.EndsWith("result: [[gold, 250], [name, Max]]\nresult: System.Object\nresult: [Spots, Far, Near]\nspots = [Near, Spots, Far]\n", o);
     }
 }
