@@ -86,6 +86,7 @@ public class ProgressTests
         Assert.StartsWith("1.", nicks[4]);
         Assert.Contains("Levels.Text.text = <color=\"#00FF00\">1</color>\nMultiplayerPanel(Clone)/Table/LineLeaderBoard(Clone)/Score.Text.text = <color=\"#00FF00\">5000<", o);
         Assert.Equal(9, Regex.Matches(o.Split('\n').First(l => l.StartsWith("  children: LineLeaderBoard")), "LineLeaderBoard").Count);
+        Assert.Matches("Demo.DemoMultiplayer.username = [A-Z][a-z]+[A-Z][a-z]+\nMultiplayerPanel.Instance = null\n$", o);
     }
 
     [Fact]

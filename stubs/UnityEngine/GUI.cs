@@ -1,5 +1,6 @@
 // Stand-in for Unity's immediate-mode GUI (Unity engine): OnGUI is not called by the stand-in's player loop
-// (nothing is drawn); the calls are accepted and buttons are never pressed.
+// (nothing is drawn; the host calls it); the calls are accepted, and a button is pressed once when its text is
+// the one the host put in GUI.pressedButton.
 namespace UnityEngine
 {
     public class GUIContent
@@ -44,13 +45,15 @@ namespace UnityEngine
         public static bool enabled { get; set; } = true;
         public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
         public static GUISkin skin { get; set; } = new GUISkin();
+        public static string pressedButton;
+        internal static bool Pressed(string text) { if (text != pressedButton) return false; pressedButton = null; return true; }
         public static void Label(Rect position, string text) { }
         public static void Label(Rect position, string text, GUIStyle style) { }
         public static void Label(Rect position, GUIContent content) { }
         public static void Label(Rect position, GUIContent content, GUIStyle style) { }
         public static void Box(Rect position, string text) { }
         public static void Box(Rect position, GUIContent content) { }
-        public static bool Button(Rect position, string text) { return false; }
+        public static bool Button(Rect position, string text) { return Pressed(text); }
         public static bool Button(Rect position, string text, GUIStyle style) { return false; }
         public static bool Button(Rect position, GUIContent content) { return false; }
         public static bool Button(Rect position, Texture image) { return false; }
@@ -75,7 +78,7 @@ namespace UnityEngine
     {
         public static void Label(string text, params GUILayoutOption[] options) { }
         public static void Label(Texture image, params GUILayoutOption[] options) { }
-        public static bool Button(string text, params GUILayoutOption[] options) { return false; }
+        public static bool Button(string text, params GUILayoutOption[] options) { return GUI.Pressed(text); }
         public static bool Button(Texture image, params GUILayoutOption[] options) { return false; }
         public static string TextField(string text, params GUILayoutOption[] options) { return text; }
         public static bool Toggle(bool value, string text, params GUILayoutOption[] options) { return value; }
