@@ -35,6 +35,8 @@ public class ProgressTests
         Assert.Contains("sprite = Key\nHud/QuestItems/QuestItem(Clone)/Count.Text.text = 5", o);
         Assert.Contains("load scene: Level1\nresult: 28\nresult: True\nPlayer.CharInventory.AidKit = 2\nresult: 8\nresult: 0", o);
         Assert.Contains("prefs: CharInventoryBullets = {\"0\":0,\"2\":28,\"4\":0}", o);
+        Assert.Contains("children: AllWeapons\nresult: 110000\n", o);
+        Assert.Contains("{\"0\":0,\"2\":100028,\"4\":100000,\"5\":110000,\"3\":100000}", o);
     }
 
     [Fact]
@@ -65,6 +67,8 @@ public class ProgressTests
         Assert.Contains("MainCharacterHeroine(Clone).Transform.position = (3, 0, 2)\nHud/Avatar/Face.Image.overrideSprite = HeroineFace\nHud/Avatar/Name.Text.text = Anna\nresult: 1", o);
         Assert.Contains("MainCharacterRobot(Clone).Transform.position = (0, 0, 0)\nHud/Avatar/Name.Text.text = Robo\nMainCharacterRobot(Clone)", o);
         Assert.Contains("prefs: selectedCharacterID = 5", o);
+        Assert.EndsWith("CarSedan(Clone).Transform.position = (6, 0, 4)\nCarSedan(Clone)/Seats.CarSeatsSystem.HumanDriver = MainCharacterCar(Clone)\n"
+            + "result: 0\nMainCharacterHero(Clone).Transform.position = (5.6, 0.4, 4.2)\nresult: null\nresult: [MainCharacterHero(Clone)]\n", o);
         Assert.DoesNotContain("host error", o);
     }
 
@@ -82,6 +86,7 @@ public class ProgressTests
         Assert.StartsWith("1.", nicks[4]);
         Assert.Contains("Levels.Text.text = <color=\"#00FF00\">1</color>\nMultiplayerPanel(Clone)/Table/LineLeaderBoard(Clone)/Score.Text.text = <color=\"#00FF00\">5000<", o);
         Assert.Equal(9, Regex.Matches(o.Split('\n').First(l => l.StartsWith("  children: LineLeaderBoard")), "LineLeaderBoard").Count);
+        Assert.Matches("Demo.DemoMultiplayer.username = [A-Z][a-z]+[A-Z][a-z]+\nMultiplayerPanel.Instance = null\n$", o);
     }
 
     [Fact]
