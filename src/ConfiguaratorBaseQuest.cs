@@ -80,43 +80,43 @@ public class ConfiguaratorBaseQuest {
 		if ( quest.GetComponent<TutorialQuest>() != null )
 			return BaseQuest.QuestType.tutroial;
 
-		if ( quest.GetComponentInChildren<KillEnemiesJob>() != null ) {
+		if ( quest.GetComponentInChildren<KillEnemiesJob>( true ) != null ) {
 			return BaseQuest.QuestType.kill_man;
 		}
 
-		if ( quest.GetComponentInChildren<FindItemJob>() != null ) {
+		if ( quest.GetComponentInChildren<FindItemJob>( true ) != null ) {
 			return BaseQuest.QuestType.find_item;
 		}
 
-		if ( quest.GetComponentInChildren<TalkingWithNPC>() != null ) {
+		if ( quest.GetComponentInChildren<TalkingWithNPC>( true ) != null ) {
 			return BaseQuest.QuestType.talking;
 		}
 
-		if ( quest.GetComponentInChildren<FireStartPoint>() != null ) {
+		if ( quest.GetComponentInChildren<FireStartPoint>( true ) != null ) {
 			return BaseQuest.QuestType.save_from_fire;
 		}
 
-		if ( quest.GetComponentInChildren<EateryJob>() != null ) {
+		if ( quest.GetComponentInChildren<EateryJob>( true ) != null ) {
 			return BaseQuest.QuestType.goto_eatery;
 		}
 
-		if ( quest.GetComponentInChildren<CinimaJob>() != null ) {
+		if ( quest.GetComponentInChildren<CinimaJob>( true ) != null ) {
 			return BaseQuest.QuestType.goto_cinema;
 		}
 
-		if ( quest.GetComponentInChildren<BombDemining>() != null ) {
+		if ( quest.GetComponentInChildren<BombDemining>( true ) != null ) {
 			return BaseQuest.QuestType.bomb_demining;
 		}
 
-		if ( quest.GetComponentInChildren<Quest.Racing.RaceGame>() != null ) {
+		if ( quest.GetComponentInChildren<Quest.Racing.RaceGame>( true ) != null ) {
 			return BaseQuest.QuestType.racing;
 		}
 
-		if ( quest.GetComponentInChildren<TaxiJob>() != null ) {
+		if ( quest.GetComponentInChildren<TaxiJob>( true ) != null ) {
 			return BaseQuest.QuestType.taxi;
 		}
 
-		if ( quest.GetComponentInChildren<HoldThePos>() != null ) {
+		if ( quest.GetComponentInChildren<HoldThePos>( true ) != null ) {
 			return BaseQuest.QuestType.hold_position;
 		}
 

@@ -13,6 +13,8 @@ public class CityTests
         Assert.Contains("Car/Seats.CarSeatsSystem.HumanDriver = null", o);
         Assert.Contains("Hero.Rigidbody.isKinematic = False\nHero.PlayerState.neededUIPanel = move", o);
         Assert.Contains("Van/Car.CarSeatsSystem.HumanDriver = Hero\nVan/Car.CarSeatsSystem.IsCharVisible = False", o);
+        Assert.StartsWith("Options/Controller.Dropdown.value = 2\nOptions/Behavior.Dropdown.value = 3\n", o);
+        Assert.EndsWith("load scene: Menu\n", o);
     }
 
     [Fact]
@@ -22,9 +24,11 @@ public class CityTests
         Assert.DoesNotContain("exception", o);
         Assert.Contains("log: Add\nTraffic.TrafficCarsGenerator.spawnedObjects = []", o);
         Assert.Contains("spawnedObjects = [CarSedan(Clone), CarSedan(Clone), CarSedan(Clone)]", o);
-        Assert.Contains("HumanDriver = NpcWoman(Clone)", o);
+        Assert.Contains("Car/Seats.CarSeatsSystem.HumanDriver = NpcCop(Clone)\nRoute [active] tag=Untagged layer=0 position=(0, 0, 0)\n"
+            + "  components: Transform, TestNavMesh\n  children: Sphere, Sphere, Sphere", o);
+        Assert.Contains("CarSedan(Clone)/Seats.CarSeatsSystem.HumanDriver = NpcWalker(Clone)", o);
         Assert.Contains("AICharacter.CurrentState = DrivingCar", o);
-        Assert.Contains("Traffic.TrafficCarsGenerator.spawnedObjects = []\nStayCar.listCarControllers = [CarVan(Clone)]", o);
+        Assert.Contains("Traffic.TrafficCarsGenerator.spawnedObjects = []\nStayCar.listCarControllers = [Car, CarVan(Clone)]", o);
         Assert.Contains("Parked.EmptyCarsGenerator.spawnedObjects = [CarVan(Clone)]\nCarVan(Clone).Transform.position = (-0, 0, -77)", o);
         Assert.Contains("components: Transform, TargetArrowCar\n  children: none\nArrow_npc_red(Clone).ArrowAnimation.targetGoal = QuestCar", o);
     }
@@ -50,6 +54,7 @@ public class CityTests
         Assert.Contains("Van/Car.CarSeatsSystem.HumanDriver = Criminal\nCriminal.AICharacter.CurrentState = DrivingCar\nVan.RCC_CarControllerV3.speed = 35", o);
         Assert.Contains("Cop.AICharacter.CurrentState = GetOutFromCar", o);
         Assert.Contains("Car/Seats.CarSeatsSystem.HumanDriver = null\nCop.AICharacter.CurrentState = Attack\nCop.AICharacter.AttackTarget = Hero", o);
+        Assert.Contains("Van/Front.AICarTrigger.Detect = False\nVan/Front.AICarTrigger.Detect = True", o);
         Assert.Contains("Walker.AICharacter.CurrentState = Escape\nWalker.AICharacter.AttackTarget = Criminal\nWalker.AICharacter.CurrentState = Attack", o);
         Assert.Contains("Walker.AICharacter.CurrentState = Follow\nWalker.AICharacter.FollowTarget = Hero", o);
         Assert.Contains("target_pos = (-65, 0, 0)\nNpcCop(Clone).AICharacter.CurrentState = Attack", o);
@@ -75,6 +80,7 @@ public class CityTests
         Assert.Contains("Crate.BoxCollider.enabled = True\nDoor/Handle.Transform.localPosition = (0, 1, 0)\nParts [active]", o);
         Assert.Contains("children: treesBlocs pos = (100.0, 0.0, 100.0), treesBlocs pos = (900.0, 0.0, 900.0) (inactive)", o);
         Assert.Contains("Smoke.GameObject.activeSelf = False", o);
+        Assert.Contains("CamRig.CameraFollowChar.enabled = False\nCamRig/Camera.Camera.enabled = False\nCamRig.CameraFollowChar.enabled = True", o);
         Assert.Contains("components: Transform, GidrantLife\n  children: Water\nHydrant.GameObject.activeSelf = False", o);
     }
 }

@@ -11,10 +11,10 @@ public class EventQuestTests
         Assert.Contains("stageNPC = LOST\nRescue(Clone)/Exit.SphereCollider.enabled = False\nNpcWalker(Clone).FollowToPlayerNPC.stageNPC = FOLLOW\n"
             + "Rescue(Clone)/Exit.FireQuestHelper.npcs = [NpcWalker(Clone)]", o);
         Assert.Contains("(-3, 0, 22)\nNpcWalker(Clone).FollowToPlayerNPC.stageNPC = NONE\nRescue(Clone)/Exit.FireQuestHelper.npcs = [NpcWalker(Clone)]\n"
-            + "analytics: quest_complete {quest: quest_1_none}", o);
+            + "analytics: quest_complete {quest: quest_1_save_from_fire}", o);
         Assert.Contains("children: Flames(Clone)(Clone)\nThug.CharLife.currentHealth = 97.2", o);
         Assert.Contains("analytics: quest_complete {quest: quest_2_none}", o);
-        Assert.Contains("prefs: CurQuest = 2\nprefs: PlayerGold = 200", o);
+        Assert.Contains("prefs: CurQuest = 2\nprefs: PlayerGold = 300", o);
         Assert.DoesNotContain("exception", o);
     }
 

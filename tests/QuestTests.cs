@@ -50,11 +50,11 @@ public class QuestTests
         Assert.Contains("Race(Clone)/Timer.Text.text = 00:15", o);
         Assert.Contains("HUD/RaceCount.Text.text = 4\nCar.Rigidbody.isKinematic = True", o);
         Assert.Contains("Race(Clone)/_positionText.Text.text = 2/2\nRace(Clone)/Timer.Text.text = 00:12", o);
-        Assert.Contains("analytics: quest_failed {quest: quest_1_none}", o);
-        Assert.Contains("prefs: CurQuest = 1\nprefs: PlayerGold = 100", o);
+        Assert.Contains("CarRacing, CarStop\n  children: none\nRival.Rigidbody.velocity = (0, 0, 0)\nanalytics: quest_failed {quest: quest_1_racing}", o);
+        Assert.Contains("prefs: CurQuest = 1\nprefs: PlayerGold = 300", o);
         Assert.Contains("RivalCar(Clone).Transform.position = (-0, 0, -60", o);
         Assert.Contains("analytics: quest_complete {quest: quest_2_none}", o);
-        Assert.Contains("prefs: CurQuest = 2\nprefs: PlayerGold = 200", o);
+        Assert.Contains("prefs: CurQuest = 2\nprefs: PlayerGold = 400", o);
         Assert.DoesNotContain("exception", o);
     }
 
@@ -62,7 +62,7 @@ public class QuestTests
     public void BombExplodesOnTimeOutAndThreeSimonStagesDefuseIt()
     {
         string o = HostRun.RunFile("c7-bomb.txt");
-        Assert.Contains("analytics: quest_failed {quest: quest_1_none}\n_prefabBigExplosion(Clone) [active]", o);
+        Assert.Contains("analytics: quest_failed {quest: quest_1_bomb_demining}\n_prefabBigExplosion(Clone) [active]", o);
         Assert.Contains("Red.SelectImage.enabled = True\nCanvasSimonGame(Clone)/Buttons/Green.SelectImage.enabled = False\n"
             + "CanvasSimonGame(Clone).SimonGame._lastButtons = [Red]", o);
         Assert.Contains("Bomb(Clone).BaseQuest.time = 134.43\nCanvasSimonGame(Clone)/Timer.Text.text = 01:52", o);

@@ -11,11 +11,11 @@ public class StreetJobTests
             + "NpcCriminal(Clone).IndicateObjOnMap.Color = (1, 0, 0, 1)\nArrow_npc_red(Clone).ArrowAnimation.targetGoal = Hips", o);
         Assert.Contains("CurrentState = Attack\nNpcBoss(Clone).AICharacter.AttackTarget = Hero", o);
         Assert.Contains("Enemies left : 1\nQuests.GTAQuestSystem.CurrentQuest = Gang(Clone)", o);
-        Assert.Contains("prefs: CurQuest = 1\nprefs: PlayerGold = 400", o);
+        Assert.Contains("prefs: CurQuest = 1\nprefs: PlayerGold = 600", o);
         Assert.Contains("NpcRunner(Clone).AICharacter.CurrentState = Follow\nNpcRunner(Clone).AICharacter.FollowPoint = (20, 0, 40)\n"
             + "NpcRunner(Clone).AICharacter.FollowPoint = (20, 0, 80)\nNpcRunner(Clone).AICharacter.CurrentState = Attack\n"
             + "NpcRunner(Clone).RunningToPath.enabled = False", o);
-        Assert.Contains("prefs: CurQuest = 2\nprefs: PlayerGold = 600", o);
+        Assert.Contains("prefs: CurQuest = 2\nprefs: PlayerGold = 1100", o);
         Assert.DoesNotContain("exception", o);
         Assert.DoesNotContain("host error", o);
     }
@@ -31,7 +31,7 @@ public class StreetJobTests
         Assert.Matches(@"NpcWoman\(Clone\).Transform.position = \(1[01].5, 0, 39\)\n.*\n.*\n  children: S1 \(inactive\), E1 \(inactive\), S2, E2 \(inactive\)\n"
             + @"NpcWoman\(Clone\).GameObject.activeSelf = False\nanalytics: quest_complete", o);
         Assert.Contains("prefs: CurQuest = 1\nprefs: PlayerGold = 100", o);
-        Assert.Contains("analytics: quest_failed {quest: quest_2_none}\nprefs: AchProgress_quests = 50\nprefs: CurQuest = 1\nprefs: PlayerGold = 200", o);
+        Assert.Contains("analytics: quest_failed {quest: quest_2_taxi}\nprefs: AchProgress_quests = 50\nprefs: CurQuest = 1\nprefs: PlayerGold = 200", o);
         Assert.DoesNotContain("exception", o);
         Assert.DoesNotContain("host error", o);
     }
