@@ -120,6 +120,7 @@ namespace Host
                 case "set": Need(w, 3); Set(w[1], string.Join(" ", w.Skip(2))); break;
                 case "tag": Need(w, 3); Find(w[1]).tag = w[2]; break;
                 case "active": Need(w, 3); Find(w[1]).SetActive(ParseBool(w[2])); break;
+                case "prefab": Need(w, 2); Prefab(Find(w[1])); break;
                 case "call": Need(w, 2); Play(); Call(w[1], w.Skip(2).ToList()); AfterCommand(); break;
                 case "click": Need(w, 2); Play(); Click(w[1]); AfterCommand(); break;
                 case "key": Need(w, 2); Play(); Input.PressKey(ParseEnum<KeyCode>(w[1])); break;
@@ -144,6 +145,13 @@ namespace Host
         }
 
         static void Need(List<string> w, int n) { if (w.Count < n) throw new HostError(w[0] + ": missing arguments"); }
+
+        /// <summary>A root laid out as a prefab asset that the scene refers to (it takes no part in the scene).</summary>
+        static void Prefab(GameObject go)
+        {
+            if (go.transform.parent != null) throw new HostError("a prefab is a root object: " + go.name);
+            EngineLoop.MakePrefab(go);
+        }
 
         void BeginLayout()
         {
@@ -191,7 +199,7 @@ namespace Host
         static GameObject TryFind(string path)
         {
             string[] parts = path.Trim('/').Split('/');
-            foreach (GameObject root in EngineLoop.SceneRoots())
+            foreach (GameObject root in EngineLoop.SceneRoots().Concat(EngineLoop.PrefabRoots()))
             {
                 if (root.name != parts[0]) continue;
                 Transform t = root.transform;

@@ -80,43 +80,43 @@ public class ConfiguaratorBaseQuest {
 		if ( quest.GetComponent<TutorialQuest>() != null )
 			return BaseQuest.QuestType.tutroial;
 
-		if ( quest.GetComponentInChildren<KillEnemiesJob>( true ) != null ) {
+		if ( quest.GetComponentInChildren<KillEnemiesJob>() != null ) {
 			return BaseQuest.QuestType.kill_man;
 		}
 
-		if ( quest.GetComponentInChildren<FindItemJob>( true ) != null ) {
+		if ( quest.GetComponentInChildren<FindItemJob>() != null ) {
 			return BaseQuest.QuestType.find_item;
 		}
 
-		if ( quest.GetComponentInChildren<TalkingWithNPC>( true ) != null ) {
+		if ( quest.GetComponentInChildren<TalkingWithNPC>() != null ) {
 			return BaseQuest.QuestType.talking;
 		}
 
-		if ( quest.GetComponentInChildren<FireStartPoint>( true ) != null ) {
+		if ( quest.GetComponentInChildren<FireStartPoint>() != null ) {
 			return BaseQuest.QuestType.save_from_fire;
 		}
 
-		if ( quest.GetComponentInChildren<EateryJob>( true ) != null ) {
+		if ( quest.GetComponentInChildren<EateryJob>() != null ) {
 			return BaseQuest.QuestType.goto_eatery;
 		}
 
-		if ( quest.GetComponentInChildren<CinimaJob>( true ) != null ) {
+		if ( quest.GetComponentInChildren<CinimaJob>() != null ) {
 			return BaseQuest.QuestType.goto_cinema;
 		}
 
-		if ( quest.GetComponentInChildren<BombDemining>( true ) != null ) {
+		if ( quest.GetComponentInChildren<BombDemining>() != null ) {
 			return BaseQuest.QuestType.bomb_demining;
 		}
 
-		if ( quest.GetComponentInChildren<Quest.Racing.RaceGame>( true ) != null ) {
+		if ( quest.GetComponentInChildren<Quest.Racing.RaceGame>() != null ) {
 			return BaseQuest.QuestType.racing;
 		}
 
-		if ( quest.GetComponentInChildren<TaxiJob>( true ) != null ) {
+		if ( quest.GetComponentInChildren<TaxiJob>() != null ) {
 			return BaseQuest.QuestType.taxi;
 		}
 
-		if ( quest.GetComponentInChildren<HoldThePos>( true ) != null ) {
+		if ( quest.GetComponentInChildren<HoldThePos>() != null ) {
 			return BaseQuest.QuestType.hold_position;
 		}
 

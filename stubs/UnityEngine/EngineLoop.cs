@@ -65,6 +65,19 @@ namespace UnityEngine
             return 0;
         }
 
+        /// <summary>The roots of prefab assets (Resources prefabs, and what the host marks as a prefab).</summary>
+        public static List<GameObject> PrefabRoots()
+        {
+            return gameObjects.FindAll(go => !go.isDestroyed && go.assetRoot && go.transform.parent == null);
+        }
+
+        /// <summary>Makes a laid-out object a prefab asset, as a scene's references to prefabs are: outside the
+        /// scene, never awake, copied by Instantiate.</summary>
+        public static void MakePrefab(GameObject go)
+        {
+            go.assetRoot = true;
+        }
+
         /// <summary>All root objects of the scene, in creation order (for printing the hierarchy).</summary>
         public static List<GameObject> SceneRoots()
         {
