@@ -18,6 +18,7 @@ public class SpiderWebController : MonoBehaviour
     void Throw()
     {
         // Detached so the web moves on its own instead of following its parent.
+        _owner = transform.root;
         transform.parent = null;
 
         _direction = ChooseDirection();

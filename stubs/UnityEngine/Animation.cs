@@ -154,7 +154,8 @@ namespace UnityEngine
 
         public void Play(string stateName) { Play(stateName, -1, 0f); }
         public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
-        /// <summary>The state machine behaviours of the controller: told when a state is left and entered.</summary>
+        /// <summary>The state machine behaviours of the controller: told when a state is left and entered (one
+        /// named after a state is attached to that state only, an unnamed one to every state).</summary>
         public StateMachineBehaviour[] behaviours = new StateMachineBehaviour[0];
         public T GetBehaviour<T>() where T : StateMachineBehaviour { foreach (StateMachineBehaviour b in behaviours) if (b is T) return (T)b; return null; }
         public T[] GetBehaviours<T>() where T : StateMachineBehaviour { return Array.ConvertAll(Array.FindAll(behaviours, b => b is T), b => (T)b); }
@@ -169,8 +170,8 @@ namespace UnityEngine
             foreach (StateMachineBehaviour b in behaviours.ToArray())
             {
                 if (b == null) continue;
-                if (old.m_Name.Length > 0) b.OnStateExit(this, old, 0);
-                b.OnStateEnter(this, GetCurrentAnimatorStateInfo(0), 0);
+                if (old.m_Name.Length > 0 && (string.IsNullOrEmpty(b.name) || b.name == old.m_Name)) b.OnStateExit(this, old, 0);
+                if (string.IsNullOrEmpty(b.name) || b.name == m_State) b.OnStateEnter(this, GetCurrentAnimatorStateInfo(0), 0);
             }
         }
         public void Play(int stateNameHash) { Play(stateNameHash.ToString()); }
