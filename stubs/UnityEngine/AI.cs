@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.AI (Unity engine) on a flat, open world: every point is on the NavMesh,
-// SamplePosition finds the point itself, carving NavMeshObstacles cut the only edges (FindClosestEdge), CalculatePath gives a straight path, and a NavMeshAgent steers toward
-// its destination (desiredVelocity) and moves its transform there at its speed.
+// SamplePosition finds the point itself, carving NavMeshObstacles cut the only edges (FindClosestEdge),
+// CalculatePath gives a straight path, and a NavMeshAgent steers toward its destination (desiredVelocity) and
+// moves its transform there at its speed.
 using System;
 
 namespace UnityEngine.AI
