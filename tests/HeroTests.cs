@@ -94,7 +94,7 @@ public class HeroTests
         Assert.Contains("Hero.CharLife.CurrentHealth = 0\nHero.RagdollHelper.ragdolled = True", o);
         Assert.EndsWith("prefs: GameDifficultyParam = 0.8\n", o);
         o = Run("d5-ragdolls.txt");
-        Assert.StartsWith("Crate.DestroyableObject.CurrentHealth = 15\nhost error (line 40): no object Crate", o);
+        Assert.StartsWith("Crate.DestroyableObject.CurrentHealth = 15\nresult: null\n", o);
         Assert.Contains("CapsuleCollider, CharacterJointDisabler\n", o);
         Assert.Contains("CapsuleCollider, CharacterJoint\n  children: none\nThug/Hips/LeftUpperLeg.CharacterJoint.connectedBody = Hips\nThug/Hips.Rigidbody.useGravity = True", o);
         Assert.Contains("Doll.Transform.position = (20, 1, 0)\nlog: Doll collided with Beam, giving score 3000\nDoll.Animator.enabled = False\n"
