@@ -279,10 +279,8 @@ namespace Host
                 string owner;
                 object o = ResolveTarget(string.Join(".", parts.Take(parts.Length - 1)), out type, out owner);
                 Type ot = o != null ? o.GetType() : type;
-                FieldInfo f = Member.Field(ot, owner);
-                PropertyInfo p = f == null ? Member.Property(ot, owner) : null;
-                if (f == null && p == null) throw new HostError("no object " + path);
-                object v = f != null ? f.GetValue(o) : p.GetValue(o);
+                object v;
+                if (!ReadMember(o, ot, owner, out v)) throw new HostError("no object " + path);
                 if (v == null) throw new HostError(owner + " is null");
                 type = v.GetType();
                 return v;
@@ -547,16 +545,24 @@ namespace Host
             object target = ResolveTarget(spec, out type, out member);
             Type t = target != null ? target.GetType() : type;
             object value;
-            FieldInfo f = Member.Field(t, member);
-            if (f != null) value = f.GetValue(target);
-            else
+            try
             {
-                PropertyInfo p = Member.Property(t, member);
-                if (p == null) throw new HostError(t.Name + " has no member " + member);
-                try { value = p.GetValue(target); }
-                catch (TargetInvocationException e) { EngineLoop.LogException(e.InnerException ?? e); return; }
+                if (!ReadMember(target, t, member, out value)) throw new HostError(t.Name + " has no member " + member);
             }
+            catch (TargetInvocationException e) { EngineLoop.LogException(e.InnerException ?? e); return; }
             output(spec + " = " + Format(value));
+        }
+
+        /// <summary>The value of a field or property (any access) of the target, or of the type when static.</summary>
+        static bool ReadMember(object target, Type t, string member, out object value)
+        {
+            value = null;
+            FieldInfo f = Member.Field(t, member);
+            if (f != null) { value = f.GetValue(target); return true; }
+            PropertyInfo p = Member.Property(t, member);
+            if (p == null) return false;
+            value = p.GetValue(target);
+            return true;
         }
 
         void PrintObject(GameObject go, string path)
