@@ -197,6 +197,9 @@ public class GTAQuestSystem : MonoBehaviour
             // quests worth 10 and 20 gold pay 30, or 60 with DoubleBonus.
             if (growProgress)
             {
+                // An autostarted quest marks its own DoubleBonus (BaseQuest.Start): it doubles its chain.
+                if (curQuest.DoubleBonus)
+                    DoubleBonus = true;
                 _indexComplitedQuest++;
                 _indexEscalateXP += curXPAd;
                 _indexEscalateGold += curGoldAd;

@@ -10,10 +10,10 @@ public class QuestTests
         Assert.Contains("WithBonus(Clone)/Title.Text.text = First day", o);
         Assert.Contains("HUD/doneText.Text.text = The city is watching you.", o);
         Assert.Contains("Street [active] tag=Untagged layer=0 position=(0, 0, 0)\n  components: Transform\n  children: none", o);
-        Assert.Contains("MissionCompleteWindow(Clone)/Gold.Text.text = 200\nMissionCompleteWindow(Clone)/Exp.Text.text = 200\n"
-            + "prefs: AchProgress_quests = 66\nprefs: CurQuest = 2\nprefs: PlayerGold = 200\nprefs: PlayerXP = 200", o);
-        Assert.Contains("analytics: quest_failed {quest: quest_3_none}\nprefs: AchProgress_quests = 66\nprefs: CurQuest = 2\nprefs: PlayerGold = 300", o);
-        Assert.Contains("prefs: CurQuest = 3\nprefs: PlayerGold = 500\nprefs: PlayerLevel = 1\nprefs: PlayerXP = 1100", o);
+        Assert.Contains("MissionCompleteWindow(Clone)/Gold.Text.text = 400\nMissionCompleteWindow(Clone)/Exp.Text.text = 200\n"
+            + "prefs: AchProgress_quests = 66\nprefs: CurQuest = 2\nprefs: PlayerGold = 400\nprefs: PlayerXP = 200", o);
+        Assert.Contains("analytics: quest_failed {quest: quest_3_none}\nprefs: AchProgress_quests = 66\nprefs: CurQuest = 2\nprefs: PlayerGold = 500", o);
+        Assert.Contains("prefs: CurQuest = 3\nprefs: PlayerGold = 700\nprefs: PlayerLevel = 1\nprefs: PlayerXP = 1100", o);
         Assert.Contains("Quest started: quest_main_03_name\nquest_main_03_opening\nquest_main_03_ending\nQuest completed: quest_main_03_name", o);
         Assert.DoesNotContain("exception", o);
     }
