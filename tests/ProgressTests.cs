@@ -94,10 +94,11 @@ public class ProgressTests
     {
         string o = HostRun.RunFile("b15-sharing.txt");
         Assert.Contains("facebook: share https://play.google.com/store/apps/details?id=com.company.cityhero My score in this game 5000", o);
-        Assert.Contains("FB/Done.Image.enabled = True\nSharingUI(Clone)/Panel/Twitter/Login/Label.Text.text = Touch to login\ntwitter: tweet refused (not signed in)", o);
+        Assert.Contains("FB/Done.Image.enabled = True\nSharingUI(Clone)/Panel/Login/Label.Text.text = Touch to login\ntwitter: tweet refused (not signed in)", o);
         Assert.Contains("open url: https://api.twitter.com/oauth/authorize?oauth_token=request-token-1", o);
         Assert.Contains("Login/Label.Text.text = twitter_user_1\ntwitter: tweet My score in this game 5000", o);
         Assert.Contains("STATE = MAIN\nSharingUI(Clone)/Panel/Main/Twitter/Done.Image.enabled = True\nresult: access-token-1", o);
+        Assert.DoesNotContain("exception", o);
     }
 
     [Fact]
