@@ -60,7 +60,8 @@ public class MenuJobsTests
             + "Menu/Settings/Hero/Name.Text.text = Лена\nMenu/Settings/Quality/Caption.Text.text = Хорошо\nresult: 2", o);
         Assert.Contains("[ActionVolume, -80], [NoActionVolume, -39", o);
         Assert.Contains("[ActionVolume, -40", o);
-        Assert.EndsWith("prefs: QualitySettings = 3\nprefs: selectedCharacterID = 1\nload scene: Level1\n", o);
+        Assert.EndsWith("prefs: QualitySettings = 3\nprefs: max_healthWhiteMan = 1\nprefs: max_speedWhiteMan = 1\nprefs: max_staminaWhiteMan = 1\n"
+            + "prefs: max_strangthWhiteMan = 1\nprefs: selectedCharacterID = 1\nload scene: Level1\n", o);
     }
 
     [Fact]

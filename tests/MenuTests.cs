@@ -13,6 +13,8 @@ public class MenuTests
     {
         string o = HostRun.RunFile("menu.txt",
             "frames 1", "call Menu.MainMenu.BackButton", Panels(),
+            "call Menu.MainMenu.ShopButton_OnClick", "frames 1", "click \"ShopUI(Clone)/Items/ShopItemButton(Clone)/Buy\"",
+            "print \"ShopUI(Clone)/Gold.Text.text\"",
             "call Menu.MainMenu.BackButton", "print Menu/exitPanel.GameObject.activeSelf",
             "call Menu.MainMenu.BackButton", "call Menu.MainMenu.OpenPrivacyPolicyButton_OnClick", "call Menu.MainMenu.BackButton",
             "print Menu.MainMenu.state", "prefs", "call Menu.MainMenu.ExitButton", "print Menu.MainMenu.state");
@@ -22,6 +24,8 @@ public class MenuTests
         Assert.Contains("Menu/exitPanel.GameObject.activeSelf = True", o);
         Assert.Contains("Menu.MainMenu.state = Settings", o);
         Assert.Contains("prefs: AcceptPrivacyPolicy = 1", o);
+        Assert.Contains("ShopUI(Clone)/Gold.Text.text = 100", o);
+        Assert.DoesNotContain("exception", o);
         Assert.EndsWith("quit\n", o);
     }
 }
