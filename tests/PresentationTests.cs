@@ -77,7 +77,8 @@ public class PresentationTests
     public void EditorToolsRepaintPlaceAndLinkWaypointsRescaleCloneAndShoot()
     {
         string o = HostRun.Run("include examples/f6-editor-tools.txt");
-        Assert.Contains("Ui/Dark/Label.Text.color = (1, 0.8, 0, 1)\nUi/Light/Label.Text.color = (1, 1, 1, 1)", o);
+        Assert.Contains("Ui/Dark/Label.Text.color = (1, 0.8, 0, 1)\nUi/Light/Label.Text.color = (1, 1, 1, 1)\nUi/Dark/Wide.Text.color = (1, 1, 1, 1)", o);
+        Assert.DoesNotContain("exception", o);
         Assert.Contains("log: The number of footpassangerSpawnPoints is 1\nlog: The number of carSpawnPlaces is 0\nlog: The number of waypoints is 3", o);
         Assert.Contains("children: footpassangerSpawnPoint(-2.5, 0.5, 0.0)", o);
         Assert.Contains("(-3.4, 0.5, 7.3).CarWayPoint.mark = left\nCity/Waypoints/trafficWayPoint(-3.4, 0.5, 7.3).CarWayPoint.list_otm = [trafficWayPoint(3.4, 0.5, 7.3)]", o);
