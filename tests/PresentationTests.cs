@@ -35,6 +35,23 @@ public class PresentationTests
     }
 
     [Fact]
+    public void TakeGunShootAndRideCarHintsStartFromTheirActivatorsAndEndOnTheirButtons()
+    {
+        string o = HostRun.Run("include examples/f2-hints.txt");
+        Assert.Contains("Time.timeScale = 1\nTime.timeScale = 0\nShortTutorialUI(Clone)/MessageBox/Message.Text.text = Tap here to take your gun", o);
+        Assert.Contains("children: TakeGun, TutorialArrow(Clone), TutorialTap(Clone)\n"
+            + "ShortTutorialUI(Clone)/MessageBox/Message.Text.text = Tap here to take your gun\nTime.timeScale = 1\nHUD/Universal [active]", o);
+        Assert.Contains("prefs: TutorialNumber3 = 1\nprefs: TutorialNumber4 = 0\nTime.timeScale = 1\nHUD/Fight [active]", o);
+        Assert.Contains("children: Hit\nTime.timeScale = 0\nShortTutorialUI(Clone)/MessageBox/Message.Text.text = Tap here to shoot", o);
+        Assert.Contains("children: Hit, TutorialArrow(Clone), TutorialTap(Clone)\n"
+            + "ShortTutorialUI(Clone)/MessageBox/Message.Text.text = Tap here to shoot\nTime.timeScale = 1\nHUD/Fight [active]", o);
+        Assert.Contains("components: Transform, RideCarShortTutorialActivator\n", o);
+        Assert.Contains("UIType = inCar\nTime.timeScale = 0\nShortTutorialUI(Clone)/MessageBox/Message.Text.text = Use the pedals to drive", o);
+        Assert.Contains("prefs: TutorialNumber2 = 1\nprefs: TutorialNumber3 = 1\nprefs: TutorialNumber4 = 1", o);
+        Assert.DoesNotContain("exception", o);
+    }
+
+    [Fact]
     public void DialogsStackPauseAndCloseOnTheirButtonsAndToastsTakeTheirLayout()
     {
         string o = HostRun.Run("include examples/f3-dialogs.txt");
