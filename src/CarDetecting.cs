@@ -43,7 +43,7 @@ public class CarDetecting : MonoBehaviour
                 PlayerState.Instance.isCarEnterBtnActive = true;
                 return;
             }
-            var tra = StayCar.CompareDistanceToCar(m_transform.position, 3.5f);
+            var tra = RCC_CarControllerV3.CompareDistanceToCar(m_transform.position, 3.5f);
             if (tra)
             {
                 // Only cars moving slower than 1 unit per second can be entered; the same rule

@@ -212,7 +212,7 @@ public class FootPassangersGenerator : MonoBehaviour {
 	protected bool CheckSpaceIsFree( Vector3 targetPoint ) {
 		// GTAUtility.CheckSpaceIsFree returning true here counts as occupied, so the space is free
 		// only when neither cars nor characters are within 5 units.
-		if ( GTAUtility.CheckSpaceIsFree( targetPoint, 5, StayCar.listCarControllers ) )
+		if ( GTAUtility.CheckSpaceIsFree( targetPoint, 5, RCC_CarControllerV3.listCarControllers ) )
 			return false;
 		if ( GTAUtility.CheckSpaceIsFree( targetPoint, 5, CharLife.charls ) )
 			return false;

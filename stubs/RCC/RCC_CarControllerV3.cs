@@ -2,7 +2,9 @@
 // steer inputs move the Rigidbody plainly each physics step: the speed along the car's forward grows with
 // gas up to maxspeed, brake slows it (and backs up from a standstill), steer turns the body around Y in
 // proportion to the speed. No wheels, gears or sounds.
+// Every enabled car is in listCarControllers, as StayCar keeps its own list.
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 [RequireComponent(typeof(Rigidbody))]
@@ -43,6 +45,29 @@ public class RCC_CarControllerV3 : MonoBehaviour
     public float gasInput { get { return m_GasInput; } set { m_GasInput = value; externalController = true; } }
     public float brakeInput { get { return m_BrakeInput; } set { m_BrakeInput = value; externalController = true; } }
     public float steerInput { get { return m_SteerInput; } set { m_SteerInput = value; externalController = true; } }
+
+    /// <summary>Every enabled car controller.</summary>
+    public static List<Transform> listCarControllers = new List<Transform>();
+
+    /// <summary>The first listed car within the radius (list order, not the nearest), or null.</summary>
+    public static Transform CompareDistanceToCar(Vector3 point, float radiuse)
+    {
+        foreach (Transform car in listCarControllers)
+            if (car != null && (point - car.position).sqrMagnitude < radiuse * radiuse)
+                return car;
+        return null;
+    }
+
+    void OnEnable()
+    {
+        if (!listCarControllers.Contains(transform))
+            listCarControllers.Add(transform);
+    }
+
+    void OnDisable()
+    {
+        listCarControllers.Remove(transform);
+    }
 
     void Awake()
     {

@@ -86,7 +86,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
             }else
             {
                 // Only cars within 3.5 units are considered.
-                Transform nearestCar = StayCar.CompareDistanceToCar(transform.position, 3.5f);
+                Transform nearestCar = RCC_CarControllerV3.CompareDistanceToCar(transform.position, 3.5f);
                 if (nearestCar)
                 {
                     // The car must be almost still (speed under 1) and its root must have a seat
