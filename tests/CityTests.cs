@@ -18,6 +18,17 @@ public class CityTests
     }
 
     [Fact]
+    public void EnterButtonLightsByParkedOrStoppedCarsNotMovingOrRaceCarsAndNoPedestrianSpawnsByACar()
+    {
+        string o = HostRun.Run("include examples/e1-enter.txt");
+        Assert.DoesNotContain("exception", o);
+        Assert.StartsWith("Hero.PlayerState.isCarEnterBtnActive = True\nHero.PlayerState.isCarEnterBtnActive = False\n", o);
+        Assert.Contains("spawnedObjects = []\nCarSedan(Clone).RCC_CarControllerV3.speed = 6.8\nHero.PlayerState.isCarEnterBtnActive = False\n", o);
+        Assert.Contains("speed = 0\nHero.PlayerState.isCarEnterBtnActive = True\nCarSedan(Clone)/Seats.CarSeatsSystem.HumanDriver = Hero\n", o);
+        Assert.Matches(@"spawnedObjects = \[Npc\w+\(Clone\)\]\n$", o);
+    }
+
+    [Fact]
     public void TrafficSpawnsAtTheRoadEdgeWithDriversOutsideBlockedAreasAndFarCarsGo()
     {
         string o = HostRun.Run("include examples/e2-traffic.txt");
