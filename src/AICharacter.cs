@@ -461,8 +461,12 @@ public class AICharacter : MonoBehaviour
                 break;
             case AICharacterState.Escape:
                 break;
-            // Leaving combat states clears the attack target and stops ranged fire; Attack and
-            // Escape keep the target set just before.
+            case AICharacterState.GetOutFromCar:
+                if (RangedWeapon)
+                    tpc.StopAttake();
+                break;
+            // Leaving combat states clears the attack target and stops ranged fire; Attack,
+            // Escape and GetOutFromCar keep the target set just before.
             default:
                 _attackTarget = null;
                 if (RangedWeapon)
