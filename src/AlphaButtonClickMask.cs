@@ -45,7 +45,7 @@ public class AlphaButtonClickMask : MonoBehaviour, ICanvasRaycastFilter
 		RectTransformUtility.ScreenPointToLocalPointInRectangle(_image.rectTransform, sp, eventCamera, out localPosition);
 
 		//Convert in percentage on the bounding of the image
-		Vector2 p = new Vector2((1 + localPosition.x / _image.rectTransform.rect.width), (1 + localPosition.y / _image.rectTransform.rect.height));
+		Vector2 p = new Vector2((localPosition.x - _image.rectTransform.rect.x) / _image.rectTransform.rect.width, (localPosition.y - _image.rectTransform.rect.y) / _image.rectTransform.rect.height);
 
 		//Convert percentage in position according to the sprite rect
 		Vector2 uv = new Vector2(_image.sprite.rect.x + p.x * _image.sprite.rect.width, _image.sprite.rect.y + p.y * _image.sprite.rect.height);
