@@ -12,7 +12,7 @@ public class Balance : MonoBehaviour
 	// Use this for initialization
 	void Start () {
 		//load balance
-		balance = PlayerPrefs.GetInt ("balance");
+		balance = PlayerPrefs.GetInt ("balance", balance);
 		txt = GetComponent<Text> ();
 		InvokeRepeating ("Work", 0f, 0.5f);
 	}
