@@ -162,7 +162,10 @@ public class BombDemining : MonoBehaviour
 
         //Проигрался урон по время присада
         if (_isDamage)
+        {
+            CloseGameWindow();
             _bombDeminingSwitchAnimatorControler.StendingUp(true);
+        }
     }
 
     private void OnStandingUp()
