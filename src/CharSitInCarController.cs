@@ -255,7 +255,7 @@ public class CharSitInCarController : MonoBehaviour
                     if (_doorForEnter != null)
                         _doorForEnter.IsOpened = false;
                     // Entering through the passenger door also closes the driver door.
-                    if (_doorForEnter != null && _doorForEnter.GetInstanceID() == CurrentCar.DriverPassangerDoor.GetInstanceID())
+                    if (_doorForEnter != null && CurrentCar.DriverPassangerDoor != null && _doorForEnter.GetInstanceID() == CurrentCar.DriverPassangerDoor.GetInstanceID())
                         if (CurrentCar.DriverDoor != null)
                             CurrentCar.DriverDoor.IsOpened = false;
                     transform.position = _pointToSeat.position;
