@@ -48,6 +48,8 @@ public class CutsceneUI : MonoBehaviour
     public void PrintText(string text, float speed)
     {
         // Only the most recent print coroutine is tracked, and ResetText stops that one.
+        if (textCoroutine != null)
+            StopCoroutine(textCoroutine);
         textCoroutine = StartCoroutine(PrintMessage(text, speed));
     }
 
