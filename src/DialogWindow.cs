@@ -50,6 +50,7 @@ public class DialogWindow : MonoBehaviour {
 	{
         UIManager.Remove(GetComponent<Canvas>());                         
         AppInfo.Instance.Pause = false;
+        enabled = false;
         Destroy (gameObject);
     }
 }

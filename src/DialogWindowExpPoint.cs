@@ -66,6 +66,7 @@ public class DialogWindowExpPoint : MonoBehaviour
     {
         UIManager.Remove(GetComponent<Canvas>());
         AppInfo.Instance.Pause = false;
+        enabled = false;
         Destroy(gameObject);
     }
 }

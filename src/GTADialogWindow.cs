@@ -79,6 +79,7 @@ public class GTADialogWindow : MonoBehaviour
 		// Unpauses on close; together with Update this keeps the game paused exactly while a
 		// dialog exists.
 		AppInfo.Instance.Pause = false;
+		enabled = false;
 		Destroy (this.gameObject);
 	}
 
