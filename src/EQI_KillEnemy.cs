@@ -150,6 +150,7 @@ public class EQI_KillEnemy : EventQuestItem
 
         // Until SpawnBots runs, _enems is null. Removing by index skips the element after each
         // removal; later passes catch it.
+        if (_enems == null) return;
         for ( int i=0;i<_enems.Count;i++)
         {
             if(_enems[i] == null)
