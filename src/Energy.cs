@@ -98,5 +98,6 @@ public class Energy : MonoBehaviour {
 
 	public void ChangeEnergy(int _count){
 		count += _count;
+		label.text = count.ToString() + " / " + maxEnergy.ToString();
 	}
 }
