@@ -24,14 +24,18 @@ public class FireStartPoint : MonoBehaviour {
     }
 
     /// <summary>
-    /// Retries the player lookup every second; this throws while no object is tagged Player.
+    /// Retries the player lookup every second until an object is tagged Player.
     /// </summary>
     IEnumerator FindPlayer()
     {
         while(true)
         {
             if (player == null)
-                player = GameObject.FindGameObjectWithTag("Player").transform;
+            {
+                GameObject found = GameObject.FindGameObjectWithTag("Player");
+                if (found != null)
+                    player = found.transform;
+            }
             yield return new WaitForSeconds(1f);
         }
     }
