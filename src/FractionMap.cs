@@ -23,13 +23,15 @@ public class FractionMap : ScriptableObject
                 instance = ScriptableObject.CreateInstance<FractionMap>();
             }
 
-            // The table is rebuilt and reloaded on every access, so edits not saved with Save are
-            // lost on the next Instance read.
-            int elCount = Enum.GetNames(typeof(CharacterFraction)).Length;
-            instance.fractionRelations = new CharacterRelation[
-                 elCount,
-                    elCount];
-            instance.Load();
+            // The table is built and loaded from the serialized list on first access only.
+            if (instance.fractionRelations == null)
+            {
+                int elCount = Enum.GetNames(typeof(CharacterFraction)).Length;
+                instance.fractionRelations = new CharacterRelation[
+                     elCount,
+                        elCount];
+                instance.Load();
+            }
 
             return instance;
         }
