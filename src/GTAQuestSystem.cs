@@ -107,7 +107,7 @@ public class GTAQuestSystem : MonoBehaviour
         // are none.
         if (index > quests.Length - 1 || index < 0)
         {
-            if (randomQuests != null)
+            if (randomQuests != null && randomQuests.Length > 0)
             {
                 var quest = randomQuests[UnityEngine.Random.Range(0, randomQuests.Length)];
                 return quest ? quest.StartDelayTime : 0;
@@ -309,7 +309,7 @@ public class GTAQuestSystem : MonoBehaviour
          else
             index = CurrentQuestID;
 
-        if (index > quests.Length - 1 && randomQuests != null)
+        if (index > quests.Length - 1 && randomQuests != null && randomQuests.Length > 0)
         {
             InitPublicParamOfQuest(randomQuests[UnityEngine.Random.Range(0, randomQuests.Length)]);
             return;

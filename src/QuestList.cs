@@ -29,8 +29,8 @@ public class QuestList : MonoBehaviour {
 	public static BaseQuest GetRandomQuest( string prefix = PrefStringSub1 ) {
 		QuestList list = null;
 		
-		// An empty Questes array makes Random.Range return 0 and the index throws.
-		if( _allQuestListes.TryGetValue( prefix, out list ) )
+		// An empty Questes array gives no quest.
+		if( _allQuestListes.TryGetValue( prefix, out list ) && list.Questes.Length > 0 )
 			return list.Questes[ Random.Range( 0, list.Questes.Length ) ];
 
 		return null;
