@@ -45,6 +45,7 @@ public class GameMenu : MonoBehaviour
 
     public int addReplaysAmount;
     private int replaysAmount;
+    private bool ended;
 
     public bool debug = false;
 
@@ -232,6 +233,7 @@ public class GameMenu : MonoBehaviour
     {
         MediatorUnityAnalytics.ClickButton("RV_replay_success");
         MediatorUnityAnalytics.ShowRewardedVideo();
+        ended = false;
         ChangeState(State.ReplayDone);        
         replaysAmount--;
         if (OnReplaySuccess != null)
@@ -241,6 +243,7 @@ public class GameMenu : MonoBehaviour
 
     private void FBHandleReplaySuccess()
     {
+        ended = false;
         ChangeState(State.ReplayDone);
         replaysAmount--;
         if (OnReplaySuccess != null)
@@ -295,11 +298,12 @@ public class GameMenu : MonoBehaviour
     }
 
     /// <summary>
-    /// Ignored once Complete so a second end call cannot award gold or XP twice.
+    /// Ignored once the level has ended so a second end call cannot award gold or XP twice.
     /// </summary>
     public void OnEnd(bool _won, int goldAward = 0, int xpAward = 0, int progress = -1)
     {
-		if (state == State.Complete) return;
+		if (state == State.Complete || ended) return;
+		ended = true;
 
         gold = goldAward;
 		xp = xpAward;
