@@ -28,10 +28,13 @@ public class Healthbar : MonoBehaviour
     void Start() 
     {
         
-        // OnEnable has already subscribed by now, so this adds a second handler and each change
-        // runs twice.
+        // OnEnable has already subscribed by now, so the handler is removed first to keep a single
+        // subscription.
         if (dObj != null)    // если dObj был найден
+        {
+            dObj.OnHealthChanged -= UpdateHealthBar;
             dObj.OnHealthChanged += UpdateHealthBar; // то получаем событие при каждом изменении здоровья
+        }
 
         // Starts hidden until the first health change.
         foreach (var image in healthImages)
