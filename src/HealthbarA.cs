@@ -28,10 +28,12 @@ public class HealthbarA : MonoBehaviour {
 
     void Start()
     {
-        // OnEnable subscribes as well, so on first activation the handler is added twice and each
-        // change runs twice.
+        // OnEnable subscribes as well, so the handler is removed first to keep a single subscription.
         if (dObj != null)
+        {
+            dObj.OnHealthChanged -= UpdateHealthBar;
             dObj.OnHealthChanged += UpdateHealthBar;
+        }
 
         foreach (var item in healthImages)
             item.color = new Color(item.color.r, item.color.g, item.color.b, 0);
