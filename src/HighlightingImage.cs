@@ -11,10 +11,9 @@ public class HighlightingImage : MonoBehaviour
     private NicerOutline _nicerOutline;
 
     /// <summary>
-    /// Adds a green outline at runtime; OnDisable destroys it, so it is not remade when the object
-    /// is enabled again.
+    /// Adds a green outline at runtime each time the object is enabled; OnDisable destroys it.
     /// </summary>
-    void Awake ()
+    void OnEnable ()
     {
         _nicerOutline = gameObject.AddComponent<NicerOutline>();
         _nicerOutline.effectColor = new Color(0.0f, 1.0f, 0.0f, 1.0f);
