@@ -28,7 +28,7 @@ public class KillRunnigEnemy : MonoBehaviour
 		if (transform == null)
 			GTAQuestSystem.inst.QuestCompletedInter (false, true);
 
-		if (_player == null && GameObject.FindGameObjectWithTag (_tagPlayer) != null) {
+		if (_player == null) {
 			var goPlayer = GameObject.FindGameObjectWithTag (_tagPlayer);
 			if (goPlayer == null)
 				return;
