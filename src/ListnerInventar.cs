@@ -10,17 +10,12 @@ public class ListnerInventar : MonoBehaviour
   private bool shotg;
 
   /// <summary>
-  /// Records which weapons the player holds at the start, so a change in any of them counts as a
+  /// Records which weapons the player holds when found, so a change in any of them counts as a
   /// pickup.
   /// </summary>
   private void Start()
   {
     this.FindPlayer();
-    this.ak = this._characterInventory.HasWeapon(Weapon.WeaponID.automatic);
-    this.pist = this._characterInventory.HasWeapon(Weapon.WeaponID.pistol);
-    this.knife = this._characterInventory.HasWeapon(Weapon.WeaponID.knife);
-    this.rpg = this._characterInventory.HasWeapon(Weapon.WeaponID.rocketgun);
-    this.shotg = this._characterInventory.HasWeapon(Weapon.WeaponID.shotgun);
     AchievementsManager.AddGold(100);
   }
 
@@ -45,5 +40,12 @@ public class ListnerInventar : MonoBehaviour
     if (!((Object) gameObject != (Object) null))
       return;
     this._characterInventory = gameObject.GetComponent<CharInventory>();
+    if ((Object) this._characterInventory == (Object) null)
+      return;
+    this.ak = this._characterInventory.HasWeapon(Weapon.WeaponID.automatic);
+    this.pist = this._characterInventory.HasWeapon(Weapon.WeaponID.pistol);
+    this.knife = this._characterInventory.HasWeapon(Weapon.WeaponID.knife);
+    this.rpg = this._characterInventory.HasWeapon(Weapon.WeaponID.rocketgun);
+    this.shotg = this._characterInventory.HasWeapon(Weapon.WeaponID.shotgun);
   }
 }
