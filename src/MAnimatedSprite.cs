@@ -90,6 +90,8 @@ public class MAnimatedSprite : MSprite
     public void play(int startFrame = 1, int endFrame = -1, bool once = false, Func complete = null)
     {
         stop();
+        sequence = null;
+        time = 0;
 
         _startFrame = startFrame - 1;
         // An endFrame of 0 or less means the last frame. With 10 frames, play(3) shows frames
@@ -107,13 +109,14 @@ public class MAnimatedSprite : MSprite
 	{
 		stop();
 
-		// The range overload called below keeps sequence, so Update follows the sequence. An
-		// invalid first entry returns before playing starts.
+		// The range overload called below clears sequence, so it is set again afterwards and
+		// Update follows the sequence. An invalid first entry returns before playing starts.
 		this.sequence = frames;
 		if(sequence == null || sequence.Length == 0 || sequence[0] < 1 || sequence[0] > this.frames.Length) return;
 		
 		this._current = sequence[0] - 1;
 		this.play(this._current + 1, -1, once, complete);
+		this.sequence = frames;
 	}
 
 	public void stop(bool complete = false)
