@@ -62,7 +62,7 @@ public class MStar : MonoBehaviour
 
 	private void Start()
 	{
-		GetComponent<SpriteRenderer>().enabled = true;
+		GetComponent<SpriteRenderer>().enabled = MApplication.instance.useStars;
 		fullstar.GetComponent<Renderer>().enabled = false;
 	}
 	private void Update()
