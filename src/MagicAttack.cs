@@ -143,6 +143,7 @@ public class MagicAttack : RangedWeapon
         if (!targetCharacterCharLife)
         {
             magicBall.Throw(transform.root.forward, _speedMagicBall, transform.root, _magicBallLifeTime);
+            magicBall = null;
             return;
         }
 
