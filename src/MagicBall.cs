@@ -66,6 +66,7 @@ public class MagicBall : MonoBehaviour {
             if (target)
                 target.TakeDamage(_damage, _self.gameObject, 0.3f);
 
+            isThrow = false;
             Explosion();
             // The 5-second delay leaves time for the explosion object to play before the ball is
             // removed.
