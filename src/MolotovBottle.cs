@@ -18,12 +18,13 @@ public class MolotovBottle : MonoBehaviour
     }
 
     /// <summary>
-    /// Any collision spawns fire; sound is started on an object destroyed the same frame.
+    /// Any collision spawns fire; the impact sound plays at the bottle's position.
     /// </summary>
     void OnCollisionEnter(Collision other)
     {
         Instantiate(firePrefab, transform.position, Quaternion.identity);
-        audioSource.Play();
+        if (audioSource != null && audioSource.clip != null)
+            AudioSource.PlayClipAtPoint(audioSource.clip, transform.position, audioSource.volume);
         Destroy(gameObject);
     }
 }
