@@ -207,12 +207,12 @@ namespace Multiplayer
 		public int GetCurrentPositionRealPlayer()
 		{
 			// Scans from the top for the highest index whose score does not exceed the player's
-			// XP. If there is none, it falls back to countTopPlayers - 2.
+			// XP. If there is none, it falls back to 0, the lowest place.
 			for (int i = countTopPlayers - 1; i >= 0; i--)
 				if (currentUsers[i].score <= ScoreRealUser)
 					return i;
 
-			return countTopPlayers - 2;
+			return 0;
 		}
 
 		public void ResetTop(Period typePeriod = Period.DAY)
