@@ -50,7 +50,7 @@ public class MultiplayerLeaderboard : MonoBehaviour {
 
 		// Rows 5, 6, 8 and 9 read position ± 2. The position must therefore lie between 2 and
 		// count - 3, so that all four neighbours exist.
-		int position = Users.Instance.GetCurrentPositionRealPlayer();
+		int position = Math.Max(2, Math.Min(Users.Instance.GetCurrentPositionRealPlayer(), count - 3));
 
 		// The player's own row uses these stored values, not users[position], so it can differ
 		// from the list entry at that index.
