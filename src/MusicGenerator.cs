@@ -68,5 +68,6 @@ using UnityEngine.Audio;
 		public void Set(float temp)
 		{
 			target_temp = temp;
+			cur_temp = target_temp;
 		}
 	}
