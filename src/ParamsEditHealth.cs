@@ -53,7 +53,7 @@ public class ParamsEditHealth : MonoBehaviour
         {
             // Refunds are allowed only while points are below the amount held when the panel
             // opened, so points earned before it cannot be undone.
-            if (TextCurExpPoints.exp_zapas - CharParameters_Kostil.inst.ExpirencePoints > 0)
+            if (TextCurExpPoints.exp_zapas - CharParameters_Kostil.inst.ExpirencePoints > 0 && _currentCount > 0)
             {
                 CharParameters_Kostil.inst.Max_health += count / 10.0f;
                 CharParameters_Kostil.inst.ExpirencePoints -= count;
