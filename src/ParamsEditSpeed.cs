@@ -53,7 +53,7 @@ public class ParamsEditSpeed : MonoBehaviour
         if (_count == -1)
         {
             // Refunds are limited to points spent since the panel was opened, going by exp_zapas.
-            if (TextCurExpPoints.exp_zapas - CharParameters_Kostil.inst.ExpirencePoints > 0)
+            if (TextCurExpPoints.exp_zapas - CharParameters_Kostil.inst.ExpirencePoints > 0 && _currentCount > 0)
             {
                 CharParameters_Kostil.inst.Max_speed += _count / 10.0f;
                 CharParameters_Kostil.inst.ExpirencePoints -= _count;
