@@ -54,7 +54,7 @@ public class ParamsEditStamina : MonoBehaviour
         if (count == -1)
         {
             // Refunds are limited to points spent since the panel was opened, going by exp_zapas.
-            if (TextCurExpPoints.exp_zapas - CharParameters_Kostil.inst.ExpirencePoints > 0)
+            if (TextCurExpPoints.exp_zapas - CharParameters_Kostil.inst.ExpirencePoints > 0 && _currentCount > 0)
             {
                 CharParameters_Kostil.inst.Max_stamina += count / 10.0f;
                 CharParameters_Kostil.inst.ExpirencePoints -= count;
