@@ -63,12 +63,12 @@ public class ParamsEditHealth : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets health back to 1.0 and returns the spent points, computed the same way as in Start.
+    /// Sets health back to 1.0 and returns the spent points.
     /// </summary>
     public static void Reset()
     {
         _currentCount = 0;
-        int beck = (int)((CharParameters_Kostil.inst.Max_health - 1) / 0.1f);
+        int beck = Mathf.RoundToInt((CharParameters_Kostil.inst.Max_health - 1) / 0.1f);
         CharParameters_Kostil.inst.Max_health = 1.0f;
         CharParameters_Kostil.inst.ExpirencePoints += beck;
     }

@@ -68,7 +68,7 @@ public class ParamsEditSpeed : MonoBehaviour
     public static void Reset()
     {
         _currentCount = 0;
-        int beck = (int)((CharParameters_Kostil.inst.Max_speed - 1) / 0.1f);
+        int beck = Mathf.RoundToInt((CharParameters_Kostil.inst.Max_speed - 1) / 0.1f);
         CharParameters_Kostil.inst.Max_speed = 1.0f;
         CharParameters_Kostil.inst.ExpirencePoints += beck;
     }

@@ -69,7 +69,7 @@ public class ParamsEditStamina : MonoBehaviour
     public static void Reset()
     {
         _currentCount = 0;
-        int beck = (int)((CharParameters_Kostil.inst.Max_stamina - 1) / 0.1f);
+        int beck = Mathf.RoundToInt((CharParameters_Kostil.inst.Max_stamina - 1) / 0.1f);
         CharParameters_Kostil.inst.Max_stamina = 1.0f;
         CharParameters_Kostil.inst.ExpirencePoints += beck;
     }

@@ -53,7 +53,7 @@ public class ParamsEditStrangth : MonoBehaviour
         if(count == -1)
         {
             // Refunds are limited to points spent since the panel was opened, going by exp_zapas.
-            if (TextCurExpPoints.exp_zapas - CharParameters_Kostil.inst.ExpirencePoints > 0)
+            if (TextCurExpPoints.exp_zapas - CharParameters_Kostil.inst.ExpirencePoints > 0 && _currentCount > 0)
             {
                 CharParameters_Kostil.inst.Max_strangth += count / 10.0f;
                 CharParameters_Kostil.inst.ExpirencePoints -= count;
@@ -69,7 +69,7 @@ public class ParamsEditStrangth : MonoBehaviour
     public static void Reset()
     {
         _currentCount = 0;
-        int beck = (int)((CharParameters_Kostil.inst.Max_strangth - 1) / 0.1f);
+        int beck = Mathf.RoundToInt((CharParameters_Kostil.inst.Max_strangth - 1) / 0.1f);
         CharParameters_Kostil.inst.Max_strangth = 1.0f;
         CharParameters_Kostil.inst.ExpirencePoints += beck;
     }
