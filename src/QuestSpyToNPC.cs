@@ -106,7 +106,7 @@ public class QuestSpyToNPC : MonoBehaviour
 
         if (transform == null) CompleteQuest(false);
 
-        if (_player == null && GameObject.FindGameObjectWithTag(_tagPlayer) != null)
+        if (_player == null)
         {
             GameObject player = GameObject.FindGameObjectWithTag(_tagPlayer);
             if (player == null) return;
@@ -117,8 +117,8 @@ public class QuestSpyToNPC : MonoBehaviour
         // The slider shows raw distance, while the band checks below use squared distance.
         if (_slider) _slider.value = (_player.position - transform.position).magnitude;
 
-        // _player is only assigned when a "Player" tagged object exists; before that, this
-        // dereference throws.
+        // _player is only assigned when a "Player" tagged object exists; before that, Update
+        // returns early above.
         TypeDistance typeDistance = GetTypeDistance(_player);
 
         // Any band change restarts the timer and hides the old message so the new one can be
