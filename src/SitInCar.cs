@@ -19,7 +19,7 @@ public class SitInCar : MonoBehaviour
   {
     if ((bool) ((Object) this.GetComponent<IndicateObjOnMap>()) && (bool) ((Object) Camera.main.transform.root.GetComponent<RCC_Camera>()) && (Camera.main.transform.root.GetComponent<RCC_Camera>().enabled && (Object) Camera.main.transform.root.GetComponent<RCC_Camera>().playerCar != (Object) null) && Camera.main.transform.root.GetComponent<RCC_Camera>().playerCar.GetInstanceID() == this.transform.GetInstanceID())
       this.GetComponent<IndicateObjOnMap>().externalTarget = this.nextPoint;
-    else
+    else if ((bool) ((Object) this.GetComponent<IndicateObjOnMap>()))
       this.GetComponent<IndicateObjOnMap>().externalTarget = this.transform;
     if ((double) Vector3.Distance(this.nextPoint.position, this.transform.position) >= 5.0)
       return;
