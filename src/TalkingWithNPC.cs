@@ -34,6 +34,7 @@ public class TalkingWithNPC : MonoBehaviour
   private Animator player;
   private MonoBehaviour[] monoBehaviours;
   private CharLife _charLife;
+  private bool _isTalking;
 
     public List<TalkingWithNPC.TalkingStep> Steps
     {
@@ -61,7 +62,7 @@ public class TalkingWithNPC : MonoBehaviour
   {
     // If the owning character dies mid-scene, the scene is undone, the current quest fails, and
     // Update stops running.
-    if ((bool) ((UnityEngine.Object) this._charLife) && (double) this._charLife.CurrentHealth <= 0.0)
+    if (this._isTalking && (bool) ((UnityEngine.Object) this._charLife) && (double) this._charLife.CurrentHealth <= 0.0)
     {
       this.BreakTalking();
       GTAQuestSystem.inst.CurrentQuest.Completed(false);
@@ -70,9 +71,9 @@ public class TalkingWithNPC : MonoBehaviour
   }
   private void OnDestroy()
   {
-    // Only restores state when some actor has been destroyed; a scene with all actors still alive
-    // is left as is.
-    if (!this.IsBreakTalking())
+    // Only restores a running scene, and only when some actor has been destroyed; a scene with all
+    // actors still alive is left as is.
+    if (!this._isTalking || !this.IsBreakTalking())
       return;
     this.BreakTalking();
     TalkingUI objectOfType = UnityEngine.Object.FindObjectOfType<TalkingUI>();
@@ -104,6 +105,7 @@ public class TalkingWithNPC : MonoBehaviour
     // With no steps or a missing actor there is nothing to stage, so nothing is frozen or hidden.
     if (this._steps.Count == 0 || this.IsBreakTalking())
       return;
+    this._isTalking = true;
     if (this.OnStartTalking != null)
       this.OnStartTalking.Invoke();
     // The camera is unparented so NextStep can place it freely; EndTalking and BreakTalking
@@ -207,6 +209,7 @@ public class TalkingWithNPC : MonoBehaviour
 
   public void EndTalking()
   {
+    this._isTalking = false;
     Camera.main.transform.SetParent(this._cameraContainer);
     Camera.main.transform.localPosition = Vector3.zero;
     Camera.main.transform.localRotation = Quaternion.identity;
@@ -258,6 +261,7 @@ public class TalkingWithNPC : MonoBehaviour
   /// </summary>
   private void BreakTalking()
   {
+    this._isTalking = false;
     Camera.main.transform.SetParent(this._cameraContainer);
     Camera.main.transform.localPosition = Vector3.zero;
     Camera.main.transform.localRotation = Quaternion.identity;
