@@ -20,6 +20,8 @@ public class TerrainSurface : MonoBehaviour {
 		int mapX = (int)(((worldPos.x - terrainPos.x) / terrainData.size.x) * terrainData.alphamapWidth);
 		// Example: terrain at x=0, size 1000, alphamap width 512; worldPos.x 250 gives cell 128.
 		int mapZ = (int)(((worldPos.z - terrainPos.z) / terrainData.size.z) * terrainData.alphamapHeight);
+		mapX = Mathf.Clamp(mapX, 0, terrainData.alphamapWidth - 1);
+		mapZ = Mathf.Clamp(mapZ, 0, terrainData.alphamapHeight - 1);
 
 		// get the splat data for this cell as a 1x1xN 3d array (where N = number of textures for this terrain)
 		float[,,] splatMapData = terrainData.GetAlphamaps(mapX, mapZ, 1, 1);
