@@ -60,6 +60,8 @@ public class UseAid : MonoBehaviour
         // Looks for the player again if it was not found on enable.
         if (_characterInventory == null)
             FindPlayer();
+        if (_characterInventory == null)
+            return;
 
         if (_characterInventory.AidKit > 0)
         {
@@ -158,6 +160,8 @@ public class UseAid : MonoBehaviour
     {
         if (_characterInventory == null)
             FindPlayer();
+        if (_characterInventory == null)
+            return;
 
         if (_characterInventory.AidKit > 0)
             ShowAmount();
