@@ -19,7 +19,7 @@ public class CurKnifeCount_Kostil : MonoBehaviour
 	}
 
     /// <summary>
-    /// Stays null when no object tagged Player exists at enable time, and Update then throws.
+    /// Stays null until an object tagged Player exists; Update looks again and skips until then.
     /// </summary>
     CharInventory _characterInventory;
 	
@@ -36,6 +36,10 @@ public class CurKnifeCount_Kostil : MonoBehaviour
 
     void Update()
     {
+        if (_characterInventory == null)
+            FindPlayer();
+        if (_characterInventory == null)
+            return;
         if (type == "knife")
         {          
             // Knives have no ammo, so 1 or 0 shows whether one is owned.

@@ -59,6 +59,9 @@ public class UseEnergetic : MonoBehaviour
         if (_characterInventory == null)
             FindPlayer();
 
+        if (_characterInventory == null)
+            return;
+
         if (_characterInventory.EnergyDrink > 0)
         {
             // A drink is spent only if stamina is below max, and refills it to max.
@@ -150,6 +153,9 @@ public class UseEnergetic : MonoBehaviour
     {
         if (_characterInventory == null)
             FindPlayer();
+
+        if (_characterInventory == null)
+            return;
 
         if (_characterInventory.EnergyDrink > 0)
             ShowAmount();
