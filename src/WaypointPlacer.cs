@@ -75,8 +75,8 @@ public class WaypointPlacer : MonoBehaviour
 
         foreach (Collider collider in sceneColliders)
         {
-            // Layer 16 is compared as a layer index here, while the physics calls below pass 16 as
-            // a layer mask, which selects layer 4.
+            // Layer 16 is compared as a layer index here, and the physics calls below pass the
+            // matching layer mask for layer 16.
             if (collider.gameObject.layer == 16)
                 temporaryDisabledColliders.Add(collider.gameObject);
         }
@@ -143,7 +143,7 @@ public class WaypointPlacer : MonoBehaviour
             if (triangle.MinSide.sideLength > _roadWidth - 1 && triangle.MaxSide.sideLength > _roadLength + 1)
             {
                 // Если не попали на коллайдер, то спавним.
-                if (!Physics.Raycast(triangle.MinSide.firstPoint + (triangle.MinSide.secondPoint - triangle.MinSide.firstPoint) * 0.8f / 3 + 50 * Vector3.up, Vector3.down, 100, 16))
+                if (!Physics.Raycast(triangle.MinSide.firstPoint + (triangle.MinSide.secondPoint - triangle.MinSide.firstPoint) * 0.8f / 3 + 50 * Vector3.up, Vector3.down, 100, 1 << 16))
                 {
                     // Two waypoints go on the short side, at 0.8/3 and 2.2/3 of its length, one
                     // per lane; with a width of 14.6 that is about 3.9 and 10.7 from the first
@@ -158,7 +158,7 @@ public class WaypointPlacer : MonoBehaviour
                 }
 
                 // То же самое.
-                if (!Physics.Raycast(triangle.MinSide.firstPoint + (triangle.MinSide.secondPoint - triangle.MinSide.firstPoint) * 2.2f / 3 + 50 * Vector3.up, Vector3.down, 100, 16))
+                if (!Physics.Raycast(triangle.MinSide.firstPoint + (triangle.MinSide.secondPoint - triangle.MinSide.firstPoint) * 2.2f / 3 + 50 * Vector3.up, Vector3.down, 100, 1 << 16))
                 {
                     GameObject newWaypoint = Instantiate(
                         _trafficWayPointPrefab,
@@ -193,7 +193,7 @@ public class WaypointPlacer : MonoBehaviour
             // not points further along the road.
             Collider[] nearestWaypoints = Physics.OverlapSphere(
                 waypoint.transform.position,
-                _roadWidth * 1.4f / 3 - 0.5f * _trafficWayPointPrefab.transform.transform.lossyScale.x, 16
+                _roadWidth * 1.4f / 3 - 0.5f * _trafficWayPointPrefab.transform.transform.lossyScale.x, 1 << 16
             );
 
             // Only a clean pair (this point and one partner) is marked; other counts are logged
@@ -251,23 +251,23 @@ public class WaypointPlacer : MonoBehaviour
                 case CarWayPoint.Mark.upper:
                     raycastHit = new RaycastHit();
                     // The reach is one and a half road lengths, 30 with the default length of 20.
-                    Physics.Raycast(currentWaypoint.transform.position, new Vector3(-1, 0, 1), out raycastHit, _roadLength * 6 / 4, 16);
+                    Physics.Raycast(currentWaypoint.transform.position, new Vector3(-1, 0, 1), out raycastHit, _roadLength * 6 / 4, 1 << 16);
                     collider = raycastHit.collider;
                     if (collider != null)
                         LinkTwoWaypoints(currentWaypoint, collider.gameObject);
 
-                    Physics.Raycast(currentWaypoint.transform.position, new Vector3(-1, 0, -1), out raycastHit, _roadLength * 6 / 4, 16);
+                    Physics.Raycast(currentWaypoint.transform.position, new Vector3(-1, 0, -1), out raycastHit, _roadLength * 6 / 4, 1 << 16);
                     collider = raycastHit.collider;
                     if (collider != null)
                         LinkTwoWaypoints(currentWaypoint, collider.gameObject);
 
-                    Physics.Raycast(currentWaypoint.transform.position, Vector3.left, out raycastHit, _roadLength * 6 / 4, 16);
+                    Physics.Raycast(currentWaypoint.transform.position, Vector3.left, out raycastHit, _roadLength * 6 / 4, 1 << 16);
                     collider = raycastHit.collider;
                     if (collider != null)
                         LinkTwoWaypoints(currentWaypoint, collider.gameObject);
                     else if (currentWaypoint.GetComponent<CarWayPoint>().list_otm.Count == 0)
                     {
-                        Physics.Raycast(currentWaypoint.transform.position, Vector3.back, out raycastHit, _roadLength * 6 / 4, 16);
+                        Physics.Raycast(currentWaypoint.transform.position, Vector3.back, out raycastHit, _roadLength * 6 / 4, 1 << 16);
                         collider = raycastHit.collider;
                         if (collider != null)
                             LinkTwoWaypoints(currentWaypoint, collider.gameObject);
@@ -275,24 +275,24 @@ public class WaypointPlacer : MonoBehaviour
                     break;
                 case CarWayPoint.Mark.down:
                     raycastHit = new RaycastHit();
-                    Physics.Raycast(currentWaypoint.transform.position, new Vector3(1, 0, 1), out raycastHit, _roadLength * 6 / 4, 16);
+                    Physics.Raycast(currentWaypoint.transform.position, new Vector3(1, 0, 1), out raycastHit, _roadLength * 6 / 4, 1 << 16);
                     collider = raycastHit.collider;
                     if (collider != null)
                         LinkTwoWaypoints(currentWaypoint, collider.gameObject);
 
-                    Physics.Raycast(currentWaypoint.transform.position, new Vector3(1, 0, -1), out raycastHit, _roadLength * 6 / 4, 16);
+                    Physics.Raycast(currentWaypoint.transform.position, new Vector3(1, 0, -1), out raycastHit, _roadLength * 6 / 4, 1 << 16);
                     collider = raycastHit.collider;
                     if (collider != null)
                         LinkTwoWaypoints(currentWaypoint, collider.gameObject);
 
 
-                    Physics.Raycast(currentWaypoint.transform.position, Vector3.right, out raycastHit, _roadLength * 6 / 4, 16);
+                    Physics.Raycast(currentWaypoint.transform.position, Vector3.right, out raycastHit, _roadLength * 6 / 4, 1 << 16);
                     collider = raycastHit.collider;
                     if (collider != null)
                         LinkTwoWaypoints(currentWaypoint, collider.gameObject);
                     else if (currentWaypoint.GetComponent<CarWayPoint>().list_otm.Count == 0)
                     {
-                        Physics.Raycast(currentWaypoint.transform.position, Vector3.forward, out raycastHit, _roadLength * 6 / 4, 16);
+                        Physics.Raycast(currentWaypoint.transform.position, Vector3.forward, out raycastHit, _roadLength * 6 / 4, 1 << 16);
                         collider = raycastHit.collider;
                         if (collider != null)
                             LinkTwoWaypoints(currentWaypoint, collider.gameObject);
@@ -300,23 +300,23 @@ public class WaypointPlacer : MonoBehaviour
                     break;
                 case CarWayPoint.Mark.left:
                     raycastHit = new RaycastHit();
-                    Physics.Raycast(currentWaypoint.transform.position, new Vector3(-1, 0, -1), out raycastHit, _roadLength * 6 / 4, 16);
+                    Physics.Raycast(currentWaypoint.transform.position, new Vector3(-1, 0, -1), out raycastHit, _roadLength * 6 / 4, 1 << 16);
                     collider = raycastHit.collider;
                     if (collider != null)
                         LinkTwoWaypoints(currentWaypoint, collider.gameObject);
 
-                    Physics.Raycast(currentWaypoint.transform.position, new Vector3(1, 0, -1), out raycastHit, _roadLength * 6 / 4, 16);
+                    Physics.Raycast(currentWaypoint.transform.position, new Vector3(1, 0, -1), out raycastHit, _roadLength * 6 / 4, 1 << 16);
                     collider = raycastHit.collider;
                     if (collider != null)
                         LinkTwoWaypoints(currentWaypoint, collider.gameObject);
 
-                    Physics.Raycast(currentWaypoint.transform.position, Vector3.back, out raycastHit, _roadLength * 6 / 4, 16);
+                    Physics.Raycast(currentWaypoint.transform.position, Vector3.back, out raycastHit, _roadLength * 6 / 4, 1 << 16);
                     collider = raycastHit.collider;
                     if (collider != null)
                         LinkTwoWaypoints(currentWaypoint, collider.gameObject);
                     else if (currentWaypoint.GetComponent<CarWayPoint>().list_otm.Count == 0)
                     {
-                        Physics.Raycast(currentWaypoint.transform.position, Vector3.right, out raycastHit, _roadLength * 6 / 4, 16);
+                        Physics.Raycast(currentWaypoint.transform.position, Vector3.right, out raycastHit, _roadLength * 6 / 4, 1 << 16);
                         collider = raycastHit.collider;
                         if (collider != null)
                             LinkTwoWaypoints(currentWaypoint, collider.gameObject);
@@ -324,23 +324,23 @@ public class WaypointPlacer : MonoBehaviour
                     break;
                 case CarWayPoint.Mark.right:
                     raycastHit = new RaycastHit();
-                    Physics.Raycast(currentWaypoint.transform.position, new Vector3(-1, 0, 1), out raycastHit, _roadLength * 6 / 4, 16);
+                    Physics.Raycast(currentWaypoint.transform.position, new Vector3(-1, 0, 1), out raycastHit, _roadLength * 6 / 4, 1 << 16);
                     collider = raycastHit.collider;
                     if (collider != null)
                         LinkTwoWaypoints(currentWaypoint, collider.gameObject);
 
-                    Physics.Raycast(currentWaypoint.transform.position, new Vector3(1, 0, 1), out raycastHit, _roadLength * 6 / 4, 16);
+                    Physics.Raycast(currentWaypoint.transform.position, new Vector3(1, 0, 1), out raycastHit, _roadLength * 6 / 4, 1 << 16);
                     collider = raycastHit.collider;
                     if (collider != null)
                         LinkTwoWaypoints(currentWaypoint, collider.gameObject);
 
-                    Physics.Raycast(currentWaypoint.transform.position, Vector3.forward, out raycastHit, _roadLength * 6 / 4, 16);
+                    Physics.Raycast(currentWaypoint.transform.position, Vector3.forward, out raycastHit, _roadLength * 6 / 4, 1 << 16);
                     collider = raycastHit.collider;
                     if (collider != null)
                         LinkTwoWaypoints(currentWaypoint, collider.gameObject);
                     else if (currentWaypoint.GetComponent<CarWayPoint>().list_otm.Count == 0)
                     {
-                        Physics.Raycast(currentWaypoint.transform.position, Vector3.left, out raycastHit, _roadLength * 6 / 4, 16);
+                        Physics.Raycast(currentWaypoint.transform.position, Vector3.left, out raycastHit, _roadLength * 6 / 4, 1 << 16);
                         collider = raycastHit.collider;
                         if (collider != null)
                             LinkTwoWaypoints(currentWaypoint, collider.gameObject);
@@ -590,7 +590,7 @@ public class WaypointPlacer : MonoBehaviour
         {
             if (initialSpawnPointList[i] != null)
             {
-                Collider[] nearbyColliders = Physics.OverlapSphere(initialSpawnPointList[i].transform.position, reduceRadius, 16);
+                Collider[] nearbyColliders = Physics.OverlapSphere(initialSpawnPointList[i].transform.position, reduceRadius, 1 << 16);
                 foreach (var collider in nearbyColliders)
                 {
                     // Only other objects are destroyed, not the point being checked.
