@@ -8,7 +8,7 @@ public class ProgressTests
     public void MoneyPickupsPayTheHeroOnlyAndWalletsBuyAmmo()
     {
         string o = HostRun.RunFile("b9-money.txt");
-        Assert.Contains("Money3 [active]", o);
+        Assert.Contains("Shop/Balance.Text.text = 1000\nMoney3 [active]", o);
         Assert.Contains("_moneyText.Text.text = 100\n", o);
         Assert.Contains("_moneyText.Text.text = 350\n", o);
         Assert.Contains("Hud/Offer.GameObject.activeSelf = False", o);
@@ -86,6 +86,8 @@ public class ProgressTests
         Assert.StartsWith("1.", nicks[4]);
         Assert.Contains("Levels.Text.text = <color=\"#00FF00\">1</color>\nMultiplayerPanel(Clone)/Table/LineLeaderBoard(Clone)/Score.Text.text = <color=\"#00FF00\">5000<", o);
         Assert.Equal(9, Regex.Matches(o.Split('\n').First(l => l.StartsWith("  children: LineLeaderBoard")), "LineLeaderBoard").Count);
+        Assert.Equal(2, Regex.Matches(o, "children: (LineLeaderBoard\\(Clone\\)(, )?){9}\n").Count);
+        Assert.DoesNotContain("exception", o);
         Assert.Matches("Demo.DemoMultiplayer.username = [A-Z][a-z]+[A-Z][a-z]+\nMultiplayerPanel.Instance = null\n$", o);
     }
 
