@@ -53,7 +53,7 @@ public class ParamsEditHealth : MonoBehaviour
         {
             // Refunds are allowed only while points are below the amount held when the panel
             // opened, so points earned before it cannot be undone.
-            if (TextCurExpPoints.exp_zapas - CharParameters_Kostil.inst.ExpirencePoints > 0)
+            if (TextCurExpPoints.exp_zapas - CharParameters_Kostil.inst.ExpirencePoints > 0 && _currentCount > 0)
             {
                 CharParameters_Kostil.inst.Max_health += count / 10.0f;
                 CharParameters_Kostil.inst.ExpirencePoints -= count;
@@ -63,12 +63,12 @@ public class ParamsEditHealth : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets health back to 1.0 and returns the spent points, computed the same way as in Start.
+    /// Sets health back to 1.0 and returns the spent points.
     /// </summary>
     public static void Reset()
     {
         _currentCount = 0;
-        int beck = (int)((CharParameters_Kostil.inst.Max_health - 1) / 0.1f);
+        int beck = Mathf.RoundToInt((CharParameters_Kostil.inst.Max_health - 1) / 0.1f);
         CharParameters_Kostil.inst.Max_health = 1.0f;
         CharParameters_Kostil.inst.ExpirencePoints += beck;
     }

@@ -53,7 +53,7 @@ public class ParamsEditSpeed : MonoBehaviour
         if (_count == -1)
         {
             // Refunds are limited to points spent since the panel was opened, going by exp_zapas.
-            if (TextCurExpPoints.exp_zapas - CharParameters_Kostil.inst.ExpirencePoints > 0)
+            if (TextCurExpPoints.exp_zapas - CharParameters_Kostil.inst.ExpirencePoints > 0 && _currentCount > 0)
             {
                 CharParameters_Kostil.inst.Max_speed += _count / 10.0f;
                 CharParameters_Kostil.inst.ExpirencePoints -= _count;
@@ -68,7 +68,7 @@ public class ParamsEditSpeed : MonoBehaviour
     public static void Reset()
     {
         _currentCount = 0;
-        int beck = (int)((CharParameters_Kostil.inst.Max_speed - 1) / 0.1f);
+        int beck = Mathf.RoundToInt((CharParameters_Kostil.inst.Max_speed - 1) / 0.1f);
         CharParameters_Kostil.inst.Max_speed = 1.0f;
         CharParameters_Kostil.inst.ExpirencePoints += beck;
     }
