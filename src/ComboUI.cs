@@ -36,14 +36,14 @@ public class ComboUI : MonoBehaviour
 
   private void OnDestroy()
   {
-    if (!(bool) ((Object) NPCEventMaster.Instance))
+    if (!NPCEventMaster.Instance)
       return;
     NPCEventMaster.Instance.OnNPCDamaged -= new System.Action<CharLife, GameObject>(this.OnNPCDamaged);
   }
 
   private void Update()
   {
-    if ((double) this._resetComboTimer < (double) this._resetComboTime)
+    if (this._resetComboTimer < this._resetComboTime)
     {
       this._resetComboTimer += Time.deltaTime;
     }

@@ -15,7 +15,7 @@ public class HoldThePos : MonoBehaviour
   {
     this.maxTime = this.time;
     this.tm = this.transform.parent.GetComponentInChildren<TextMesh>();
-    if (!(bool) ((Object) this.tm))
+    if (!this.tm)
       return;
     this.tm.text = string.Empty;
   }
@@ -27,9 +27,9 @@ public class HoldThePos : MonoBehaviour
     this.time -= Time.deltaTime;
     // Stays true every frame after the time runs out, so Completed is called again each frame
     // until this object goes away.
-    if ((double) this.time < 0.0)
+    if (this.time < 0.0)
       this.GetComponentInParent<BaseQuest>().Completed(true);
-    if (!(bool) ((Object) this.tm))
+    if (!this.tm)
       return;
     this.tm.text = string.Empty + (int) this.time;
     this.tm.transform.LookAt(Camera.main.transform);
@@ -40,18 +40,18 @@ public class HoldThePos : MonoBehaviour
 
   private void OnTriggerEnter(Collider c)
   {
-    if (!(bool) ((Object) c.GetComponent<CharParameters_Kostil>()))
+    if (!c.GetComponent<CharParameters_Kostil>())
       return;
     this.stay = true;
   }
 
   private void OnTriggerExit(Collider c)
   {
-    if (!(bool) ((Object) c.GetComponent<CharParameters_Kostil>()))
+    if (!c.GetComponent<CharParameters_Kostil>())
       return;
     this.time = this.maxTime;
     this.stay = false;
-    if (!(bool) ((Object) this.tm))
+    if (!this.tm)
       return;
     this.tm.text = string.Empty;
   }

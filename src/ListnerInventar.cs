@@ -21,7 +21,7 @@ public class ListnerInventar : MonoBehaviour
 
   private void Update()
   {
-    if ((Object) this._characterInventory == (Object) null)
+    if (this._characterInventory == null)
     {
       this.FindPlayer();
     }
@@ -37,10 +37,10 @@ public class ListnerInventar : MonoBehaviour
   private void FindPlayer()
   {
     GameObject gameObject = GameObject.FindGameObjectWithTag("Player");
-    if (!((Object) gameObject != (Object) null))
+    if (gameObject == null)
       return;
     this._characterInventory = gameObject.GetComponent<CharInventory>();
-    if ((Object) this._characterInventory == (Object) null)
+    if (this._characterInventory == null)
       return;
     this.ak = this._characterInventory.HasWeapon(Weapon.WeaponID.automatic);
     this.pist = this._characterInventory.HasWeapon(Weapon.WeaponID.pistol);

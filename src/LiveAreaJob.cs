@@ -17,10 +17,10 @@ public class LiveAreaJob : MonoBehaviour
   {
     // Only counts while the on-foot controller is enabled, so a controller left disabled while
     // driving does not trigger it.
-    if ((bool) ((Object) c.transform.root.GetComponent<UnityStandardAssets.Characters.ThirdPerson.GTAThirdPersonUserControl>()) && c.transform.root.GetComponent<UnityStandardAssets.Characters.ThirdPerson.GTAThirdPersonUserControl>().enabled)
+    if (c.transform.root.GetComponent<UnityStandardAssets.Characters.ThirdPerson.GTAThirdPersonUserControl>() && c.transform.root.GetComponent<UnityStandardAssets.Characters.ThirdPerson.GTAThirdPersonUserControl>().enabled)
       this.GetComponentInParent<BaseQuest>().Completed(true);
     // The car case is matched by comparing the collider's root to the RCC camera's player car.
-    if (!(bool) ((Object) Camera.main.transform.root.GetComponent<RCC_Camera>()) || !Camera.main.transform.root.GetComponent<RCC_Camera>().enabled || (!((Object) Camera.main.transform.root.GetComponent<RCC_Camera>().playerCar != (Object) null) || Camera.main.transform.root.GetComponent<RCC_Camera>().playerCar.GetInstanceID() != c.transform.root.GetInstanceID()))
+    if (!Camera.main.transform.root.GetComponent<RCC_Camera>() || !Camera.main.transform.root.GetComponent<RCC_Camera>().enabled || (Camera.main.transform.root.GetComponent<RCC_Camera>().playerCar == null || Camera.main.transform.root.GetComponent<RCC_Camera>().playerCar.GetInstanceID() != c.transform.root.GetInstanceID()))
       return;
     this.GetComponentInParent<BaseQuest>().Completed(true);
   }

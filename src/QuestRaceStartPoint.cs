@@ -22,7 +22,7 @@ public class QuestRaceStartPoint : MonoBehaviour
   private void OnTriggerEnter(Collider c)
   {
     // isStarted blocks a second start during the 3 seconds before this component is destroyed.
-    if (this.isStarted || !(bool) ((Object) Camera.main.transform.root.GetComponent<RCC_Camera>()) || (!Camera.main.transform.root.GetComponent<RCC_Camera>().enabled || !((Object) Camera.main.transform.root.GetComponent<RCC_Camera>().playerCar != (Object) null) || Camera.main.transform.root.GetComponent<RCC_Camera>().playerCar.GetInstanceID() != c.transform.root.GetInstanceID()))
+    if (this.isStarted || !Camera.main.transform.root.GetComponent<RCC_Camera>() || (!Camera.main.transform.root.GetComponent<RCC_Camera>().enabled || Camera.main.transform.root.GetComponent<RCC_Camera>().playerCar == null || Camera.main.transform.root.GetComponent<RCC_Camera>().playerCar.GetInstanceID() != c.transform.root.GetInstanceID()))
       return;
     this.isStarted = true;
     this.GetComponent<IndicateObjOnMap>().enabled = false;
@@ -45,6 +45,6 @@ public class QuestRaceStartPoint : MonoBehaviour
       this.StartCoroutine(component2.StartEngine());
     transform.GetComponent<Rigidbody>().velocity = transform.forward * 3f;
     QuestRaceStartPoint.carEnemInst = transform;
-    Object.Destroy((Object) this, 3f);
+    Object.Destroy(this, 3f);
   }
 }

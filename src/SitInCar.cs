@@ -17,13 +17,13 @@ public class SitInCar : MonoBehaviour
 
   private void Update()
   {
-    if ((bool) ((Object) this.GetComponent<IndicateObjOnMap>()) && (bool) ((Object) Camera.main.transform.root.GetComponent<RCC_Camera>()) && (Camera.main.transform.root.GetComponent<RCC_Camera>().enabled && (Object) Camera.main.transform.root.GetComponent<RCC_Camera>().playerCar != (Object) null) && Camera.main.transform.root.GetComponent<RCC_Camera>().playerCar.GetInstanceID() == this.transform.GetInstanceID())
+    if (this.GetComponent<IndicateObjOnMap>() && Camera.main.transform.root.GetComponent<RCC_Camera>() && (Camera.main.transform.root.GetComponent<RCC_Camera>().enabled && Camera.main.transform.root.GetComponent<RCC_Camera>().playerCar != null) && Camera.main.transform.root.GetComponent<RCC_Camera>().playerCar.GetInstanceID() == this.transform.GetInstanceID())
       this.GetComponent<IndicateObjOnMap>().externalTarget = this.nextPoint;
-    else if ((bool) ((Object) this.GetComponent<IndicateObjOnMap>()))
+    else if (this.GetComponent<IndicateObjOnMap>())
       this.GetComponent<IndicateObjOnMap>().externalTarget = this.transform;
-    if ((double) Vector3.Distance(this.nextPoint.position, this.transform.position) >= 5.0)
+    if (Vector3.Distance(this.nextPoint.position, this.transform.position) >= 5.0)
       return;
     Object.FindObjectOfType<BaseQuest>().Completed(true);
-    Object.Destroy((Object) this.GetComponent<SitInCar>());
+    Object.Destroy(this.GetComponent<SitInCar>());
   }
 }

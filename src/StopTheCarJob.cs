@@ -37,18 +37,18 @@ public class StopTheCarJob : MonoBehaviour
 
   private void OnDestroy()
   {
-    if (!(bool) ((Object) this.curJob))
+    if (!this.curJob)
       return;
-    Object.Destroy((Object) this.curJob.gameObject.GetComponent<IndicateObjOnMap>());
+    Object.Destroy(this.curJob.gameObject.GetComponent<IndicateObjOnMap>());
   }
 
   private void Update()
   {
     // Below 0.5 speed and closer than 30 to the camera counts as the car being stopped.
-    if ((double) this.rbCar.velocity.magnitude >= 0.5 || (double) Vector3.Distance(this.curJob.position, Camera.main.transform.position) >= 30.0)
+    if (this.rbCar.velocity.magnitude >= 0.5 || Vector3.Distance(this.curJob.position, Camera.main.transform.position) >= 30.0)
       return;
     this.GetComponent<BaseQuest>().Completed(true);
     this.curJob.GetComponent<RCC_AICarController>().enabled = false;
-    Object.Destroy((Object) this.curJob.gameObject, 3f);
+    Object.Destroy(this.curJob.gameObject, 3f);
   }
 }

@@ -62,7 +62,7 @@ public class TalkingWithNPC : MonoBehaviour
   {
     // If the owning character dies mid-scene, the scene is undone, the current quest fails, and
     // Update stops running.
-    if (this._isTalking && (bool) ((UnityEngine.Object) this._charLife) && (double) this._charLife.CurrentHealth <= 0.0)
+    if (this._isTalking && this._charLife && this._charLife.CurrentHealth <= 0.0)
     {
       this.BreakTalking();
       GTAQuestSystem.inst.CurrentQuest.Completed(false);
@@ -77,14 +77,14 @@ public class TalkingWithNPC : MonoBehaviour
       return;
     this.BreakTalking();
     TalkingUI objectOfType = UnityEngine.Object.FindObjectOfType<TalkingUI>();
-    if (!(bool) ((UnityEngine.Object) objectOfType))
+    if (!objectOfType)
       return;
-    UnityEngine.Object.Destroy((UnityEngine.Object) objectOfType.gameObject);
+    UnityEngine.Object.Destroy(objectOfType.gameObject);
   }
 
   private void QuestComplete(bool result)
   {
-    UnityEngine.Object.Destroy((UnityEngine.Object) this);
+    UnityEngine.Object.Destroy(this);
   }
 
   /// <summary>
@@ -94,7 +94,7 @@ public class TalkingWithNPC : MonoBehaviour
   {
     for (int index = 0; index < this._actors.Count; ++index)
     {
-      if ((UnityEngine.Object) this._actors[index] == (UnityEngine.Object) null)
+      if (this._actors[index] == null)
         return true;
     }
     return false;
@@ -127,7 +127,7 @@ public class TalkingWithNPC : MonoBehaviour
     foreach (AICharacter aiCharacter in UnityEngine.Object.FindObjectsOfType<AICharacter>())
     {
       // Enemies attacking the player are hidden for the scene and reactivated when it ends.
-      if ((UnityEngine.Object) aiCharacter.AttackTarget == (UnityEngine.Object) this.player.transform)
+      if (aiCharacter.AttackTarget == this.player.transform)
       {
         this.aggressiveAICharacters.Add(aiCharacter);
         aiCharacter.gameObject.SetActive(false);
@@ -140,7 +140,7 @@ public class TalkingWithNPC : MonoBehaviour
       this.standartNPCAnimators.Add(this._actors[index].runtimeAnimatorController);
       this._actors[index].runtimeAnimatorController = this._talkingAnimator;
       this._actors[index].transform.position = position2;
-      if ((bool) (UnityEngine.Object) this._actors[index].GetComponent<Rigidbody>())
+      if (this._actors[index].GetComponent<Rigidbody>())
         this._actors[index].GetComponent<Rigidbody>().isKinematic = true;
     }
     Vector3 position3 = this.player.transform.position;
@@ -149,7 +149,7 @@ public class TalkingWithNPC : MonoBehaviour
       actor.transform.LookAt(new Vector3(position3.x, actor.transform.position.y, position3.z));
     if (this.GetComponent<MeshRenderer>() != null)
       this.GetComponent<MeshRenderer>().enabled = false;
-    if ((bool) (UnityEngine.Object) this.GetComponent<Collider>())
+    if (this.GetComponent<Collider>())
       this.GetComponent<Collider>().enabled = false;
     this.NextStep();
   }
@@ -232,11 +232,11 @@ public class TalkingWithNPC : MonoBehaviour
       // StartTalking.
       this._actors[index].runtimeAnimatorController = this.standartNPCAnimators[index];
       this._actors[index].transform.position = position2;
-      if ((bool) (UnityEngine.Object) this._actors[index].GetComponent<Rigidbody>())
+      if (this._actors[index].GetComponent<Rigidbody>())
         this._actors[index].GetComponent<Rigidbody>().isKinematic = false;
     }
     if (this.destroyAfterEnd)
-      UnityEngine.Object.Destroy((UnityEngine.Object) this.gameObject);
+      UnityEngine.Object.Destroy(this.gameObject);
     else if (this.GetComponent<MeshRenderer>() != null)
       this.GetComponent<MeshRenderer>().enabled = true;
     if (this.OnEndTalking == null)
@@ -279,17 +279,17 @@ public class TalkingWithNPC : MonoBehaviour
     }
     for (int index = 0; index < this._actors.Count; ++index)
     {
-      if ((bool) (UnityEngine.Object) this._actors[index])
+      if (this._actors[index])
       {
         Vector3 position2 = this._actors[index].transform.position;
         this._actors[index].runtimeAnimatorController = this.standartNPCAnimators[index];
         this._actors[index].transform.position = position2;
-        if ((bool) (UnityEngine.Object) this._actors[index].GetComponent<Rigidbody>())
+        if (this._actors[index].GetComponent<Rigidbody>())
           this._actors[index].GetComponent<Rigidbody>().isKinematic = false;
       }
     }
     if (this.destroyAfterEnd)
-      UnityEngine.Object.Destroy((UnityEngine.Object) this.gameObject);
+      UnityEngine.Object.Destroy(this.gameObject);
     else if (this.GetComponent<MeshRenderer>() != null)
       this.GetComponent<MeshRenderer>().enabled = true;
     if (this.OnEndTalking == null)
