@@ -5,7 +5,7 @@ public class CityTests
     [Fact]
     public void PlayerGetsInDrivesAndLeavesCarsWithAndWithoutSeatPoints()
     {
-        string o = HostRun.Run("include examples/e1-car.txt");
+        string o = HostRun.Run("include examples/car-walk.txt");
         Assert.DoesNotContain("exception", o);
         Assert.Contains("Hero.GTAThirdPersonCharacter.SitInCarController = null", o);
         Assert.Contains("Car/Seats.CarSeatsSystem.HumanDriver = Hero\nCar/DoorL.CarInteractiveDoor.IsOpened = False\nHero.PlayerState.neededUIPanel = inCar", o);
@@ -20,7 +20,7 @@ public class CityTests
     [Fact]
     public void EnterButtonLightsByParkedOrStoppedCarsNotMovingOrRaceCarsAndNoPedestrianSpawnsByACar()
     {
-        string o = HostRun.Run("include examples/e1-enter.txt");
+        string o = HostRun.Run("include examples/car-enter.txt");
         Assert.DoesNotContain("exception", o);
         Assert.StartsWith("Hero.PlayerState.isCarEnterBtnActive = True\nHero.PlayerState.isCarEnterBtnActive = False\n", o);
         Assert.Contains("spawnedObjects = []\nCarSedan(Clone).RCC_CarControllerV3.speed = 6.8\nHero.PlayerState.isCarEnterBtnActive = False\n", o);
@@ -31,7 +31,7 @@ public class CityTests
     [Fact]
     public void TrafficSpawnsAtTheRoadEdgeWithDriversOutsideBlockedAreasAndFarCarsGo()
     {
-        string o = HostRun.Run("include examples/e2-traffic.txt");
+        string o = HostRun.Run("include examples/traffic.txt");
         Assert.DoesNotContain("exception", o);
         Assert.Contains("log: Add\nTraffic.TrafficCarsGenerator.spawnedObjects = []", o);
         Assert.Contains("spawnedObjects = [CarSedan(Clone), CarSedan(Clone), CarSedan(Clone)]", o);
@@ -47,7 +47,7 @@ public class CityTests
     [Fact]
     public void PedestriansCopsAndCriminalsSpawnOnThePavementInRangeAndFarOnesGo()
     {
-        string o = HostRun.Run("include examples/e3-people.txt");
+        string o = HostRun.Run("include examples/people.txt");
         Assert.DoesNotContain("exception", o);
         Assert.StartsWith("People.FootPassangersGenerator.spawnedObjects = []\n", o);
         Assert.Contains("spawnedObjects = [NpcCop(Clone), NpcCriminal(Clone), NpcWalker(Clone), NpcCop(Clone)]", o);
@@ -59,7 +59,7 @@ public class CityTests
     [Fact]
     public void NpcsWanderTakeCarsDragTheDriverOutAttackEscapeFollowAndGuardThePresident()
     {
-        string o = HostRun.Run("include examples/e4-ai.txt");
+        string o = HostRun.Run("include examples/npc-ai.txt");
         Assert.DoesNotContain("exception", o);
         Assert.Contains("Walker.AICharacter.CurrentState = Neutral\nWalker.AICharacter.FollowPoint = (21.921, 0, 13.511)", o);
         Assert.Contains("Van/Car.CarSeatsSystem.HumanDriver = Criminal\nCriminal.AICharacter.CurrentState = DrivingCar\nVan.RCC_CarControllerV3.speed = 35", o);
@@ -74,7 +74,7 @@ public class CityTests
     [Fact]
     public void MinimapScrollsUnderTheCameraAndMarksFollowTheirTargetsWithinTheRim()
     {
-        string o = HostRun.Run("include examples/e5-minimap.txt");
+        string o = HostRun.Run("include examples/minimap.txt");
         Assert.DoesNotContain("exception", o);
         Assert.Contains("CarMark.RectTransform.anchoredPosition = (0, 10)", o);
         Assert.Contains("CriminalMark.RectTransform.anchoredPosition = (0, 94.999)", o);
@@ -85,7 +85,7 @@ public class CityTests
     [Fact]
     public void WorldPropsReactHydrantTreesEffectsWreckAndFollowers()
     {
-        string o = HostRun.Run("include examples/e6-props.txt");
+        string o = HostRun.Run("include examples/props.txt");
         Assert.DoesNotContain("exception", o);
         Assert.Contains("Hydrant/Water.GameObject.activeSelf = True\nfontan(Clone)", o);
         Assert.Contains("Crate.BoxCollider.enabled = True\nDoor/Handle.Transform.localPosition = (0, 1, 0)\nParts [active]", o);

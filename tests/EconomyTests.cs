@@ -12,7 +12,7 @@ public class EconomyTests
     [Fact]
     public void XpRaisesLevelsAndAnAchievementRewardIsClaimedOnce()
     {
-        string o = Run("b1-xp.txt");
+        string o = Run("xp.txt");
         Assert.Contains("CurrentLvl = 1\nHero.CharParameters_Kostil.ExpirencePoints = 2\nUINotification(Clone)/Panel/Message.Text.text = Level Up!\nYour level now is 2", o);
         Assert.Contains("CurrentLvl = 4\nAchievementsManager.XPToNextLevel = 5000", o);
         Assert.Contains("Message.Text.text = Achievement obtained\nHero of the city\nAchievementUI(Clone)/Profile/List/AchievementPanel(Clone)/Reward/Text.Text.text = +300", o);
@@ -25,7 +25,7 @@ public class EconomyTests
     [Fact]
     public void ProfileShowsLevelGoldXpBandAndRowsAndSavesTheName()
     {
-        string o = Run("b2-profile.txt");
+        string o = Run("profile.txt");
         Assert.Contains("Level.Text.text = 2\nAchievementUI(Clone)/Profile/Gold.Text.text = 250\nAchievementUI(Clone)/Profile/XPBar.Image.fillAmount = 0.5", o);
         Assert.Contains("children: AchievementPanel(Clone), AchievementPanel(Clone)", o);
         Assert.Contains("Description.Text.text = Finish 100% of the story", o);
@@ -36,7 +36,7 @@ public class EconomyTests
     [Fact]
     public void SkillPointsRaiseStatsAndSavedStatsLoadThroughTheirCurves()
     {
-        string o = Run("b3-skills.txt", "call PlayerPrefs.SetFloat max_speedWhiteMan 3", "call PlayerPrefs.SetFloat max_staminaWhiteMan 2",
+        string o = Run("skills.txt", "call PlayerPrefs.SetFloat max_speedWhiteMan 3", "call PlayerPrefs.SetFloat max_staminaWhiteMan 2",
             "new Hero2 Animator GTAThirdPersonCharacter CharLife CharParameters_Kostil",
             "print Hero2.GTAThirdPersonCharacter.m_AnimSpeedMultiplier", "print Hero2.GTAThirdPersonCharacter.staminaMaxParam");
         Assert.Contains("Points.Text.text = 0\nSkills/Health.Text.text = 11\nHero.CharLife.MaxHealth = 110\nHero.GTAThirdPersonCharacter.m_AnimSpeedMultiplier = 1.224", o);
@@ -54,7 +54,7 @@ public class EconomyTests
     [Fact]
     public void ShopListsItemsAndPaysByVideoShareAndGoldUpToTheMaxCount()
     {
-        string o = Run("b4-shop.txt");
+        string o = Run("shop.txt");
         Assert.Contains("children: ShopItemButton(Clone), ShopItemButton(Clone), ShopItemButton(Clone), ShopItemButton(Clone), ShopItemButton(Clone)\n", o);
         Assert.Contains("Gold.Text.text = 100\nUINotification(Clone)/Panel/Message.Text.text = The item was bought\n100金币", o);
         Assert.Contains("facebook: share", o);
@@ -67,7 +67,7 @@ public class EconomyTests
     [Fact]
     public void AidKitsAndDrinksAreBoughtAndUsed()
     {
-        string o = Run("b5-aid.txt");
+        string o = Run("aid.txt");
         Assert.Contains("You got a medical aid\nStore/AidGold.Button.interactable = False\nStore/AidGold/check.GameObject.activeSelf = True", o);
         Assert.Contains("Not enough gold\nAchievementsManager.CurrentGold = 50", o);
         Assert.Contains("Aid/Count.Text.text = 1\nHUD/Drink/Count.Text.text = 1\nHero.CharLife.CurrentHealth = 60\nHero.CharLife.CurrentHealth = 100\n"
@@ -79,7 +79,7 @@ public class EconomyTests
     [Fact]
     public void GunShopOpensOnEntrySellsAndClosesOnExit()
     {
-        string o = Run("b6-gunshop.txt");
+        string o = Run("gunshop.txt");
         Assert.Contains("analytics: open_gunshop {level: 0, gold: 1050}\nGunShopUI/Panel.GameObject.activeSelf = True\nTime.timeScale = 0", o);
         Assert.Contains("Ammo.Text.text = 20\nAchievementsManager.CurrentGold = 350\nAchievementsManager.CurrentGold = 350\nHero.CharInventory.Armor = 100\nAchievementsManager.CurrentGold = 50", o);
         Assert.Contains("activeSelf = True\nGunShopUI/Panel.GameObject.activeSelf = False\nTime.timeScale = 1", o);
@@ -90,7 +90,7 @@ public class EconomyTests
     [Fact]
     public void CasinoTakesTheBetPaysWinsAndLeavingFailsTheQuestOnce()
     {
-        string o = Run("b7-casino.txt", "set Hero.Transform.position (0,0,0)", "frames 2", "set Hero.Transform.position (10,0,0)", "frames 2",
+        string o = Run("casino-walk.txt", "set Hero.Transform.position (0,0,0)", "frames 2", "set Hero.Transform.position (10,0,0)", "frames 2",
             "click \"DialogWindow(Clone)/Accept\"", "frames 1", "call Casino/Panel.CasinoUI.CloseButton_OnClick");
         Assert.Contains("rateText.Text.text = 125\nanalytics: casino_lost_money {money: 125}\nanalytics: casino_start_spin {gold: 375}\nAchievementsManager.CurrentGold = 375", o);
         Assert.Contains("wonText.Text.text = 250\nAchievementsManager.CurrentGold = 625\nUINotification(Clone)/Panel/Message.Text.text = You win money: 250", o);
@@ -103,7 +103,7 @@ public class EconomyTests
     [Fact]
     public void CardsShowTheirSavedStatesAndOpenInOrder()
     {
-        string o = Run("b8-cards.txt");
+        string o = Run("cards.txt");
         Assert.Contains("Slider/Text.Text.text = Open\nCollectionUI(Clone)/Main/Items/CollectionItemButton(Clone).Image.sprite = card_closed\n"
             + "CollectionUI(Clone)/Main/Items/CollectionItemButton(Clone).Image.sprite = card_taxi", o);
         Assert.Contains("Slider/Text.Text.text = 2/5\nAlertWindow(Clone)/Text.Text.text = Fragments left to find: 3", o);

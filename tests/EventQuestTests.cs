@@ -5,7 +5,7 @@ public class EventQuestTests
     [Fact]
     public void RescuedPeopleFollowInRangeToTheExitAndFireSpreads()
     {
-        string o = HostRun.RunFile("c8-fire.txt");
+        string o = HostRun.RunFile("fire.txt");
         Assert.Contains("stageNPC = NONE\nNpcWalker(Clone).FollowToPlayerNPC.stageNPC = FOLLOW\nRescue(Clone)/Exit.SphereCollider.enabled = True\n"
             + "Player.CharLife.currentHealth = 88.2", o);
         Assert.Contains("stageNPC = LOST\nRescue(Clone)/Exit.SphereCollider.enabled = False\nNpcWalker(Clone).FollowToPlayerNPC.stageNPC = FOLLOW\n"
@@ -21,7 +21,7 @@ public class EventQuestTests
     [Fact]
     public void StreetEventWaitsForAVisiblePointRunsItsItemsInOrderAndPays()
     {
-        string o = HostRun.RunFile("c12-street-events.txt");
+        string o = HostRun.RunFile("street-events.txt");
         Assert.Contains("CurrentBaseEventQuest = null\nStreet(Clone).Transform.position = (0, 0, 20)\nTalk(Clone).Transform.position = (0, 0, 20)\n"
             + "HUD/Event/_textUI.Text.text = Trouble on the street! Help out\nPlayer.Rigidbody.isKinematic = True\n"
             + "EQI_TalkingUI(Clone)/Text.Text.text = Thugs took over the square and left a bomb\nEQI_TalkingUI(Clone)/Text.Text.text = Leave it to me\n"

@@ -13,12 +13,12 @@ public class HeroTests
     [Fact]
     public void MoveJumpsClimbsKicksOffTheWallAndFliesWithEachControl()
     {
-        string o = Run("d1-move.txt");
+        string o = Run("move.txt");
         Assert.Contains("m_IsGrounded = True\nHero.GTAThirdPersonCharacter.m_IsGrounded = False\nresult: True", o);
         Assert.Contains("Hero.Transform.rotation = (-0, 180, 0)\nHero.Rigidbody.velocity = (0, -0.5, -2.5)", o);
         Assert.Contains("result: True\nHero.Rigidbody.velocity", o);
         Assert.DoesNotContain("exception", o);
-        o = Run("d1-controls.txt");
+        o = Run("controls.txt");
         Assert.StartsWith("result: True\nThug/Spine.Transform.localRotation = (290, 0, 0)\nresult: 1\nresult: 1\n"
             + "Runner.Transform.position = (10, 0, 2)\nresult: 0.6\nresult: 0.4\nresult: 0\nThug.Transform.position = (0, 0, 1.2", o);
         Assert.EndsWith("rotation = (-0, 0, 0)\nHero.Transform.rotation = (-0, 80.658, 0)\nresult: 0.74\n", o);
@@ -27,7 +27,7 @@ public class HeroTests
     [Fact]
     public void MeleeLocksOnPunchesCountsComboAndPaysForTheKill()
     {
-        string o = Run("d2-melee.txt");
+        string o = Run("melee.txt");
         Assert.StartsWith("result: False\nresult: True\nHero.GTAThirdPersonUserControl.TargetFightingMode = Thug", o);
         Assert.Contains("result: 1\nresult: 0\nThug.CharLife.CurrentHealth = 60\nHUD/Combo/Label.Text.text = Combo X 2", o);
         Assert.Contains("Hurt.GameObject.activeSelf = False\nHUD/Hurt.GameObject.activeSelf = True", o);
@@ -55,7 +55,7 @@ public class HeroTests
     [Fact]
     public void ShootReloadsFromStockAimsAndFiresShotgunAndRocket()
     {
-        string o = Run("d3-shoot.txt");
+        string o = Run("shoot.txt");
         Assert.StartsWith("Hero/RightHand/Pistol(Clone).Pistol.WeaponAmmo = 0\nDummy.CharLife.CurrentHealth = 600\n"
             + "Hero/RightHand/Pistol(Clone).Pistol.WeaponAmmo = 6\nDummy.CharLife.CurrentHealth = 450\nTargetImage.IsAimModeOn = True", o);
         Assert.Contains("BattleTarget = Spine\nDummy/Spine.MeshRenderer.material = baseOutlineMaterial\nCameraRig.CameraFollowChar._distance = 0.6", o);
@@ -77,7 +77,7 @@ public class HeroTests
     [Fact]
     public void ThrowMolotovShieldAndMagicBall()
     {
-        string o = Run("d4-throw.txt");
+        string o = Run("throw.txt");
         Assert.StartsWith("Thug.CharLife.CurrentHealth = 228", o);
         Assert.Contains("Thrown = True\nHUD/ShieldButton/Button.GameObject.activeSelf = False\nThug.CharLife.CurrentHealth = 139", o);
         Assert.Contains("Thrown = False\nHero/LeftLowerArm/Shield.ShieldController.Thrown = False\nerror: Not finding dataAniamtion!", o);
@@ -88,12 +88,12 @@ public class HeroTests
     [Fact]
     public void DamageBlastRagdollGettingUpAndDeath()
     {
-        string o = Run("d5-damage.txt");
+        string o = Run("damage.txt");
         Assert.Contains("Thug.CharLife.CurrentHealth = 74.149\nHero.CharLife.CurrentHealth = 87.025\nThug.RagdollHelper.ragdolled = True", o);
         Assert.Contains("ragdolled = True\nThug.RagdollHelper.ragdolled = False\nHero.RagdollHelper.ragdolled = False", o);
         Assert.Contains("Hero.CharLife.CurrentHealth = 0\nHero.RagdollHelper.ragdolled = True", o);
         Assert.EndsWith("prefs: GameDifficultyParam = 0.8\n", o);
-        o = Run("d5-ragdolls.txt");
+        o = Run("ragdolls.txt");
         Assert.StartsWith("Crate.DestroyableObject.CurrentHealth = 15\nresult: null\n", o);
         Assert.Contains("CapsuleCollider, CharacterJointDisabler\n", o);
         Assert.Contains("CapsuleCollider, CharacterJoint\n  children: none\nThug/Hips/LeftUpperLeg.CharacterJoint.connectedBody = Hips\nThug/Hips.Rigidbody.useGravity = True", o);
@@ -106,7 +106,7 @@ public class HeroTests
     [Fact]
     public void HudPanelsBarsHintsAndPause()
     {
-        string o = Run("d6-hud.txt");
+        string o = Run("hud.txt");
         Assert.StartsWith("HUD.GTAUIManager.UIType = move", o);
         Assert.Contains("HUD.GTAUIManager.UIType = fight\nHUD/_charFightPanel.GameObject.activeSelf = True", o);
         Assert.Contains("fillAmount = 0.2\nHUD/Life.Image.color = (1, 1, 1, 0.95)\nHUD/Hints/Health.Text.text = Low health! Use an aid kit", o);
@@ -122,7 +122,7 @@ public class HeroTests
     [Fact]
     public void CarryLiftsThrowsAndHoldsTheKitten()
     {
-        string o = Run("d7-carry.txt");
+        string o = Run("carry.txt");
         Assert.Contains("_pickingState = holding", o);
         Assert.Contains("Crate.Transform.position = (0.3, 0.6, -0.3)\nCrate.Rigidbody.velocity = (21, 7, -0)", o);
         Assert.Contains("ObjectInHand = Kitten\nresult: 1\nKitten.Transform.position = (0.3, 1.2, -0.3)\nHero.GTAThirdPersonCharacter.currentWeapon = Fist(Clone)", o);

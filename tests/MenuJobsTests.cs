@@ -5,7 +5,7 @@ public class MenuJobsTests
     [Fact]
     public void RegisterByEmailAndFacebook()
     {
-        string o = HostRun.Run("include examples/a2-register.txt");
+        string o = HostRun.Run("include examples/register.txt");
         Assert.Contains("Menu/Email/Field.InputField.text = Invalid e-mail...\nAppUsers.IsRegistered = False", o);
         Assert.Contains("Menu.MainMenu.state = Menu\nAppUsers.IsRegistered = True", o);
         Assert.Contains("facebook: login\nfacebook: share ", o);
@@ -15,7 +15,7 @@ public class MenuJobsTests
     [Fact]
     public void ChooseAndLoadLevel()
     {
-        string o = HostRun.Run("include examples/a3-levels.txt");
+        string o = HostRun.Run("include examples/levels.txt");
         Assert.Contains("level2.LevelButton.unlocked = True", o);
         Assert.Contains("level3.LevelButton.unlocked = False", o);
         Assert.Contains("level3.Image.sprite = Lock", o);
@@ -26,7 +26,7 @@ public class MenuJobsTests
     [Fact]
     public void LegacyButtonAndNamedLoadKeepTheLevelNumber()
     {
-        string o = HostRun.Run("include examples/a3-legacy-levels.txt");
+        string o = HostRun.Run("include examples/legacy-levels.txt");
         Assert.Contains("level2.Level.unlocked = False\nload scene: Level1\nload scene: Level3\nresult: 3", o);
         o = HostRun.Run("call LevelsManager.LoadLevel Level3", "print LevelsManager.CurrentLevel");
         Assert.Equal("load scene: Level3\nLevelsManager.CurrentLevel = 2\n", o);
@@ -35,7 +35,7 @@ public class MenuJobsTests
     [Fact]
     public void InLevelMenuPausesReplaysAndEnds()
     {
-        string o = HostRun.Run("include examples/a4-game-menu.txt");
+        string o = HostRun.Run("include examples/game-menu.txt");
         Assert.Contains("Game/LeaderBoardButton(Clone) [active]", o);
         Assert.Contains("Time.timeScale = 0\nanalytics: click_button {button: onBack}\nGame.GameMenu.state = Normal\nTime.timeScale = 1", o);
         Assert.Contains("Game.GameMenu.state = ReplayRequest", o);
@@ -53,7 +53,7 @@ public class MenuJobsTests
     [Fact]
     public void SettingsLanguageQualityMusicAndReset()
     {
-        string o = HostRun.Run("include examples/a5-settings.txt");
+        string o = HostRun.Run("include examples/settings-walk.txt");
         Assert.Contains("Language set to: Russian", o);
         Assert.Contains("result: 1", o);
         Assert.Contains("Title.Text.text = Настройки\nMenu/Settings/Quality/Caption.Text.text = Авто\n"
@@ -78,11 +78,11 @@ public class MenuJobsTests
     [Fact]
     public void ComicShowsSlidesOnceWhileTimeIsFrozen()
     {
-        string o = HostRun.Run("include examples/a6-comix.txt");
+        string o = HostRun.Run("include examples/comix.txt");
         Assert.Contains("Time.timeScale = 0\nMMusic.AudioSource.isPlaying = False\nComix/Comic/comixImage.Image.sprite = Slide1\n"
             + "Comix/Comic/comixText.Text.text = The city is in trouble.\nComix/Comic/comixImage.Image.sprite = Slide2", o);
         Assert.EndsWith("children: none\nTime.timeScale = 1\nMMusic.AudioSource.isPlaying = True\nprefs: ComisShown = 1\n", o);
-        o = HostRun.Run("call PlayerPrefs.SetInt ComisShown 1", "call SceneManager.LoadScene Level1", "include examples/a6-comix.txt");
+        o = HostRun.Run("call PlayerPrefs.SetInt ComisShown 1", "call SceneManager.LoadScene Level1", "include examples/comix.txt");
         Assert.Contains("load scene: Level1\nTime.timeScale = 1", o);
         Assert.DoesNotContain("comixText.Text.text =", o);
     }
@@ -90,7 +90,7 @@ public class MenuJobsTests
     [Fact]
     public void RemindersLinksAndBackKey()
     {
-        string o = HostRun.Run("include examples/a7-reminders.txt");
+        string o = HostRun.Run("include examples/reminders.txt");
         Assert.Contains("notification: City Hero | ", o);
         Assert.Contains(" in 10800s\n", o);
         Assert.Contains("open url: https://www.facebook.com/company.games\nfacebook: event follow_us", o);

@@ -14,7 +14,7 @@ public class MissionTests
     [Fact]
     public void FindItemChainGivesMolotovsThenCompletes()
     {
-        string o = Walk("c9-find-item.txt");
+        string o = Walk("find-item.txt");
         Assert.Contains("children: Box1, Box2 (inactive)\n", o);
         Assert.Contains("children: Box1 (inactive), Box2\n", o);
         Assert.Contains("prefs: CharInventoryBullets = {\"0\":0,\"6\":15}", o);
@@ -24,7 +24,7 @@ public class MissionTests
     [Fact]
     public void BreakAwayChasesThePlayerThenItsCar()
     {
-        string o = Walk("c9-break-away.txt");
+        string o = Walk("break-away.txt");
         Assert.Contains("PoliceCar.RCC_AICarController.target = Player\n", o);
         Assert.Contains("PoliceCar.RCC_AICarController.target = PlayerCar\n", o);
         Assert.Contains("Slider.Slider.value = 50.002\nQuests.GTAQuestSystem.CurrentQuest = Quest(Clone)\nanalytics: quest_complete", o);
@@ -33,7 +33,7 @@ public class MissionTests
     [Fact]
     public void FlyByWaypointsInOrderKeepsStamina()
     {
-        string o = Walk("c9-fly-waypoints.txt");
+        string o = Walk("fly-waypoints.txt");
         Assert.Contains("staminaParam = 0.2", o);
         Assert.Contains("children: P0 (inactive), P1, P2, P3, P4 (inactive)\nQuest(Clone)/Waypoints", o);
         Assert.Contains("quest_complete {quest: quest_1_goto_point}", o);
@@ -42,7 +42,7 @@ public class MissionTests
     [Fact]
     public void SpyKeepsInspectorSpeedWarnsAndWinsAtPathEnd()
     {
-        string o = Walk("c9-spy.txt");
+        string o = Walk("spy.txt");
         Assert.Contains("Spy.AICharacter.CurrentSpeed = 0.5", o);
         Assert.Contains("Spy_BottomMessage.Text.text = You are too close", o);
         Assert.Contains("Timer.Text.text = 00:08", o);
@@ -52,7 +52,7 @@ public class MissionTests
     [Fact]
     public void SpyNoticedAttacksAndFailsThreeSecondsLater()
     {
-        string o = Walk("c9-spy-scene.txt", "set Player.Transform.position (0,0,19)", "frames 1",
+        string o = Walk("spy-scene.txt", "set Player.Transform.position (0,0,19)", "frames 1",
             "print CanvasTextMessage(Clone)/Spy_BottomMessage.Text.text", "print CanvasTextMessage(Clone)/Timer.GameObject.activeSelf",
             "print Spy.AICharacter.AttackTarget", "wait 2.9", "print Quests.GTAQuestSystem.CurrentQuest", "wait 0.2", "print Spy");
         Assert.Contains("text = You were seen\nCanvasTextMessage(Clone)/Timer.GameObject.activeSelf = False\nSpy.AICharacter.AttackTarget = Player\n"
@@ -62,7 +62,7 @@ public class MissionTests
     [Fact]
     public void TrackDownShowsTrailFromStartMarkAndCompletesAtItsEnd()
     {
-        string o = Walk("c9-track-down.txt");
+        string o = Walk("track-down.txt");
         Assert.Contains("T0.GameObject.activeSelf = False", o);
         Assert.Contains("children: T0, T0(Clone), T0(Clone), T0(Clone), T1, T0(Clone)", o);
         Assert.Contains("quest_complete", o);
@@ -71,7 +71,7 @@ public class MissionTests
     [Fact]
     public void SitInCarMarksTheCarThenTheGarage()
     {
-        string o = Walk("c9-sit-in-car.txt");
+        string o = Walk("sit-in-car.txt");
         Assert.Contains("externalTarget = Car\nCar.IndicateObjOnMap.externalTarget = Car\nCar.IndicateObjOnMap.externalTarget = Garage", o);
         Assert.Contains("CurrentQuest = Quest(Clone)\nanalytics: quest_complete", o);
     }
@@ -79,7 +79,7 @@ public class MissionTests
     [Fact]
     public void TalkTypesStepsLogsSpeakersAndRestoresThePlayer()
     {
-        string o = Walk("c10-talk.txt");
+        string o = Walk("talk.txt");
         Assert.Contains("TalkingUI._instance = null\nHUD.Canvas.enabled = False\nPlayer.Rigidbody.isKinematic = True\nPlayer.CharInventory.enabled = False", o);
         Assert.Contains("Text.Text.text = H\nTalkingUI(Clone)/Text.Text.text = Hey! Got a minute?\nTalkingUI(Clone)/Text.Text.text = Sure\n", o);
         Assert.Contains("HUD.Canvas.enabled = True\nPlayer.Rigidbody.isKinematic = False\nPlayer.CharInventory.enabled = True\nCameraRig/Main Camera.Transform.parent = CameraRig", o);
@@ -90,7 +90,7 @@ public class MissionTests
     [Fact]
     public void CinemaOfferRestoresCompletesAndWaitsLimitTime()
     {
-        string o = Walk("c11-cinema.txt");
+        string o = Walk("cinema.txt");
         Assert.Contains("questionText.Text.text = Catch a movie?", o);
         Assert.Contains("Time.timeScale = 0\nanalytics: click_button {button: RV_offer_Cinima}", o);
         Assert.Contains("staminaParam = 1\nPlayer.CharLife.currentHealth = 100\nTime.timeScale = 1\nQuests.GTAQuestSystem.CurrentQuest = null\nTime.timeScale = 1\n", o);
@@ -101,7 +101,7 @@ public class MissionTests
     [Fact]
     public void EateryDeclinedRestoresNothingThenAcceptedAfterLimitTime()
     {
-        string o = Walk("c11-eatery.txt");
+        string o = Walk("eatery.txt");
         Assert.Contains("Hungry? Watch a short video", o);
         Assert.Contains("Player.CharLife.currentHealth = 30\nTime.timeScale = 1\n", o);
         Assert.Contains("open_hotdog {health: 30, stamina: 1}", o);
@@ -111,7 +111,7 @@ public class MissionTests
     [Fact]
     public void TutorialRunsListedPointsInOrderThenCompletes()
     {
-        string o = Walk("c13-tutorial.txt");
+        string o = Walk("tutorial-quest.txt");
         Assert.Contains("children: Look, Gun (inactive), Run (inactive)\nPedestrians.FootPassangersGenerator.limit = -10\n", o);
         Assert.Contains("text = Swipe the screen to look around\nTutorialUI(Clone)/_progressImage.Image.fillAmount = 0\n", o);
         Assert.Contains("sprite = _doneSprite\nTutorialUI(Clone)/_tutorialMessage.Text.text = Tap the weapon button to take a gun\nPlayer.GTAThirdPersonCharacter.canClimbing = True", o);

@@ -5,7 +5,7 @@ public class PresentationTests
     [Fact]
     public void CutscenePlaysItsItemsInTimeRestoresTheGameAndSkips()
     {
-        string o = HostRun.Run("include examples/f1-cutscene-walk.txt");
+        string o = HostRun.Run("include examples/cutscene-walk.txt");
         Assert.Contains("Walker.GameObject.activeSelf = False", o);
         Assert.Contains("Cop.NavMeshAgent.destination = (4, 0, 6)", o);
         Assert.Contains("CutsceneUI(Clone)/Text.Text.text = The city \nGame.Canvas.enabled = False", o);
@@ -21,7 +21,7 @@ public class PresentationTests
     [Fact]
     public void ShortTutorialStepsAdvanceByTheirPressesAndEndWithTimeResumedAndProgressSaved()
     {
-        string o = HostRun.Run("include examples/f2-tutorial-walk.txt");
+        string o = HostRun.Run("include examples/tutorial-walk.txt");
         Assert.Contains("Time.timeScale = 0\nShortTutorialUI(Clone)/MessageBox/Message.Text.text = Tap the quest button to take a job", o);
         Assert.Contains("children: Quest, TutorialArrow(Clone), TutorialTap(Clone), TutorialNextButton(Clone), TutorialTitle(Clone), TutorialTap(Clone)", o);
         Assert.Contains("TutorialTitle(Clone).RectTransform.sizeDelta = (160, 60)", o);
@@ -37,7 +37,7 @@ public class PresentationTests
     [Fact]
     public void TakeGunShootAndRideCarHintsStartFromTheirActivatorsAndEndOnTheirButtons()
     {
-        string o = HostRun.Run("include examples/f2-hints.txt");
+        string o = HostRun.Run("include examples/hints.txt");
         Assert.Contains("Time.timeScale = 1\nTime.timeScale = 0\nShortTutorialUI(Clone)/MessageBox/Message.Text.text = Tap here to take your gun", o);
         Assert.Contains("children: TakeGun, TutorialArrow(Clone), TutorialTap(Clone)\n"
             + "ShortTutorialUI(Clone)/MessageBox/Message.Text.text = Tap here to take your gun\nTime.timeScale = 1\nHUD/Universal [active]", o);
@@ -54,7 +54,7 @@ public class PresentationTests
     [Fact]
     public void DialogsStackPauseAndCloseOnTheirButtonsAndToastsTakeTheirLayout()
     {
-        string o = HostRun.Run("include examples/f3-dialogs.txt");
+        string o = HostRun.Run("include examples/dialogs.txt");
         Assert.Contains("Windows/Shop.Canvas.sortingOrder = 5\nWindows/Profile.Canvas.sortingOrder = 6", o);
         Assert.Contains("Time.timeScale = 0\nDialogWindow(Clone)/Question.Text.text = Reset your skill points?", o);
         Assert.Contains("Text.Text.text = No connection\nDialogWindow(Clone).Canvas.sortingOrder = 0\nAlertWindow(Clone).Canvas.sortingOrder = 1\n"
@@ -67,7 +67,7 @@ public class PresentationTests
     [Fact]
     public void MFrameworkLaysSpritesOutAgainstTheViewAreaAndItsButtonsFireOnTouch()
     {
-        string o = HostRun.Run("include examples/f4-mscene-walk.txt");
+        string o = HostRun.Run("include examples/mscene-walk.txt");
         Assert.Contains("Back.Transform.localScale = (17.778, 17.778, 1)\nTitle.Transform.position = (0, 4.3, 0)\n"
             + "Volume.Transform.position = (-8.189, -2.738, 0)\nVolume.MSlider.value = 0.5\nExit/No.Transform.position = (1.5, 0.181, 0)", o);
         Assert.Contains("Coin.SpriteRenderer.sprite = coin2\nCoin.SpriteRenderer.sprite = coin4", o);
@@ -79,7 +79,7 @@ public class PresentationTests
     [Fact]
     public void EffectsAndUiHelpersFadeScrollStretchAndStopOnlyTheirOwnTween()
     {
-        string o = HostRun.Run("include examples/f5-effects.txt");
+        string o = HostRun.Run("include examples/effects.txt");
         foreach (string line in new[] { "error: This script need an Image with a readbale Texture2D to work.", "aspectRatio = 2",
             "Bg.Transform.localScale = (17.778, 17.778, 17.778)", "Arrow.Transform.position = (3, 2.4, 0)", "anchoredPosition = (0, 200)",
             "Tri.MeshRenderer.enabled = True", "Far.MeshRenderer.enabled = False", "Score.TextMesh.color = (1, 1, 1, 0.467)",
@@ -93,7 +93,7 @@ public class PresentationTests
     [Fact]
     public void EditorToolsRepaintPlaceAndLinkWaypointsRescaleCloneAndShoot()
     {
-        string o = HostRun.Run("include examples/f6-editor-tools.txt");
+        string o = HostRun.Run("include examples/editor-tools.txt");
         Assert.Contains("Ui/Dark/Label.Text.color = (1, 0.8, 0, 1)\nUi/Light/Label.Text.color = (1, 1, 1, 1)\nUi/Dark/Wide.Text.color = (1, 1, 1, 1)", o);
         Assert.DoesNotContain("exception", o);
         Assert.Contains("log: The number of footpassangerSpawnPoints is 1\nlog: The number of carSpawnPlaces is 0\nlog: The number of waypoints is 3", o);
@@ -109,7 +109,7 @@ public class PresentationTests
     [Fact]
     public void LocalizationTableAndVisibilityTestDriveTextsAndALoopingStrip()
     {
-        string o = HostRun.Run("include examples/f7-data.txt");
+        string o = HostRun.Run("include examples/data-helpers.txt");
         Assert.StartsWith("result: Any car in the city can be yours\nresult: Любая машина в городе может стать твоей\nresult: no_such_key\n"
             + "result: True\nresult: False\n", o);
         Assert.Contains("Strip/Town.Transform.position = (35.222, 0, 0)\nStrip/Sky.Transform.position = (35, 0, 0)\n"

@@ -7,7 +7,7 @@ public class ProgressTests
     [Fact]
     public void MoneyPickupsPayTheHeroOnlyAndWalletsBuyAmmo()
     {
-        string o = HostRun.RunFile("b9-money.txt");
+        string o = HostRun.RunFile("money.txt");
         Assert.Contains("Shop/Balance.Text.text = 1000\nMoney3 [active]", o);
         Assert.Contains("_moneyText.Text.text = 100\n", o);
         Assert.Contains("_moneyText.Text.text = 350\n", o);
@@ -19,7 +19,7 @@ public class ProgressTests
     [Fact]
     public void EnergyRefillsOneUnitPerPeriodAndStaysInRange()
     {
-        string o = HostRun.RunFile("b10-energy.txt", "call Energy2.Energy.ChangeEnergy -100", "print Energy2.Energy.count");
+        string o = HostRun.RunFile("energy.txt", "call Energy2.Energy.ChangeEnergy -100", "print Energy2.Energy.count");
         Assert.Contains("Energy/label.Text.text = 30 / 30\nEnergy.Energy.count = 18", o);
         Assert.Contains("Energy2/label.Text.text = 20 / 30\nresult: 9", o);
         Assert.EndsWith("Energy2.Energy.count = 0\n", o);
@@ -28,7 +28,7 @@ public class ProgressTests
     [Fact]
     public void WeaponsAmmoAndQuestItemsSurviveARestart()
     {
-        string o = HostRun.RunFile("b11-inventory.txt");
+        string o = HostRun.RunFile("inventory.txt");
         Assert.Contains("Hud/Ammo.Text.text = 12/12\nHud/HideWeapon.GameObject.activeSelf = True", o);
         Assert.Contains("prefs: CharInventoryBullets = {\"0\":0,\"2\":28,\"4\":8}", o);
         Assert.Contains("sprite = Coin\nHud/QuestItems/QuestItem(Clone)/Count.Text.text = 3", o);
@@ -42,7 +42,7 @@ public class ProgressTests
     [Fact]
     public void SecondChanceRevivesWithBonusesOrEndsTheLevel()
     {
-        string o = HostRun.RunFile("b12-second-chance.txt");
+        string o = HostRun.RunFile("second-chance.txt");
         Assert.Contains("Time.timeScale = 0.5\nTime.timeScale = 0.5", o);
         Assert.Contains("SecondChanceDeathWindow(Clone)/TimeLost.Text.text = 04:130", o);
         Assert.Contains("currentHealth = 100\nTapContinueWindow(Clone)/Aid/Count.Text.text = 2\nTapContinueWindow(Clone)/Energy/Count.Text.text = 1", o);
@@ -53,7 +53,7 @@ public class ProgressTests
     [Fact]
     public void WithoutTheSecondChanceDeathEndsTheLevel()
     {
-        string o = HostRun.RunFile("b12-scene.txt", "set Hud/SecondChance.Second\u0421hanceDeathController.enable false",
+        string o = HostRun.RunFile("second-chance-scene.txt", "set Hud/SecondChance.Second\u0421hanceDeathController.enable false",
             "wait 1", "call Player.CharLife.TakeDamage 200", "wait 5", "print Menu/endPanel.GameObject.activeSelf");
         Assert.DoesNotContain("ads: rewarded video shown", o);
         Assert.EndsWith("Menu/endPanel.GameObject.activeSelf = True\n", o);
@@ -62,7 +62,7 @@ public class ProgressTests
     [Fact]
     public void ChosenHeroReplacesThePlayerInPlace()
     {
-        string o = HostRun.RunFile("b13-hero-select.txt");
+        string o = HostRun.RunFile("hero-select.txt");
         Assert.Contains("prefs: selectedCharacterID = 0\nHud/Avatar/Face.Image.overrideSprite = HeroFace\nHud/Avatar/Name.Text.text = Mike", o);
         Assert.Contains("MainCharacterHeroine(Clone).Transform.position = (3, 0, 2)\nHud/Avatar/Face.Image.overrideSprite = HeroineFace\nHud/Avatar/Name.Text.text = Anna\nresult: 1", o);
         Assert.Contains("MainCharacterRobot(Clone).Transform.position = (0, 0, 0)\nHud/Avatar/Name.Text.text = Robo\nMainCharacterRobot(Clone)", o);
@@ -75,7 +75,7 @@ public class ProgressTests
     [Fact]
     public void LeaderboardRanksThePlayerAmongRivals()
     {
-        string o = HostRun.RunFile("b14-leaderboard.txt");
+        string o = HostRun.RunFile("leaderboard.txt");
         string[] nicks = Regex.Matches(o, @"Nick\.Text\.text = <color=""#\w+"">(\d+)\.(\w+)<").Select(m => m.Groups[1].Value + "." + m.Groups[2].Value).ToArray();
         Assert.Equal(5, nicks.Length);
         Assert.StartsWith("1.", nicks[0]);
@@ -94,7 +94,7 @@ public class ProgressTests
     [Fact]
     public void SharingPostsToFacebookAndTweetsAfterPinSignIn()
     {
-        string o = HostRun.RunFile("b15-sharing.txt");
+        string o = HostRun.RunFile("sharing.txt");
         Assert.Contains("facebook: share https://play.google.com/store/apps/details?id=com.company.cityhero My score in this game 5000", o);
         Assert.Contains("FB/Done.Image.enabled = True\nSharingUI(Clone)/Panel/Login/Label.Text.text = Touch to login\ntwitter: tweet refused (not signed in)", o);
         Assert.Contains("open url: https://api.twitter.com/oauth/authorize?oauth_token=request-token-1", o);
@@ -106,7 +106,7 @@ public class ProgressTests
     [Fact]
     public void AdsFollowTheControlNumberAndCrossPromoPosts()
     {
-        string o = HostRun.RunFile("b16-ads.txt");
+        string o = HostRun.RunFile("ads.txt");
         Assert.Contains("jinke = 1\nAdsManager.isInvincible = False\nHud/NoAdsOffer.GameObject.activeSelf = True", o);
         Assert.DoesNotContain("interstitial shown", o);
         Assert.Contains("ads: rewarded video shown", o);

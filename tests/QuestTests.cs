@@ -5,7 +5,7 @@ public class QuestTests
     [Fact]
     public void MainQuestChainPaysOncePerChainAndFailsWhenTheVanIsLost()
     {
-        string o = HostRun.RunFile("c1-quests.txt");
+        string o = HostRun.RunFile("quest-chain.txt");
         Assert.Contains("HUD/waitButton.GameObject.activeSelf = False", o);
         Assert.Contains("WithBonus(Clone)/Title.Text.text = First day", o);
         Assert.Contains("HUD/doneText.Text.text = The city is watching you.", o);
@@ -21,7 +21,7 @@ public class QuestTests
     [Fact]
     public void HoldLeaveAndArmQuestsCompleteOneAfterAnother()
     {
-        string o = HostRun.RunFile("c3-areas.txt");
+        string o = HostRun.RunFile("areas.txt");
         Assert.Contains("Hold(Clone)/Count.TextMesh.text = 2\nHold(Clone)/Count.TextMesh.text = \n", o);
         Assert.Contains("analytics: quest_complete {quest: quest_2_none}", o);
         Assert.Contains("Car.Transform.position = (0, 0, 34.592)\nprefs: AchProgress_quests = 66", o);
@@ -33,7 +33,7 @@ public class QuestTests
     [Fact]
     public void StopTheCarCompletesNearThePlayerAndHeroJobsKeepTheRating()
     {
-        string o = HostRun.RunFile("c5-stopcar.txt");
+        string o = HostRun.RunFile("stopcar.txt");
         Assert.Contains("RunawayCar(Clone).Rigidbody.velocity = (0, 0, 0)\nQuests.GTAQuestSystem.CurrentQuest = StopCar(Clone)", o);
         Assert.Contains("prefs: CurQuest = 1", o);
         Assert.Contains("HUD/Job.Text.text = Destroy Enemie", o);
@@ -46,7 +46,7 @@ public class QuestTests
     [Fact]
     public void RaceStartsOnlyForTheStoppedPlayerCarAndTheTimerOrTheFinishEndsIt()
     {
-        string o = HostRun.RunFile("c6-race.txt");
+        string o = HostRun.RunFile("race.txt");
         Assert.Contains("Race(Clone)/Timer.Text.text = 00:15", o);
         Assert.Contains("HUD/RaceCount.Text.text = 4\nCar.Rigidbody.isKinematic = True", o);
         Assert.Contains("Race(Clone)/_positionText.Text.text = 2/2\nRace(Clone)/Timer.Text.text = 00:12", o);
@@ -61,7 +61,7 @@ public class QuestTests
     [Fact]
     public void BombExplodesOnTimeOutAndThreeSimonStagesDefuseIt()
     {
-        string o = HostRun.RunFile("c7-bomb.txt");
+        string o = HostRun.RunFile("bomb.txt");
         Assert.Contains("analytics: quest_failed {quest: quest_1_bomb_demining}\n_prefabBigExplosion(Clone) [active]", o);
         Assert.Contains("Red.SelectImage.enabled = True\nCanvasSimonGame(Clone)/Buttons/Green.SelectImage.enabled = False\n"
             + "CanvasSimonGame(Clone).SimonGame._lastButtons = [Red]", o);

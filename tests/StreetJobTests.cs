@@ -5,7 +5,7 @@ public class StreetJobTests
     [Fact]
     public void GangSpawnsNearItsSpotAttacksCloseAndTheQuestsEndWhenTheEnemiesAreDead()
     {
-        string o = HostRun.RunFile("c2-kill.txt");
+        string o = HostRun.RunFile("kill.txt");
         Assert.Contains("HUD/enemyText.Text.text = Enemies left : 3\nHUD/Map/Marks/MiniMapMark(Clone).Image.color = (1, 0, 0, 1)", o);
         Assert.Contains("components: Transform, KillEnemiesJob\n  children: none\nNpcCriminal(Clone).AICharacter.CurrentState = Neutral\n"
             + "NpcCriminal(Clone).IndicateObjOnMap.Color = (1, 0, 0, 1)\nArrow_npc_red(Clone).ArrowAnimation.targetGoal = Hips", o);
@@ -23,7 +23,7 @@ public class StreetJobTests
     [Fact]
     public void TaxiPassengersBoardBesideTheCarGetOffAtTheEndMarkAndADeadOneFailsTheQuest()
     {
-        string o = HostRun.RunFile("c4-taxi.txt");
+        string o = HostRun.RunFile("taxi.txt");
         Assert.Contains("children: S1, E1 (inactive), S2 (inactive), E2 (inactive)\nNpcWalker(Clone).Transform.position = (-6, 0, 20)", o);
         Assert.Contains("activeSelf = True\nNpcWalker(Clone).GameObject.activeSelf = False\nArrow_npc_green(Clone)/Arrow.MeshRenderer.enabled = False\n"
             + "Taxi(Clone)/Job [active] tag=Untagged layer=0 position=(0, 0, 0)\n  components: Transform, TaxiJob\n  children: S1 (inactive), E1, S2", o);
@@ -39,7 +39,7 @@ public class StreetJobTests
     [Fact]
     public void EndlessTaxiPaysEachFareAndReplacesADeadPassenger()
     {
-        string o = HostRun.RunFile("c4-taxi-endless.txt");
+        string o = HostRun.RunFile("taxi-endless.txt");
         Assert.Contains("prefs: PlayerGold = 100\nUINotification(Clone)/Panel/Message.Text.text = Gold earned 100", o);
         Assert.Contains("children: S1 (inactive), E1 (inactive), S2, E2 (inactive)\nNpcWalker(Clone).Transform.position = (10, 0, 40)", o);
         Assert.EndsWith("children: S1, E1 (inactive), S2 (inactive), E2 (inactive)\nNpcWalker(Clone).Transform.position = (-6, 0, 20)\n"
