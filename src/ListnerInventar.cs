@@ -36,10 +36,10 @@ public class ListnerInventar : MonoBehaviour
 
   private void FindPlayer()
   {
-    GameObject gameObject = GameObject.FindGameObjectWithTag("Player");
-    if (gameObject == null)
+    GameObject player = GameObject.FindGameObjectWithTag("Player");
+    if (player == null)
       return;
-    this._characterInventory = gameObject.GetComponent<CharInventory>();
+    this._characterInventory = player.GetComponent<CharInventory>();
     if (this._characterInventory == null)
       return;
     this.ak = this._characterInventory.HasWeapon(Weapon.WeaponID.automatic);

@@ -30,21 +30,21 @@ public class QuestRaceStartPoint : MonoBehaviour
     // The finish collider is switched on only here, so the finish cannot be reached before the
     // race starts.
     this.finish_point.GetComponent<Collider>().enabled = true;
-    Transform transform = Object.Instantiate<Transform>(this.enemieCarPref, this.transform.position, this.transform.rotation);
-    RCC_AICarController component1 = transform.gameObject.AddComponent<RCC_AICarController>();
-    RCC_CarControllerV3 component2 = transform.gameObject.GetComponent<RCC_CarControllerV3>();
-    component2.canControl = true;
-    component1.limitSpeed = true;
-    component1.maximumSpeed = 100f;
-    component1.nextWaypointPassRadius = 3;
-    component1.sideRayLength = 3;
-    component1.tightRayLength = 5;
-    component1.wideRayLength = 5;
-    component1.SetTarget(this.finish_point);
-    if (!component2.engineRunning)
-      this.StartCoroutine(component2.StartEngine());
-    transform.GetComponent<Rigidbody>().velocity = transform.forward * 3f;
-    QuestRaceStartPoint.carEnemInst = transform;
+    Transform enemyCar = Object.Instantiate<Transform>(this.enemieCarPref, this.transform.position, this.transform.rotation);
+    RCC_AICarController aiController = enemyCar.gameObject.AddComponent<RCC_AICarController>();
+    RCC_CarControllerV3 carController = enemyCar.gameObject.GetComponent<RCC_CarControllerV3>();
+    carController.canControl = true;
+    aiController.limitSpeed = true;
+    aiController.maximumSpeed = 100f;
+    aiController.nextWaypointPassRadius = 3;
+    aiController.sideRayLength = 3;
+    aiController.tightRayLength = 5;
+    aiController.wideRayLength = 5;
+    aiController.SetTarget(this.finish_point);
+    if (!carController.engineRunning)
+      this.StartCoroutine(carController.StartEngine());
+    enemyCar.GetComponent<Rigidbody>().velocity = enemyCar.forward * 3f;
+    QuestRaceStartPoint.carEnemInst = enemyCar;
     Object.Destroy(this, 3f);
   }
 }

@@ -12,7 +12,7 @@ public class SitInCar : MonoBehaviour
   {
     // Unparented so the car moves freely and its root is itself, which the instance ID check
     // against playerCar relies on.
-    this.transform.SetParent((Transform) null);
+    this.transform.SetParent(null);
   }
 
   private void Update()

@@ -12,22 +12,22 @@ public class StopTheCarJob : MonoBehaviour
 
   private void Start()
   {
-    CarWayPoint[] objectsOfType = Object.FindObjectsOfType<CarWayPoint>();
-    CarWayPoint wayPoint = objectsOfType[Random.Range(0, objectsOfType.Length)];
+    CarWayPoint[] wayPoints = Object.FindObjectsOfType<CarWayPoint>();
+    CarWayPoint wayPoint = wayPoints[Random.Range(0, wayPoints.Length)];
     this.curJob = Object.Instantiate<Transform>(this.car, wayPoint.transform.position, new Quaternion());
     this.curJob.LookAt(wayPoint.list_otm[0].transform.position);
-    RCC_AICarController component1 = this.curJob.gameObject.AddComponent<RCC_AICarController>();
-    RCC_CarControllerV3 component2 = this.curJob.gameObject.GetComponent<RCC_CarControllerV3>();
-    component2.canControl = true;
-    component1.limitSpeed = true;
-    component1.maximumSpeed = 100f;
-    component1.nextWaypointPassRadius = 3;
-    component1.sideRayLength = 3;
-    component1.tightRayLength = 5;
-    component1.wideRayLength = 5;
-    component1.SetTarget(wayPoint.transform);
-    if (!component2.engineRunning)
-      this.StartCoroutine(component2.StartEngine());
+    RCC_AICarController aiController = this.curJob.gameObject.AddComponent<RCC_AICarController>();
+    RCC_CarControllerV3 carController = this.curJob.gameObject.GetComponent<RCC_CarControllerV3>();
+    carController.canControl = true;
+    aiController.limitSpeed = true;
+    aiController.maximumSpeed = 100f;
+    aiController.nextWaypointPassRadius = 3;
+    aiController.sideRayLength = 3;
+    aiController.tightRayLength = 5;
+    aiController.wideRayLength = 5;
+    aiController.SetTarget(wayPoint.transform);
+    if (!carController.engineRunning)
+      this.StartCoroutine(carController.StartEngine());
     // An initial push of 10 keeps the car from being stopped at once, which would pass the speed
     // check in Update straight away.
     this.curJob.GetComponent<Rigidbody>().velocity = this.curJob.forward * 10f;

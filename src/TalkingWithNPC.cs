@@ -76,10 +76,10 @@ public class TalkingWithNPC : MonoBehaviour
     if (!this._isTalking || !this.IsBreakTalking())
       return;
     this.BreakTalking();
-    TalkingUI objectOfType = UnityEngine.Object.FindObjectOfType<TalkingUI>();
-    if (!objectOfType)
+    TalkingUI talkingUI = UnityEngine.Object.FindObjectOfType<TalkingUI>();
+    if (!talkingUI)
       return;
-    UnityEngine.Object.Destroy(objectOfType.gameObject);
+    UnityEngine.Object.Destroy(talkingUI.gameObject);
   }
 
   private void QuestComplete(bool result)
@@ -110,14 +110,14 @@ public class TalkingWithNPC : MonoBehaviour
       this.OnStartTalking.Invoke();
     // The camera is unparented so NextStep can place it freely; EndTalking and BreakTalking
     // reparent it to _cameraContainer.
-    Camera.main.transform.SetParent((Transform) null);
+    Camera.main.transform.SetParent(null);
     GameMenu.Instance.GetComponent<Canvas>().enabled = false;
     // The position is saved and written back because swapping the animator controller can move the
     // transform.
-    Vector3 position1 = this.player.transform.position;
+    Vector3 savedPosition = this.player.transform.position;
     this.playerAnimator = this.player.runtimeAnimatorController;
     this.player.runtimeAnimatorController = this._talkingAnimator;
-    this.player.transform.position = position1;
+    this.player.transform.position = savedPosition;
     this.player.transform.eulerAngles = new Vector3(0.0f, this.player.transform.eulerAngles.y, 0.0f);
     // Every behaviour on the player is switched off, and this same array is used to switch them
     // back on, so it must not be replaced before the scene ends.
@@ -136,17 +136,17 @@ public class TalkingWithNPC : MonoBehaviour
     this.player.GetComponent<Rigidbody>().isKinematic = true;
     for (int index = 0; index < this._actors.Count; ++index)
     {
-      Vector3 position2 = this._actors[index].transform.position;
+      Vector3 actorPosition = this._actors[index].transform.position;
       this.standartNPCAnimators.Add(this._actors[index].runtimeAnimatorController);
       this._actors[index].runtimeAnimatorController = this._talkingAnimator;
-      this._actors[index].transform.position = position2;
+      this._actors[index].transform.position = actorPosition;
       if (this._actors[index].GetComponent<Rigidbody>())
         this._actors[index].GetComponent<Rigidbody>().isKinematic = true;
     }
-    Vector3 position3 = this.player.transform.position;
+    Vector3 playerPosition = this.player.transform.position;
     // Yaw only: the target keeps each actor's own height so actors do not tilt.
     foreach (Animator actor in this._actors)
-      actor.transform.LookAt(new Vector3(position3.x, actor.transform.position.y, position3.z));
+      actor.transform.LookAt(new Vector3(playerPosition.x, actor.transform.position.y, playerPosition.z));
     if (this.GetComponent<MeshRenderer>() != null)
       this.GetComponent<MeshRenderer>().enabled = false;
     if (this.GetComponent<Collider>())
@@ -165,42 +165,40 @@ public class TalkingWithNPC : MonoBehaviour
     {
       // The player faces the first actor by default and is turned to the speaker below when an NPC
       // talks.
-      Transform transform2 = this._actors[0].transform;
-      this.player.transform.LookAt(new Vector3(transform2.position.x, this.player.transform.position.y, transform2.position.z));
+      Transform speaker = this._actors[0].transform;
+      this.player.transform.LookAt(new Vector3(speaker.position.x, this.player.transform.position.y, speaker.position.z));
       if (this._steps[this._stepID].actorIsPlayer)
       {
-        transform2 = this.player.transform;
-        Vector3 position = transform2.transform.position;
+        speaker = this.player.transform;
+        Vector3 position = speaker.position;
         foreach (Animator actor in this._actors)
           actor.transform.LookAt(new Vector3(position.x, actor.transform.position.y, position.z));
       }
       else
       {
-        transform2 = this._actors[this._steps[this._stepID]._actorID].transform;
-        this.player.transform.LookAt(new Vector3(transform2.position.x, this.player.transform.position.y, transform2.position.z));
+        speaker = this._actors[this._steps[this._stepID]._actorID].transform;
+        this.player.transform.LookAt(new Vector3(speaker.position.x, this.player.transform.position.y, speaker.position.z));
       }
-      Vector3 position1 = transform2.transform.position;
-      transform2.GetComponent<Animator>().SetTrigger("StartTalking");
-      transform2.GetComponent<Animator>().SetFloat("BlendTalking", UnityEngine.Random.Range(0.0f, 1f));
-      transform2.transform.position = position1;
+      Vector3 savedPosition = speaker.position;
+      speaker.GetComponent<Animator>().SetTrigger("StartTalking");
+      speaker.GetComponent<Animator>().SetFloat("BlendTalking", UnityEngine.Random.Range(0.0f, 1f));
+      speaker.position = savedPosition;
       // Camera start point: 1.5 in front of the speaker, 1 to the right and 1.5 up, aimed at head
       // height (1.2 up).
-      Vector3 origin = transform2.position + transform2.forward * 1.5f + transform2.right + transform2.up * 1.5f;
-      Vector3 vector3 = transform2.position + transform2.up * 1.2f;
-      Transform transform4 = Camera.main.transform;
-      transform4.position = origin;
-      transform4.LookAt(vector3);
-      Transform transform5 = transform4;
+      Vector3 origin = speaker.position + speaker.forward * 1.5f + speaker.right + speaker.up * 1.5f;
+      Vector3 head = speaker.position + speaker.up * 1.2f;
+      Transform cameraTransform = Camera.main.transform;
+      cameraTransform.position = origin;
+      cameraTransform.LookAt(head);
       // The camera is then pulled along the ray from the head to that point so it sits exactly
       // _distanceCameraFormActer (default 2.5) from the head.
-      Ray ray = new Ray(vector3, origin - vector3);
+      Ray ray = new Ray(head, origin - head);
       Vector3 point = ray.GetPoint(this._distanceCameraFormActer);
-      transform5.position = point;
-      Color white = Color.white;
+      cameraTransform.position = point;
       if (this._steps[this._stepID].actorIsPlayer)
-        QuestLogSystem.Instance.AddEntry(XLocalization.Get(this._steps[this._stepID].message), Color.white, this.player.name, white);
+        QuestLogSystem.Instance.AddEntry(XLocalization.Get(this._steps[this._stepID].message), Color.white, this.player.name, Color.white);
       else
-        QuestLogSystem.Instance.AddEntry(XLocalization.Get(this._steps[this._stepID].message), Color.white, this._actors[this._steps[this._stepID]._actorID].gameObject.name, white);
+        QuestLogSystem.Instance.AddEntry(XLocalization.Get(this._steps[this._stepID].message), Color.white, this._actors[this._steps[this._stepID]._actorID].gameObject.name, Color.white);
       if (this.OnNextStep != null)
         this.OnNextStep.Invoke(this._steps[this._stepID]);
       ++this._stepID;
@@ -214,9 +212,9 @@ public class TalkingWithNPC : MonoBehaviour
     Camera.main.transform.localPosition = Vector3.zero;
     Camera.main.transform.localRotation = Quaternion.identity;
     GameMenu.Instance.GetComponent<Canvas>().enabled = true;
-    Vector3 position1 = this.player.transform.position;
+    Vector3 savedPosition = this.player.transform.position;
     this.player.runtimeAnimatorController = this.playerAnimator;
-    this.player.transform.position = position1;
+    this.player.transform.position = savedPosition;
     this.player.GetComponent<Rigidbody>().isKinematic = false;
     foreach (MonoBehaviour monoBehaviour in this.monoBehaviours)
       monoBehaviour.enabled = true;
@@ -227,11 +225,11 @@ public class TalkingWithNPC : MonoBehaviour
     }
     for (int index = 0; index < this._actors.Count; ++index)
     {
-      Vector3 position2 = this._actors[index].transform.position;
+      Vector3 actorPosition = this._actors[index].transform.position;
       // Relies on standartNPCAnimators holding one entry per actor in the same order, filled by
       // StartTalking.
       this._actors[index].runtimeAnimatorController = this.standartNPCAnimators[index];
-      this._actors[index].transform.position = position2;
+      this._actors[index].transform.position = actorPosition;
       if (this._actors[index].GetComponent<Rigidbody>())
         this._actors[index].GetComponent<Rigidbody>().isKinematic = false;
     }
@@ -266,9 +264,9 @@ public class TalkingWithNPC : MonoBehaviour
     Camera.main.transform.localPosition = Vector3.zero;
     Camera.main.transform.localRotation = Quaternion.identity;
     GameMenu.Instance.GetComponent<Canvas>().enabled = true;
-    Vector3 position1 = this.player.transform.position;
+    Vector3 savedPosition = this.player.transform.position;
     this.player.runtimeAnimatorController = this.playerAnimator;
-    this.player.transform.position = position1;
+    this.player.transform.position = savedPosition;
     this.player.GetComponent<Rigidbody>().isKinematic = false;
     foreach (MonoBehaviour monoBehaviour in this.monoBehaviours)
       monoBehaviour.enabled = true;
@@ -281,9 +279,9 @@ public class TalkingWithNPC : MonoBehaviour
     {
       if (this._actors[index])
       {
-        Vector3 position2 = this._actors[index].transform.position;
+        Vector3 actorPosition = this._actors[index].transform.position;
         this._actors[index].runtimeAnimatorController = this.standartNPCAnimators[index];
-        this._actors[index].transform.position = position2;
+        this._actors[index].transform.position = actorPosition;
         if (this._actors[index].GetComponent<Rigidbody>())
           this._actors[index].GetComponent<Rigidbody>().isKinematic = false;
       }
