@@ -202,13 +202,13 @@ public class CharPickingUpObject : MonoBehaviour
 
         //  find the biggest collider of object to determine it's size
         Collider[] colliders = (obj.gameObject.GetComponentsInChildren<Collider>());
-        Collider collider = FindBiggetsCollider(colliders);
+        Collider biggestCollider = FindBiggetsCollider(colliders);
 
         //  move to closest side from exect position
         Vector3 objDirectionAngle =new Vector3( Mathf.Sin(obj.transform.eulerAngles.y * Mathf.PI / (180)), 0, Mathf.Cos(obj.transform.eulerAngles.y * Mathf.PI / (180)));
         
-        Vector3 point1 = (collider.bounds.center + (1.7f) * (Vector3.Cross(Vector3.up, objDirectionAngle)));
-        Vector3 point2 = (collider.bounds.center - (1.7f) * (Vector3.Cross(Vector3.up, objDirectionAngle)));
+        Vector3 point1 = (biggestCollider.bounds.center + (1.7f) * (Vector3.Cross(Vector3.up, objDirectionAngle)));
+        Vector3 point2 = (biggestCollider.bounds.center - (1.7f) * (Vector3.Cross(Vector3.up, objDirectionAngle)));
 
         if ((transform.position - point1).magnitude < (transform.position - point2).magnitude)
             point.position = new Vector3(point1.x, obj.transform.position.y, point1.z);

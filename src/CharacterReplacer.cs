@@ -101,11 +101,11 @@ public class CharacterReplacer : MonoBehaviour
 		//удаляем старого
 		Destroy(oldCharacter.gameObject);
 		//спавним нового
-		Transform _heroPrefab = Instantiate(newCharacter, pos, Quaternion.Euler(angl)) as Transform;
+		Transform newHero = Instantiate(newCharacter, pos, Quaternion.Euler(angl)) as Transform;
 
 		//переделываем агрессоров на новую цель
 		foreach (AICharacter c in curAggresors)
-			c.Attack(_heroPrefab);
+			c.Attack(newHero);
 
 		// Destroy is deferred to the end of the frame, so the tag lookup in SetParams is delayed
 		// 0.2 s to find the new character.

@@ -30,8 +30,8 @@ public class CurKnifeCount_Kostil : MonoBehaviour
 	
     void FindPlayer()
     {	
-        GameObject obj = GameObject.FindGameObjectWithTag("Player");
-        if (obj != null) _characterInventory = obj.GetComponent<CharInventory>();
+        GameObject player = GameObject.FindGameObjectWithTag("Player");
+        if (player != null) _characterInventory = player.GetComponent<CharInventory>();
     }
 
     void Update()

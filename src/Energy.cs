@@ -96,8 +96,8 @@ public class Energy : MonoBehaviour {
 			ChangeEnergy (-1);
 	}
 
-	public void ChangeEnergy(int _count){
-		count += _count;
+	public void ChangeEnergy(int delta){
+		count += delta;
 		label.text = count.ToString() + " / " + maxEnergy.ToString();
 	}
 }

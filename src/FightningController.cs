@@ -81,31 +81,31 @@ public class FightningController : MonoBehaviour
         if (tpc)
             if (tpc == _tpc)//если дамагер это игрок
             {
-                GTAThirdPersonCharacter tpc1 = charLife.GetComponent<GTAThirdPersonCharacter>(); //смотрим есть ли у цели компонент GTAThirdPersonCharacter
+                GTAThirdPersonCharacter victim = charLife.GetComponent<GTAThirdPersonCharacter>(); //смотрим есть ли у цели компонент GTAThirdPersonCharacter
                 // When this character hits someone, the victim both joins the list and replaces
                 // the current target at once.
-                if (tpc1) //значит цель становится врагом и текущей целью
+                if (victim) //значит цель становится врагом и текущей целью
                 {
-                    AddEnemy(tpc1);
-                    _currentEnemy = tpc1;
+                    AddEnemy(victim);
+                    _currentEnemy = victim;
                 }
             }
             else if(charLife == _charLife)//если дамаг наносят этому персонажу, то добавляем дамагера в список врагов не смотря на дистанцию
                 AddEnemy(tpc);
 
     }
-    void OnNPCDied(CharLife obj)//если умирает персонаж из списка врагов то удаляем его
+    void OnNPCDied(CharLife deadLife)//если умирает персонаж из списка врагов то удаляем его
     {
-        GTAThirdPersonCharacter t = obj.GetComponent<GTAThirdPersonCharacter>();
-        if (t)
+        GTAThirdPersonCharacter deadCharacter = deadLife.GetComponent<GTAThirdPersonCharacter>();
+        if (deadCharacter)
         {
             // Matched by instance ID rather than by reference; the current target is cleared only
             // if the dead character was in the list.
-            GTAThirdPersonCharacter del = _enemies.Find(x => x.GetInstanceID() == t.GetInstanceID());
+            GTAThirdPersonCharacter del = _enemies.Find(x => x.GetInstanceID() == deadCharacter.GetInstanceID());
             if (del)
             {
                 RemoveEnemy(del);
-                if (_currentEnemy == t) _currentEnemy = null;
+                if (_currentEnemy == deadCharacter) _currentEnemy = null;
             }
         }
     }

@@ -133,13 +133,13 @@ public class FireQuestHelper : MonoBehaviour
         // Carry delivery: whatever the player holds is destroyed and the hand is cleared.
         if (col.GetComponent<UnityStandardAssets.Characters.ThirdPerson.GTAThirdPersonCharacter>() && col.GetComponent<UnityStandardAssets.Characters.ThirdPerson.GTAThirdPersonCharacter>().ObjectInHand)
         {
-            Transform parent = col.GetComponent<UnityStandardAssets.Characters.ThirdPerson.GTAThirdPersonCharacter>().ObjectInHand.transform;
-            Destroy(parent.gameObject);
+            Transform carried = col.GetComponent<UnityStandardAssets.Characters.ThirdPerson.GTAThirdPersonCharacter>().ObjectInHand.transform;
+            Destroy(carried.gameObject);
             col.GetComponent<UnityStandardAssets.Characters.ThirdPerson.GTAThirdPersonCharacter>().ObjectInHand = null;
             // The quest completes only when no other carried character remains; the one just
             // destroyed is still non-null this frame, so it is excluded by comparison.
             foreach (var c in _characterForCarring)
-                if (c != null && c != parent)
+                if (c != null && c != carried)
                     return;
             var quest = GetComponentInParent<BaseQuest>();
             if (quest)

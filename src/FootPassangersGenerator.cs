@@ -231,18 +231,18 @@ public class FootPassangersGenerator : MonoBehaviour {
 		Vector3 offset = point.position - cameraPosition;
 		// Squared comparison: true when the point is farther than half of spawnDistance, e.g. more
 		// than 50 for 100.
-		bool onSight = offset.sqrMagnitude > spawnDistance * 0.5f * ( spawnDistance * 0.5f );
+		bool isFar = offset.sqrMagnitude > spawnDistance * 0.5f * ( spawnDistance * 0.5f );
 
 
 		if ( inView ) {
-			if ( onSight )
+			if ( isFar )
 				return true;
 		}
 
-		bool inSight = Physics.Linecast( cameraPosition, point.position, ~0, QueryTriggerInteraction.Ignore );
+		bool blocked = Physics.Linecast( cameraPosition, point.position, ~0, QueryTriggerInteraction.Ignore );
 
 		if ( inView ) {
-			if ( inSight )
+			if ( blocked )
 				return true;
 		}
 

@@ -22,9 +22,9 @@ public class GameManagmentHelper {
 	/// M is the number of gcTime steps in lifeTime, e.g. 100 / 2 = 50. EXP_B is scaled so that
 	/// lifeLevelUpCount squared is spread over 2M−1.
 	/// </summary>
-	public void init(float lifeTime, float gcTime, int lifeLevelUpCount, float firstExpAward, int awardType, float[] awardСfs) {
+	public void init(float lifeTime, float gcTime, int lifeLevelUpCount, float firstExpAward, int awardType, float[] awardCfs) {
 		AwardType = awardType;
-		AwardCfs = awardСfs;
+		AwardCfs = awardCfs;
 		M = Mathf.RoundToInt(lifeTime / gcTime);		
 		EXP_B = (float)(lifeLevelUpCount * lifeLevelUpCount) / (float)(2 * M - 1);
 		EXP_A = firstExpAward;

@@ -373,11 +373,11 @@ public class Generator : MonoBehaviour
 				// corner heights may differ by at most 0.3.
 				if ( Physics.Raycast( point + Vector3.up * 30 + new Vector3( x, 0, z ), Vector3.down, out hit ) )
 				{
-					var tempValue = hit.distance - 30;
-					if ( tempValue > maxDist )
-						maxDist = tempValue;
-					if ( tempValue < minDist )
-						minDist = tempValue;
+					var groundDepth = hit.distance - 30;
+					if ( groundDepth > maxDist )
+						maxDist = groundDepth;
+					if ( groundDepth < minDist )
+						minDist = groundDepth;
 				}
 				else
 				{

@@ -70,8 +70,8 @@ public class HintHealth : Hint
         {
             // MaxHealth / 100 is one percent, so the threshold is 20% of max, e.g. 40 for a max of
             // 200.
-            float CurentHealth = mainPlayerCharLife.MaxHealth / 100f;
-            if (!stateShowing && mainPlayerCharLife.CurrentHealth <= (CurentHealth * 20.0f))
+            float onePercent = mainPlayerCharLife.MaxHealth / 100f;
+            if (!stateShowing && mainPlayerCharLife.CurrentHealth <= (onePercent * 20.0f))
             {
                 stateShowing = true;
                 Show();

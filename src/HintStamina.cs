@@ -71,9 +71,9 @@ public class HintStamina : Hint
         {
             // The local holds one percent of max stamina, not health; e.g. a max of 150 gives a
             // threshold of 30.
-            float CurentHealth = thirdPersonCharacter.staminaMaxParam / 100f;
+            float onePercent = thirdPersonCharacter.staminaMaxParam / 100f;
 
-            if (!stateShowing && thirdPersonCharacter.staminaParam <= (CurentHealth * 20))
+            if (!stateShowing && thirdPersonCharacter.staminaParam <= (onePercent * 20))
             {
                 stateShowing = true;
                 Show();

@@ -132,8 +132,8 @@ public class LevelsInfo : MonoBehaviour
 		LevelLoadingProgress.async = async;
 		// A new object carries the progress display; the operation is handed over through a static
 		// field.
-		GameObject obj = new GameObject();
-		obj.AddComponent<LevelLoadingProgress>();
+		GameObject progressHolder = new GameObject();
+		progressHolder.AddComponent<LevelLoadingProgress>();
 	}
 
 } // END

@@ -176,10 +176,10 @@ public class MagicAttack : RangedWeapon
 
     private MagicBall CreateMagicBall(Vector3 pointCreate)
     {
-        var magicBall = Instantiate(prefabBall).GetComponent<MagicBall>();
+        var ball = Instantiate(prefabBall).GetComponent<MagicBall>();
 
-        magicBall.transform.position = pointCreate;
-        return magicBall;
+        ball.transform.position = pointCreate;
+        return ball;
     }
 
     /// <summary>

@@ -91,30 +91,30 @@ public class MainBtnSelectCharacter : MonoBehaviour
             if (number < 0)
                 number = 0;
             
-            int number2 = number + 1;
+            int nextId = number + 1;
 
-            if (number2 >= _characters._characters.Count)
-                number2 = 0;
+            if (nextId >= _characters._characters.Count)
+                nextId = 0;
 
             // The search starts after the current index, wraps to 0, and never picks the current
             // index. A second wrap ends it, so it cannot loop forever. With three entries, current
             // 1, and only 0 and 1 enabled, entry 2 is skipped and 0 is chosen.
             bool international_emergency = false;
-            int i = number2;
+            int i = nextId;
             while (i < _characters._characters.Count)
             {
-                if (number2 != number && _characters._characters[i].Enable)
+                if (nextId != number && _characters._characters[i].Enable)
                 {
-                    MainCharacter.StaticParams.SetCharID(number2);
+                    MainCharacter.StaticParams.SetCharID(nextId);
                     break;
                 }
 
-                number2 ++;
+                nextId ++;
                 i ++;
 
-                if (number2 >= _characters._characters.Count)
+                if (nextId >= _characters._characters.Count)
                 {
-                    number2 = 0;
+                    nextId = 0;
                     i = 0;
                     if (international_emergency)
                         break;

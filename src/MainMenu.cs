@@ -319,13 +319,13 @@ public class MainMenu : MonoBehaviour
         Button buttonObj = shopButton.GetComponent<Button>();
         Vector3 pos = Vector3.zero;
 
-        Transform[] valueType = GetComponentsInChildren<Transform>();
-        for (int i = 0; i < valueType.Length; ++i)
+        Transform[] children = GetComponentsInChildren<Transform>();
+        for (int i = 0; i < children.Length; ++i)
         {
-            if (valueType[i].name == "LeaderBoardButton")
+            if (children[i].name == "LeaderBoardButton")
             {                
-                AdsManager.Instance.ShopBtn = valueType[i].gameObject;
-                pos = valueType[i].gameObject.transform.position;
+                AdsManager.Instance.ShopBtn = children[i].gameObject;
+                pos = children[i].gameObject.transform.position;
                 AdsManager.Instance.ShopBtn.transform.position = new Vector3(pos.x + 20, pos.y + 115);
                 // Reparenting keeps the button alive and under AdsManager after the menu is
                 // unloaded.

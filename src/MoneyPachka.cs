@@ -29,9 +29,9 @@ public class MoneyPachka : MonoBehaviour
 
             if (_prefabParticles != null)
             {
-                GameObject prefab = Instantiate(_prefabParticles, transform.position, transform.rotation) as GameObject;
+                GameObject particles = Instantiate(_prefabParticles, transform.position, transform.rotation) as GameObject;
                 // The particle copy is removed one second after it appears.
-                Destroy(prefab, 1);
+                Destroy(particles, 1);
             }
             Destroy(gameObject);
         }

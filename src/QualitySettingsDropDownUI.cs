@@ -15,13 +15,13 @@ public class QualitySettingsDropDownUI : MonoBehaviour
         GetComponent<Dropdown>().options.Add(new Dropdown.OptionData(XLocalization.Get("Auto")));
         for (int i = 0; i < QualitySettings.names.Length; i++)
         {
-            string name = QualitySettings.names[i];
+            string mobileName = QualitySettings.names[i];
             // Only as many levels as there are mobile names are listed, so indices beyond the
             // third are never offered.
             if (i >= mobileNames.Length)
                 break;
-            name = mobileNames[i];
-            GetComponent<Dropdown>().options.Add(new Dropdown.OptionData(XLocalization.Get(name)));
+            mobileName = mobileNames[i];
+            GetComponent<Dropdown>().options.Add(new Dropdown.OptionData(XLocalization.Get(mobileName)));
         }
         GetComponent<Dropdown>().onValueChanged.AddListener(ChangeVolue);
         // Setting the value after the listener is added fires it, which writes the same setting

@@ -13,21 +13,21 @@ public class RagdollEnabler : MonoBehaviour
 	{
 		// Continuous dynamic detection stops fast-moving limbs from passing through thin colliders
 		// once they go loose.
-		var collider = GetComponentsInChildren<Rigidbody>();
-		foreach ( var item in collider )
+		var bodies = GetComponentsInChildren<Rigidbody>();
+		foreach ( var item in bodies )
 			item.collisionDetectionMode = CollisionDetectionMode.ContinuousDynamic;
 
-		var ccc = transform.GetComponentsInChildren<CharacterJoint>();
+		var joints = transform.GetComponentsInChildren<CharacterJoint>();
 		_jointDisablers = new List<CharacterJointDisabler>();
 
 		// Each jointed limb starts with its collider off and its body kinematic, and a
 		// CharacterJointDisabler is handed the joint.
-		for ( int i = 0; i < ccc.Length; i++ ) 
+		for ( int i = 0; i < joints.Length; i++ ) 
 		{
-			ccc[i].GetComponent<Collider>().enabled = false;
-			ccc[i].GetComponent<Rigidbody>().isKinematic = true;
-			var script = ccc[i].gameObject.AddComponent<CharacterJointDisabler>();
-			script.CopyValuesAndDestroyJoint( ccc[i] );
+			joints[i].GetComponent<Collider>().enabled = false;
+			joints[i].GetComponent<Rigidbody>().isKinematic = true;
+			var script = joints[i].gameObject.AddComponent<CharacterJointDisabler>();
+			script.CopyValuesAndDestroyJoint( joints[i] );
 			_jointDisablers.Add( script );
 		}
 

@@ -43,11 +43,11 @@ public class Skin : MonoBehaviour {
             if (noSkinnig)
                 return;
             List<Material> listres = new List<Material>();
-            foreach (var c0 in nameMaterials)
+            foreach (var entry in nameMaterials)
             {
                 // Each entry must hold a colon; the part after the first colon is a comma list of
                 // Resources paths. With no colon, index 1 throws.
-                string fullpath = c0.Split(new string[]{":"}, System.StringSplitOptions.RemoveEmptyEntries)[1];
+                string fullpath = entry.Split(new string[]{":"}, System.StringSplitOptions.RemoveEmptyEntries)[1];
                 string[] listResPath = fullpath.Split(new string[]{","}, System.StringSplitOptions.RemoveEmptyEntries);
                 // With isRandomSkin off, indexSelectSkin must be below the path count for every
                 // entry, or the lookup throws.

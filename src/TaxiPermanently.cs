@@ -272,11 +272,11 @@ public class TaxiPermanently : MonoBehaviour
         if (!NextDataPositions())
             indexPosition = 0;
 
-        GameObject platerGObj = SpawnHuman(positions[indexPosition].startPosition.transform.position);
+        GameObject passenger = SpawnHuman(positions[indexPosition].startPosition.transform.position);
 
-        passenger_charLige = platerGObj.GetComponent<CharLife>();
-        tr_passenger = platerGObj.transform;
-        botAIChar = platerGObj.GetComponent<AICharacter>();
+        passenger_charLige = passenger.GetComponent<CharLife>();
+        tr_passenger = passenger.transform;
+        botAIChar = passenger.GetComponent<AICharacter>();
 
         // Reuses the car the player is already in, so a passenger can spawn while the player is
         // driving.
@@ -285,9 +285,9 @@ public class TaxiPermanently : MonoBehaviour
         if (tr_playerCar)
             passenger_Car = tr_playerCar.GetComponent<CarLife>();
 
-        platerGObj.AddComponent<TargetArrowNPC>().type = JoinArrow.ColorArrow.GREEN;
-        platerGObj.GetComponent<GTAThirdPersonCharacter>().SetIsStandable(true);
-        platerGObj.GetComponent<AICharacter>().enabled = true;
+        passenger.AddComponent<TargetArrowNPC>().type = JoinArrow.ColorArrow.GREEN;
+        passenger.GetComponent<GTAThirdPersonCharacter>().SetIsStandable(true);
+        passenger.GetComponent<AICharacter>().enabled = true;
     }
 
     private void GetOutPassenger()
@@ -334,11 +334,11 @@ public class TaxiPermanently : MonoBehaviour
 
     private GameObject SpawnHuman(Vector3 position)
     {
-        GameObject gObj = NpcAsset.Instance.GetRandomNpc(NpcTypes.NpcType.footPassangers).gameObject;
-        GameObject _gObj = Instantiate(gObj);
-        _gObj.transform.position = position;
+        GameObject npcModel = NpcAsset.Instance.GetRandomNpc(NpcTypes.NpcType.footPassangers).gameObject;
+        GameObject npc = Instantiate(npcModel);
+        npc.transform.position = position;
 
-        return _gObj;
+        return npc;
     }
 
     [System.Serializable]

@@ -31,10 +31,10 @@ public class TestNavMesh : MonoBehaviour {
         pimitives.Clear();
     }
     private void CreatePrimitive(Vector3 pos) {
-        GameObject obj = GameObject.CreatePrimitive(PrimitiveType.Sphere);
-        pimitives.Add(obj);
-        obj.transform.SetParent(transform);
-        obj.transform.position = pos;
+        GameObject sphere = GameObject.CreatePrimitive(PrimitiveType.Sphere);
+        pimitives.Add(sphere);
+        sphere.transform.SetParent(transform);
+        sphere.transform.position = pos;
     }
 
     private void Update() {

@@ -84,22 +84,22 @@ public class TextRepainter : MonoBehaviour
     {
         if(parent != null)
         {
-            Vector2 vector2 = new Vector2();
+            Vector2 offset = new Vector2();
 
             RectTransform rectTransformCur = text.rectTransform;
             while(rectTransformCur != parent)
             {
                 // Adds up local offsets up to the current ancestor to express the text rect in
                 // that ancestor's space. This ignores scale and rotation.
-                vector2 += new Vector2(rectTransformCur.localPosition.x, rectTransformCur.localPosition.y);
+                offset += new Vector2(rectTransformCur.localPosition.x, rectTransformCur.localPosition.y);
                 rectTransformCur = rectTransformCur.transform.parent.GetComponent<RectTransform>();
             }
 
 
             Rect rectMask = parent.rect;
             Rect rectText = new Rect(
-                text.rectTransform.rect.xMin + vector2.x,
-                text.rectTransform.rect.yMin + vector2.y,
+                text.rectTransform.rect.xMin + offset.x,
+                text.rectTransform.rect.yMin + offset.y,
                 text.rectTransform.rect.width,
                 text.rectTransform.rect.height
             );

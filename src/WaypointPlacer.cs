@@ -95,10 +95,10 @@ public class WaypointPlacer : MonoBehaviour
 
         // Only the CarSpawnPlace component is stripped and the objects stay, so they are no longer
         // counted by type after this run.
-        foreach (GameObject gameObject in _carSpawnPlacesList)
+        foreach (GameObject carSpawnPlace in _carSpawnPlacesList)
         {
-            if (gameObject != null)
-                DestroyImmediate(gameObject.GetComponent<CarSpawnPlace>());
+            if (carSpawnPlace != null)
+                DestroyImmediate(carSpawnPlace.GetComponent<CarSpawnPlace>());
         }
 
         SetActiveGameObjects(temporaryDisabledColliders, true);
@@ -106,9 +106,9 @@ public class WaypointPlacer : MonoBehaviour
 
     private void SetActiveGameObjects(List<GameObject> listToActivate, bool activate)
     {
-        foreach (var gameObject in listToActivate)
+        foreach (var go in listToActivate)
         {
-            gameObject.SetActive(activate);
+            go.SetActive(activate);
         }
     }
 #endregion
@@ -355,10 +355,10 @@ public class WaypointPlacer : MonoBehaviour
     /// </summary>
     private void RemoveColliders(List<GameObject> toRemove)
     {
-        foreach (var gameObject in toRemove)
+        foreach (var go in toRemove)
         {
-            if (gameObject != null)
-                DestroyImmediate(gameObject.GetComponent<Collider>());
+            if (go != null)
+                DestroyImmediate(go.GetComponent<Collider>());
         }
     }
 

@@ -51,8 +51,8 @@ namespace MainCharacter
             if (charId >= replaceBySprites.Length || charId < 0 || replaceBySprites[charId] == null)
                 return;
 
-            Image[] texts = transform.GetComponentsInChildren<Image>(true);
-            foreach (Image obj in texts)
+            Image[] images = transform.GetComponentsInChildren<Image>(true);
+            foreach (Image obj in images)
             {
                 // With no findUserSprite set, images match by their base sprite's name. The base
                 // sprite is never replaced, so the same images match again on every call and are

@@ -64,10 +64,10 @@ namespace CharacterAIBehaviour.OnFixedUpdate
                     currentPathProgress = -1;
             }
             Vector3 localVelocity = _carTransform.InverseTransformVector(_carRigidbody.velocity);
-            Vector3 localTarget;
+            Vector3 worldTarget;
             if (currentPathProgress < 0)
             {
-                localTarget = _carTransform.position;
+                worldTarget = _carTransform.position;
                 _vehicle.HorizontalAxis = 0;
                 // With no route the car holds still: gas cancels backward rolling and brake stops
                 // forward motion, each beyond 0.5 m/s.
@@ -82,8 +82,8 @@ namespace CharacterAIBehaviour.OnFixedUpdate
                               
                 return;
             }
-            localTarget = currentPath[currentPathProgress];
-            Vector3 vectorToTarget = _carTransform.InverseTransformPoint(localTarget);
+            worldTarget = currentPath[currentPathProgress];
+            Vector3 vectorToTarget = _carTransform.InverseTransformPoint(worldTarget);
             float horizontalAxis = vectorToTarget.normalized.x;
             float verticalAxis = 0;
             float brakeAxis = 0;

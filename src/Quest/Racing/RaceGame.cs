@@ -148,10 +148,10 @@ namespace Quest.Racing {
             bool isUsePlayer = car.transform == _targetCar;
 
 			if (isUsePlayer) {
-				Transform position = getWayPoint.transform;
+				Transform wayPoint = getWayPoint.transform;
 
 				// The player may only take checkpoints in order; any other checkpoint is ignored.
-				if (position.parent == goCheckPoints.transform && position.GetSiblingIndex () == _indexPoinInPath)
+				if (wayPoint.parent == goCheckPoints.transform && wayPoint.GetSiblingIndex () == _indexPoinInPath)
 					_indexPoinInPath++;
                 else
                     return;
