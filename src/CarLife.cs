@@ -31,7 +31,7 @@ public class CarLife : DestroyableObject {
         // destroys it instead of leaving it hidden.
         if (CurrentHealth <= 0 && smoke)
         {
-            Transform child = (Instantiate(smoke, transform.position + transform.forward, transform.rotation) as Transform);
+            Transform child = Instantiate(smoke, transform.position + transform.forward, transform.rotation);
             child.SetParent(transform);
             smoke = null;
             CarSeatsSystem cs = GetComponentInChildren<CarSeatsSystem>();//есть в префабе
@@ -68,7 +68,7 @@ public class CarLife : DestroyableObject {
             TakeDamage(damage);
 
             // Sparks show only above 5 damage and are removed after half a second.
-            if (damage > 5 && sparks) Destroy((Instantiate(sparks, item.point, sparks.rotation) as Transform).gameObject, 0.5f);
+            if (damage > 5 && sparks) Destroy(Instantiate(sparks, item.point, sparks.rotation).gameObject, 0.5f);
             // Only the first contact point counts, so a multi-point hit deals damage once.
             break;
         }
@@ -83,7 +83,7 @@ public class CarLife : DestroyableObject {
             CarSeatsSystem cs = GetComponentInChildren<CarSeatsSystem>();//есть в префабе
             if (cs && cs.HumanDriver)
                 cs.HumanDriver.GetComponent<UnityStandardAssets.Characters.ThirdPerson.GTAThirdPersonCharacter>().SitInCar(null, true);
-            Transform t = Instantiate(explosion, transform.position, transform.rotation) as Transform;
+            Transform t = Instantiate(explosion, transform.position, transform.rotation);
             Destroy(t.gameObject, 2f);
         }
     }

@@ -33,14 +33,14 @@ public class ChangePositionTargetGameObject : MonoBehaviour
       if (this._isTopPosition && !this.isDebug)
         return;
       this._isTopPosition = true;
-      this._myRectTransform.anchoredPosition = (Vector2) this.test_anchoredPosition_up;
+      this._myRectTransform.anchoredPosition = this.test_anchoredPosition_up;
     }
     else
     {
       if (!this._isTopPosition && !this.isDebug)
         return;
       this._isTopPosition = false;
-      this._myRectTransform.anchoredPosition = (Vector2) this.test_anchoredPosition_down;
+      this._myRectTransform.anchoredPosition = this.test_anchoredPosition_down;
     }
   }
 

@@ -97,8 +97,7 @@ public class CharPickingUpObject : MonoBehaviour
         // Compared against squared distance, so the walk phase ends at about 0.55 units.
         if (dist > 0.3f)
         {
-            Vector3 direction = vec.normalized;
-            move = direction;
+            move = vec.normalized;
         }
         else
         {
@@ -235,7 +234,7 @@ public class CharPickingUpObject : MonoBehaviour
         if (colliders[0] == null)
             return null;
 
-        Collider biggestCollider = (Collider)colliders[0];
+        Collider biggestCollider = colliders[0];
         float biggestSize = (biggestCollider.bounds.extents.x * biggestCollider.bounds.extents.y * biggestCollider.bounds.extents.z);
 
         foreach(Collider col in colliders)

@@ -343,8 +343,7 @@ public class CharSitInCarController : MonoBehaviour
         // to face along the point's forward.
         if (dist > 0.4f)
         {
-            Vector3 normDirStored = toPoint.normalized;
-            normDir = normDirStored;
+            normDir = toPoint.normalized;
         }
         else
         {

@@ -101,7 +101,7 @@ public class CharacterReplacer : MonoBehaviour
 		//удаляем старого
 		Destroy(oldCharacter.gameObject);
 		//спавним нового
-		Transform newHero = Instantiate(newCharacter, pos, Quaternion.Euler(angl)) as Transform;
+		Transform newHero = Instantiate(newCharacter, pos, Quaternion.Euler(angl));
 
 		//переделываем агрессоров на новую цель
 		foreach (AICharacter c in curAggresors)

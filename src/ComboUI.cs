@@ -24,7 +24,7 @@ public class ComboUI : MonoBehaviour
     {
         _comboText = this.GetComponentInChildren<Text>();
     // Only damage whose source is tagged Player adds to the combo.
-    NPCEventMaster.Instance.OnNPCDamaged += new System.Action<CharLife, GameObject>(this.OnNPCDamaged);
+    NPCEventMaster.Instance.OnNPCDamaged += this.OnNPCDamaged;
     }
 
   private void OnNPCDamaged(CharLife charLife, GameObject source)
@@ -38,7 +38,7 @@ public class ComboUI : MonoBehaviour
   {
     if (!NPCEventMaster.Instance)
       return;
-    NPCEventMaster.Instance.OnNPCDamaged -= new System.Action<CharLife, GameObject>(this.OnNPCDamaged);
+    NPCEventMaster.Instance.OnNPCDamaged -= this.OnNPCDamaged;
   }
 
   private void Update()

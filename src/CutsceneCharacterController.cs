@@ -85,7 +85,7 @@ public class CutsceneCharacterController : MonoBehaviour
             Destroy(currentWeapon.gameObject);
         Weapon w = WeaponAsset.Instance.GetWeapon(weapon);
         // GetWeapon returns null for an id missing from the asset, and then this line throws.
-        GameObject g = Instantiate(w.gameObject) as GameObject;
+        GameObject g = Instantiate(w.gameObject);
         currentWeapon = g.GetComponent<Weapon>();
         currentWeapon.transform.SetParent(boneForWeapon);
         currentWeapon.transform.localPosition = Vector3.zero;

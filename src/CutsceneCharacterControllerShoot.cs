@@ -36,7 +36,6 @@ public class CutsceneCharacterControllerShoot : CinemaActorAction
     {
         // Ammo is reset to 99 on every update, so the character keeps firing while the action
         // runs.
-        float timeValue = time / Duration;
         if (character && character.currentWeapon)
             character.currentWeapon.WeaponAmmo=99;
     }

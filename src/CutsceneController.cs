@@ -65,10 +65,9 @@ public class CutsceneController : MonoBehaviour
         //не запускать катсцену во время другой катсцены
         if (currentCutscene != null) return;
 
-        Cutscene prefab = cutscene;
         // The asset is copied so the original stays untouched. OnFinishedCutscene destroys the
         // copy.
-        currentCutscene = Instantiate(prefab);
+        currentCutscene = Instantiate(cutscene);
         currentCutscene.Optimize();
 
         for (int i = 0; i < UIToHide.Length; i++)

@@ -40,7 +40,6 @@ public class CutsceneRangedWeaponFire : CinemaActorAction
 
     public override void UpdateTime(GameObject Actor, float time, float deltaTime)
     {
-        float timeValue = time / Duration;
         targetWeapon.WeaponAmmo = 99;
     }
 

@@ -47,7 +47,7 @@ public class CutsceneUI : MonoBehaviour
 
     public void PrintText(string text, float speed)
     {
-        // Only the most recent print coroutine is tracked, and ResetText stops that one.
+        // A new print stops the previous one first, so at most one runs; ResetText stops it.
         if (textCoroutine != null)
             StopCoroutine(textCoroutine);
         textCoroutine = StartCoroutine(PrintMessage(text, speed));

@@ -99,7 +99,6 @@ public class EQI_TalkWithNPC : EventQuestItem
         player.transform.position = pos;
 
         // disable player components
-        MonoBehaviour[] monoActors = player.GetComponents<MonoBehaviour>();
         player.GetComponent<Rigidbody>().isKinematic = true;
 
         // change actors animators

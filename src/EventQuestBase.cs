@@ -71,7 +71,7 @@ public class EventQuestBase : MonoBehaviour
     {
         if (_currentQuestItemNumber < _eventQuestItemList.Length)
         {
-            _currentQuestItem=Instantiate(_eventQuestItemList[_currentQuestItemNumber], transform.position, transform.rotation)as EventQuestItem;
+            _currentQuestItem=Instantiate(_eventQuestItemList[_currentQuestItemNumber], transform.position, transform.rotation);
             // The handler is attached before the item's Start runs, so an item that ends on its
             // first frame still reaches this quest.
             _currentQuestItem.OnEndItem += CureItemEnd;

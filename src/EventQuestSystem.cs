@@ -90,7 +90,7 @@ public class EventQuestSystem : MonoBehaviour {
         // picked.
         var currentBaseEvent = currenBaseQuest[UnityEngine.Random.Range(0, currenBaseQuest.Count)];
 
-        CurrentBaseEventQuest = Instantiate(currentBaseEvent, currentPoint.transform.position, currentPoint.transform.rotation) as EventQuestBase;
+        CurrentBaseEventQuest = Instantiate(currentBaseEvent, currentPoint.transform.position, currentPoint.transform.rotation);
         CurrentBaseEventQuest.OnEndQuest += CureBaseEventEnd;
     }
 

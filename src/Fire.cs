@@ -35,7 +35,7 @@ public class Fire : MonoBehaviour
             if (other.gameObject.GetComponent<IFire>().FireResistance <= 0f) {
                 if (other.transform.GetComponentsInChildren<Fire>().Length == 0) {
                     // Clones this fire object, including its elapsed lifetime.
-                    var f = Instantiate(gameObject, Vector3.zero, Quaternion.identity) as GameObject;
+                    var f = Instantiate(gameObject, Vector3.zero, Quaternion.identity);
                     f.transform.SetParent(other.gameObject.transform);
                     f.transform.localPosition = Vector3.zero;
                 }

@@ -111,10 +111,6 @@ public class FollowToPlayerNPC : MonoBehaviour {
                     {
                         if((Vector3.Distance(transform.position, player.position) <= startFollowRadius))
                         {
-                            Ray r = new Ray(player.position, m_transform.position - player.position);
-
-                            Vector3 position = r.GetPoint(1.5f);
-
                             tpc.SetIsStandable(true);
                             tpc.enabled = true;
                             if(OnTargetToMainPlayer!=null && OnTargetToMainPlayer.GetPersistentEventCount() > 0)

@@ -286,10 +286,10 @@ public class GTAQuestSystem : MonoBehaviour
     {
         // Sets achievement progress to the saved share of main quests by adding only the
         // difference. Example: 3 of 10 quests with max 100 gives 30.
-        float progress = (float)PlayerPrefs.GetInt("CurQuest") / (float)quests.Length;
+        float progress = (float)PlayerPrefs.GetInt("CurQuest") / quests.Length;
         int value = (int)(progress * AchievementsManager.GetAchievementByID("quests").MaxProgress);
         AchievementsManager.AddProgress("quests",
-            (int)(value - AchievementsManager.GetAchievementByID("quests").CurrentProgress));
+            value - AchievementsManager.GetAchievementByID("quests").CurrentProgress);
     }
 
     void PreperSubQuest()

@@ -20,7 +20,6 @@ public class GTAUtility : MonoBehaviour
 		float refSqrtMagnitute = radiuse * radiuse;
 		int cont = listTransform.Count;
 		for (int i = 0; i < cont; i++) {
-			Transform tr = listTransform [i];
 			if ((targetPoint - listTransform [i].position).sqrMagnitude <= refSqrtMagnitute)
 				return true;
 		}

@@ -49,7 +49,7 @@ public class GTAVehicleAdapter : MonoBehaviour
             go.transform.localPosition = Vector3.zero;
             go.transform.localEulerAngles = Vector3.zero;
 
-            CarSeatsSystem item  =  go.AddComponent<CarSeatsSystem>();
+            go.AddComponent<CarSeatsSystem>();
         }
     }
 

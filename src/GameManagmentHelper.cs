@@ -26,7 +26,7 @@ public class GameManagmentHelper {
 		AwardType = awardType;
 		AwardCfs = awardCfs;
 		M = Mathf.RoundToInt(lifeTime / gcTime);		
-		EXP_B = (float)(lifeLevelUpCount * lifeLevelUpCount) / (float)(2 * M - 1);
+		EXP_B = (float)(lifeLevelUpCount * lifeLevelUpCount) / (2 * M - 1);
 		EXP_A = firstExpAward;
 	}
 

@@ -360,10 +360,9 @@ public class Generator : MonoBehaviour
 
 				Vector3 from = point + Vector3.up;
 				Vector3 to = new Vector3( x, 0, z );
-				Vector3 direction = to + Vector3.zero;
 				// This ray points diagonally but is only cubeSize long, so at 2.5 it covers 2.5 of
 				// the 3.54 units to the corner.
-				if ( Physics.Raycast( from, direction.normalized, cubeSize ) )
+				if ( Physics.Raycast( from, to.normalized, cubeSize ) )
 				{
 					return false;
 				}

@@ -85,7 +85,7 @@ public class HealthbarA : MonoBehaviour {
     public void UpdateHealthBar(float currentHP, float maxHP)
     {
         // A maxHP of zero gives infinity or NaN, which goes straight into fillAmount.
-        float ratio = (float)currentHP / (float)maxHP;
+        float ratio = currentHP / maxHP;
         healthbar.fillAmount = ratio;
 
         // Every health change restarts the show-and-fade cycle from full opacity.
@@ -118,10 +118,9 @@ public class HealthbarA : MonoBehaviour {
     {
         Check();
         // Alpha goes to 1 on every child image while rgb is kept.
-        Image[] _healthImages = healthImages;
-        for (int i = 0; i < _healthImages.Length; i++)
+        for (int i = 0; i < healthImages.Length; i++)
         {
-            var item = _healthImages[i];
+            var item = healthImages[i];
             item.color = new Color(item.color.r, item.color.g, item.color.b, 1);
         }
 
@@ -130,10 +129,9 @@ public class HealthbarA : MonoBehaviour {
         float counter = 0;
         while (counter < disappearingTime)
         {
-            Image[] _healthImages1 = healthImages;
-            for (int i = 0; i < _healthImages1.Length; i++)
+            for (int i = 0; i < healthImages.Length; i++)
             {
-                var item = _healthImages1[i];
+                var item = healthImages[i];
                 // The fade runs linearly from 1 towards 0, e.g. halfway through disappearingTime
                 // alpha is 0.5. The loop exits before it reaches exactly 0.
                 item.color = new Color(item.color.r, item.color.g, item.color.b, Mathf.Lerp(1.0f, 0, (counter / disappearingTime)));

@@ -27,7 +27,7 @@ public class InventoryQuestItems : MonoBehaviour {
 	public void AddItem (int id, Sprite item, int count)
 	{
 		// The spawned icon goes under this panel; its Text shows the count given now.
-		GameObject go = Instantiate (goEmpty, transform) as GameObject;
+		GameObject go = Instantiate (goEmpty, transform);
 		go.GetComponentInChildren<Text> ().text = count.ToString ();
 		go.GetComponent<Image> ().sprite = item;
 		listItems.Add (new ItemData (item, count, go.gameObject) { id = id });

@@ -61,7 +61,7 @@ public class LevelsInfo : MonoBehaviour
         // Ids run from 1 to levelsCount, matching the 1-based Level buttons.
         for (int i = 1; i <= levelsCount; i++)
         {
-            Level button = Instantiate(buttonPrefab) as Level;
+            Level button = Instantiate(buttonPrefab);
             button.transform.SetParent(container.transform, false);
             button.transform.localScale = new Vector3(1, 1, 1);
             button.name = "level" + i;

@@ -26,7 +26,7 @@ public class MMusic : MonoBehaviour {
 		GetComponent<AudioSource>().volume=_volume;
 		
 		if(!musics.ContainsKey(name))
-			musics.Add(name, (MMusic)this);
+			musics.Add(name, this);
 	}
 
 	public void Play(){

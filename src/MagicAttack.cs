@@ -171,7 +171,7 @@ public class MagicAttack : RangedWeapon
     private Vector3 GetTargetPosition(Transform target)
     {
         var pos = target.root.GetComponent<Animator>().GetBoneTransform(HumanBodyBones.Spine).position;
-        return new Vector3(pos.x, pos.y, pos.z);
+        return pos;
     }
 
     private MagicBall CreateMagicBall(Vector3 pointCreate)

@@ -41,7 +41,7 @@ public class MiniMapMarksController : MonoBehaviour
 
 	private MiniMapMark CreateMark()
 	{
-		Transform tempMarkTrans = (Transform)Instantiate(_baseMiniMapMark);
+		Transform tempMarkTrans = Instantiate(_baseMiniMapMark);
 		// The prefab's scale is kept and reapplied after parenting, since reparenting changes the
 		// local scale.
 		Vector3 scale = tempMarkTrans.localScale;
@@ -75,7 +75,7 @@ public class HideImageByParentRect : MonoBehaviour
 		thisPos += new Vector2(_thisRect.localPosition.x,_thisRect.localPosition.y);
 		Rect parentRect = _parentRect.rect;
 		Rect thisRect = new Rect(_thisRect.rect.xMin + thisPos.x, _thisRect.rect.yMin + thisPos.y, _thisRect.rect.width, _thisRect.rect.height);
-		if(Contain(_parentRect.rect,thisRect))
+		if(Contain(parentRect,thisRect))
 		{
 			_image.enabled = true;
 		}else

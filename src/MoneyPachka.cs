@@ -29,7 +29,7 @@ public class MoneyPachka : MonoBehaviour
 
             if (_prefabParticles != null)
             {
-                GameObject particles = Instantiate(_prefabParticles, transform.position, transform.rotation) as GameObject;
+                GameObject particles = Instantiate(_prefabParticles, transform.position, transform.rotation);
                 // The particle copy is removed one second after it appears.
                 Destroy(particles, 1);
             }

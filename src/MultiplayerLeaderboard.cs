@@ -62,7 +62,7 @@ public class MultiplayerLeaderboard : MonoBehaviour {
 		GameObject lineLeaderBoard = Resources.Load("LineLeaderBoard") as GameObject;
 
 		/* Create prefab and parent the panel */
-		GameObject ctLineLeaderBoard1 = Instantiate (lineLeaderBoard) as GameObject;
+		GameObject ctLineLeaderBoard1 = Instantiate (lineLeaderBoard);
 		// Every row sets scale 1 on the instance and each Text. Objects spawned or reparented
 		// under a scaled canvas can otherwise show up resized.
 		if (lineLeaderBoard != null) {
@@ -94,7 +94,7 @@ public class MultiplayerLeaderboard : MonoBehaviour {
 			Debug.LogError("[MultiplayerPanel] Missing prefab");
 		}
 
-		GameObject ctLineLeaderBoard2 = Instantiate(lineLeaderBoard) as GameObject;
+		GameObject ctLineLeaderBoard2 = Instantiate(lineLeaderBoard);
 		if (lineLeaderBoard != null) {
 			lineLeaderBoard.transform.localScale = new Vector3 (1.0f, 1.0f, 1.0f);
 			ctLineLeaderBoard2.transform.localScale = new Vector3 (1.0f, 1.0f, 1.0f);
@@ -120,7 +120,7 @@ public class MultiplayerLeaderboard : MonoBehaviour {
 			Debug.LogError("[MultiplayerPanel] Missing prefab");
 		}
 
-		GameObject ctLineLeaderBoard3 = Instantiate(lineLeaderBoard) as GameObject;
+		GameObject ctLineLeaderBoard3 = Instantiate(lineLeaderBoard);
 		if (lineLeaderBoard != null) {
 			lineLeaderBoard.transform.localScale = new Vector3 (1.0f, 1.0f, 1.0f);
 			ctLineLeaderBoard3.transform.localScale = new Vector3 (1.0f, 1.0f, 1.0f);
@@ -146,7 +146,7 @@ public class MultiplayerLeaderboard : MonoBehaviour {
 			Debug.LogError("[MultiplayerPanel] Missing prefab");
 		}
 
-		GameObject ctLineLeaderBoard4 = Instantiate(lineLeaderBoard) as GameObject;
+		GameObject ctLineLeaderBoard4 = Instantiate(lineLeaderBoard);
 		if (lineLeaderBoard != null) {
 			lineLeaderBoard.transform.localScale = new Vector3 (1.0f, 1.0f, 1.0f);
 			ctLineLeaderBoard4.transform.localScale = new Vector3 (1.0f, 1.0f, 1.0f);
@@ -177,7 +177,7 @@ public class MultiplayerLeaderboard : MonoBehaviour {
 			Debug.LogError("[MultiplayerPanel] Missing prefab");
 		}
 
-		GameObject ctLineLeaderBoard5 = Instantiate(lineLeaderBoard) as GameObject;
+		GameObject ctLineLeaderBoard5 = Instantiate(lineLeaderBoard);
 		if (lineLeaderBoard != null) {
 			lineLeaderBoard.transform.localScale = new Vector3 (1.0f, 1.0f, 1.0f);
 			ctLineLeaderBoard5.transform.localScale = new Vector3 (1.0f, 1.0f, 1.0f);
@@ -205,7 +205,7 @@ public class MultiplayerLeaderboard : MonoBehaviour {
 			Debug.LogError("[MultiplayerPanel] Missing prefab");
 		}
 
-		GameObject ctLineLeaderBoard6 = Instantiate(lineLeaderBoard) as GameObject;
+		GameObject ctLineLeaderBoard6 = Instantiate(lineLeaderBoard);
 		if (lineLeaderBoard != null) {
 			lineLeaderBoard.transform.localScale = new Vector3 (1.0f, 1.0f, 1.0f);
 			ctLineLeaderBoard6.transform.localScale = new Vector3 (1.0f, 1.0f, 1.0f);
@@ -231,7 +231,7 @@ public class MultiplayerLeaderboard : MonoBehaviour {
 			Debug.LogError("[MultiplayerPanel] Missing prefab");
 		}
 
-		GameObject ctLineLeaderBoard7 = Instantiate(lineLeaderBoard) as GameObject;
+		GameObject ctLineLeaderBoard7 = Instantiate(lineLeaderBoard);
 		if (lineLeaderBoard != null) {
 			lineLeaderBoard.transform.localScale = new Vector3 (1.0f, 1.0f, 1.0f);
 			ctLineLeaderBoard7.transform.localScale = new Vector3 (1.0f, 1.0f, 1.0f);
@@ -259,7 +259,7 @@ public class MultiplayerLeaderboard : MonoBehaviour {
 			Debug.LogError("[MultiplayerPanel] Missing prefab");
 		}
 
-		GameObject ctLineLeaderBoard8 = Instantiate(lineLeaderBoard) as GameObject;
+		GameObject ctLineLeaderBoard8 = Instantiate(lineLeaderBoard);
 		if (lineLeaderBoard != null) {
 			lineLeaderBoard.transform.localScale = new Vector3 (1.0f, 1.0f, 1.0f);
 			ctLineLeaderBoard8.transform.localScale = new Vector3 (1.0f, 1.0f, 1.0f);
@@ -286,7 +286,7 @@ public class MultiplayerLeaderboard : MonoBehaviour {
 			Debug.LogError("[MultiplayerPanel] Missing prefab");
 		}
 
-		GameObject ctLineLeaderBoard9 = Instantiate(lineLeaderBoard) as GameObject;
+		GameObject ctLineLeaderBoard9 = Instantiate(lineLeaderBoard);
 		if (lineLeaderBoard != null) {
 			lineLeaderBoard.transform.localScale = new Vector3 (1.0f, 1.0f, 1.0f);
 			ctLineLeaderBoard9.transform.localScale = new Vector3 (1.0f, 1.0f, 1.0f);
@@ -314,8 +314,8 @@ public class MultiplayerLeaderboard : MonoBehaviour {
 			
 		// A final pass resets the scale of this object's direct children. Rows sit under
 		// textTable, so they are reached here only if textTable is one of those children.
-		for (int i = 0; i < base.gameObject.transform.childCount; i++) {
-			base.gameObject.transform.GetChild (i).localScale = new Vector3 (1.0f, 1.0f, 1.0f);
+		for (int i = 0; i < transform.childCount; i++) {
+			transform.GetChild (i).localScale = new Vector3 (1.0f, 1.0f, 1.0f);
 		}
 	}
 

@@ -70,7 +70,7 @@ public class Peshehodes : MonoBehaviour
                     // point.
                     if (!f && Physics.Raycast(t.position, Vector3.down, out ih, 3f))	//стартовая позиция для рейкаста можно увеличить вверх для возможности спавна на крышах
 					{
-						chars.Add(Instantiate(chars_prefs[Random.Range(0, chars_prefs.Length)], ih.point, t.rotation) as Transform);
+						chars.Add(Instantiate(chars_prefs[Random.Range(0, chars_prefs.Length)], ih.point, t.rotation));
 						// At most one spawn per tick, and that tick skips the cleanup below.
 						return;
 					}

@@ -97,7 +97,7 @@ public class PickableObject : MonoBehaviour
     /// </summary>
     public static Transform CompareDistanceToPickableObjects(Vector3 point, float radiuse)
     {
-        int count = (int)listOfPickableObjects.Count;
+        int count = listOfPickableObjects.Count;
         for (int i = 0; i < count; i++)
         {
             if (listOfPickableObjects[i] != null)

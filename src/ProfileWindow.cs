@@ -33,7 +33,7 @@ public class ProfileWindow : MonoBehaviour {
         
         for(int i = 0; i < AchievementsManager.achs.Count;i++)
         { 
-            var newAchPanel = (AchievementPanel)Instantiate(achievementPrefab);
+            var newAchPanel = Instantiate(achievementPrefab);
             newAchPanel.transform.SetParent(achievementsContainer.transform);
             newAchPanel.transform.localScale = Vector3.one;
             newAchPanel.Setup(AchievementsManager.achs[i]);

@@ -15,7 +15,6 @@ public class PushNotification
 		// Off Android the constructor does nothing and schedules no notification.
 		if (Application.platform == RuntimePlatform.Android)
 		{
-			string[] _strings = notstrings;
 			
 			using (AndroidJavaClass playerClass = new AndroidJavaClass ("com.unity3d.player.UnityPlayer"))
 			{
@@ -30,7 +29,7 @@ public class PushNotification
 					notificationObject = pushClass.CallStatic<AndroidJavaObject> ("instance");
 					notificationObject.Call ("setContext", playerActivityContext);
 					// Passes the message strings and the delay in seconds to the plugin.
-					notificationObject.Call ("SendNotification", _strings, timeIntervalSeconds);
+					notificationObject.Call ("SendNotification", notstrings, timeIntervalSeconds);
 				}
 			}
 		}

@@ -71,8 +71,7 @@ public class QuestTrackDown : MonoBehaviour
                     var newObj = GameObject.Instantiate(ex.gameObject, pos, ex.transform.rotation, null);
                     var elp = newObj.GetComponent<EllipsoidParticleEmitter>();
                     elp.minSize = elp.minSize / 2;
-                    var elp2 = newObj.GetComponent<EllipsoidParticleEmitter>();
-                    elp2.maxSize = elp2.maxSize / 2;
+                    elp.maxSize = elp.maxSize / 2;
 
                     fillers.Add(newObj);
                     elements.Add(newObj.transform);

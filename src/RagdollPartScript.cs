@@ -19,7 +19,7 @@ public class RagdollPartScript : MonoBehaviour {
             mainScript.score += score;
             // mainScript must be set, and its template must carry a TextMesh. The popup appears
             // one unit above this part.
-            GameObject go = Instantiate(mainScript.scoreTextTemplate) as GameObject;
+            GameObject go = Instantiate(mainScript.scoreTextTemplate);
             go.GetComponent<TextMesh>().text = score.ToString();
             go.transform.position = transform.position;
             go.transform.Translate(0, 1, 0);

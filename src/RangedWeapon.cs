@@ -77,7 +77,7 @@ public class RangedWeapon : Weapon
                     if (hit.rigidbody.transform.root.GetComponent<CharLife>())
                     {
                         hit.rigidbody.transform.root.GetComponent<CharLife>().TakeDamage(damage, gameObject, 0.2f);
-                        partic = Instantiate(blood, hit.point, new Quaternion()) as Transform;
+                        partic = Instantiate(blood, hit.point, new Quaternion());
                         Destroy(partic.gameObject, 0.5f);
                     }
                     else if (hit.rigidbody.GetComponentInParent<DestroyableObject>())
@@ -91,7 +91,7 @@ public class RangedWeapon : Weapon
                 // rigidbody.
                 if (partic == null)
                 {
-                    partic = Instantiate(sparks, hit.point, new Quaternion()) as Transform;
+                    partic = Instantiate(sparks, hit.point, new Quaternion());
                     Destroy(partic.gameObject, 0.3f);
                 }
             }

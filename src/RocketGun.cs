@@ -29,7 +29,7 @@ public class RocketGun : RangedWeapon
         Invoke("FireOff", 0.1f);
 
         
-        var rocket = Instantiate(_rocketPrefub.transform, fireSpot.position, fireSpot.rotation) as Transform;
+        var rocket = Instantiate(_rocketPrefub.transform, fireSpot.position, fireSpot.rotation);
         // Source is passed to the explosion to credit the shooter.
         rocket.GetComponent<RocketOneShoot>().Source = gameObject;
     }

@@ -32,7 +32,7 @@ public class RocketOneShoot : MonoBehaviour
 
         if (Physics.Raycast(transform.position, transform.forward, out hit, _speed*Time.fixedDeltaTime))
         {
-            Transform ex = Instantiate(_explosion, hit.point, Quaternion.identity) as Transform;
+            Transform ex = Instantiate(_explosion, hit.point, Quaternion.identity);
             ex.GetComponent<ExplosionDamage>().Source = Source;
             Destroy(ex.gameObject, 2f);
             // The object is destroyed at end of frame, so this step still runs; with a hit it can
@@ -45,7 +45,7 @@ public class RocketOneShoot : MonoBehaviour
         // Explodes in place after 5 s of flight.
         if(_lifeTime<0)
         {
-            Transform ex = Instantiate(_explosion, transform.position, Quaternion.identity) as Transform;
+            Transform ex = Instantiate(_explosion, transform.position, Quaternion.identity);
             ex.GetComponent<ExplosionDamage>().Source = Source;
             Destroy(ex.gameObject, 2f);
             Destroy (gameObject); 

@@ -79,7 +79,7 @@ public class SharingUI : MonoBehaviour {
 				instance=Resources.Load<SharingUI>(PREFAB_NAME);
 				// The prefab asset is replaced by its clone, so Instance always refers to a scene
 				// object and never the asset itself.
-				instance=(SharingUI)Instantiate(instance);
+				instance=Instantiate(instance);
 				
 				// The new clone starts hidden until Show is called.
 				instance.sharingPanel.transform.gameObject.SetActive(false);
@@ -199,7 +199,7 @@ public class SharingUI : MonoBehaviour {
 		sharing.RegisterCallbacks (FBDelegate, TwitterCallback);
 
 		// Registered after the caller's delegates. Registering one pair at a time lets null
-		// entries (the caller's defaults, or null at 546) skip one network.
+		// entries (the caller's defaults, or the null passed below) skip one network.
 		sharing.RegisterCallbacks (OnFBShareResult, OnTweetResult);
 		sharing.RegisterCallbacks (UpdateFBButton, UpdateTwitterButton);
 		// A tweet result closes the Twitter sub-panel back to MAIN, whether or not the tweet

@@ -75,7 +75,7 @@ public class ShopUI : MonoBehaviour {
         SoundPlayer.Instance.Play(success);
         UpdateShopUI();
 
-        UINotificationParameters parameters = new UINotificationParameters(new Vector2(400, 100), UINotificationParameters.NotificationAchor.TOP, UINotificationParameters.AnimationType.FROMTOP);
+        UINotificationParameters parameters = UINotificationParameters.TopSmall;
 
         UINotification.ShowNotification(_item.icon, XLocalization.Get("Restore complete") + "\n" + XLocalization.Get(_item.name), 0, true, null, parameters);
     }
@@ -112,7 +112,7 @@ public class ShopUI : MonoBehaviour {
     private void BuyItemComplete (ShopItem item) {
         SoundPlayer.Instance.Play(success);
         UpdateShopUI();
-        UINotificationParameters parameters = new UINotificationParameters(new Vector2(400, 100), UINotificationParameters.NotificationAchor.TOP, UINotificationParameters.AnimationType.FROMTOP);
+        UINotificationParameters parameters = UINotificationParameters.TopSmall;
         UINotification.ShowNotification(item.icon, XLocalization.Get("The item was bought") + "\n"+ XLocalization.Get(item.name), 0, true, null, parameters);
     }
 

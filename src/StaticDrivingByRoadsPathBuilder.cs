@@ -16,11 +16,10 @@ public class StaticDrivingByRoadsPathBuilder {
     /// within 99 units above it.
     /// </summary>
     public static bool GetPointOnNavMeshEdge(Vector3 centrForSearch, float radius, out Vector3 position, out Vector3 normal, int areaMask = NavMesh.AllAreas) {
-        int walkable = areaMask;
         position = Vector3.zero;
         normal = Vector3.zero;
         NavMeshHit hit;
-        if (NavMesh.SamplePosition(centrForSearch, out hit, radius, walkable)) {
+        if (NavMesh.SamplePosition(centrForSearch, out hit, radius, areaMask)) {
             if (NavMesh.FindClosestEdge(hit.position, out hit, areaMask)) {
                 position = hit.position;
                 normal = hit.normal;
@@ -50,13 +49,12 @@ public class StaticDrivingByRoadsPathBuilder {
     /// and snaps to the nearest navmesh point; returns Vector3.zero when none is found.
     /// </summary>
     public static Vector3 GetRandomTargetPosition(Vector3 center, Vector3 dirrection) {
-        Vector3 centrForSearch = center;
         Vector3 distantFromNPC;
         if (dirrection == Vector3.zero) {
-            distantFromNPC = centrForSearch + new Vector3(Random.value - 0.5f, 0, Random.value - 0.5f).normalized * 1000;
+            distantFromNPC = center + new Vector3(Random.value - 0.5f, 0, Random.value - 0.5f).normalized * 1000;
         }
         else {
-            distantFromNPC = centrForSearch + dirrection.normalized * 1000;
+            distantFromNPC = center + dirrection.normalized * 1000;
         }
         NavMeshHit hit;
         if (NavMesh.SamplePosition(distantFromNPC, out hit, 1000, NavMesh.AllAreas)) {

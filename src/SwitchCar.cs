@@ -18,7 +18,7 @@ public class SwitchCar : MonoBehaviour {
         var pos = carOnRoad.position;
         var rot = carOnRoad.rotation;
         carOnRoad.gameObject.SetActive(false);
-        var npcCar = Instantiate(cp, pos, rot) as Transform;
+        var npcCar = Instantiate(cp, pos, rot);
         npcCar.gameObject.AddComponent<IsCameraFarAwayThenDestroyCar>();
         RCC_CarControllerV3 cc = npcCar.gameObject.GetComponent<RCC_CarControllerV3>();
         if (cc)

@@ -52,11 +52,11 @@ public class TalkingWithNPC : MonoBehaviour
 
   private void OnEnable()
   {
-    GTAQuestSystem.OnQuestCompleted += new Action<bool>(this.QuestComplete);
+    GTAQuestSystem.OnQuestCompleted += this.QuestComplete;
   }
   private void OnDisable()
   {
-    GTAQuestSystem.OnQuestCompleted -= new Action<bool>(this.QuestComplete);
+    GTAQuestSystem.OnQuestCompleted -= this.QuestComplete;
   }
   private void Update()
   {

@@ -51,7 +51,7 @@ public class ThrowingWeapon : Weapon
 
         Vector3 missileStartPos = transform.position;
 
-        var missile = Instantiate(itemPrefab, missileStartPos + transform.root.forward * 0.3f, Quaternion.identity) as GameObject;
+        var missile = Instantiate(itemPrefab, missileStartPos + transform.root.forward * 0.3f, Quaternion.identity);
         // missileDirection is in the holder's local axes: x right, y up, z forward, scaled by
         // missileVelocityMagnitude.
         missile.GetComponent<Rigidbody>().velocity = (missileDirection.x * transform.root.right + missileDirection.y * transform.root.up + missileDirection.z * transform.root.forward) * missileVelocityMagnitude;

@@ -174,7 +174,7 @@ public class TutorialPoint : MonoBehaviour
         }
 
         // A destroyable step counts as done when it is disabled.
-        if (base.GetComponent<DestroyableObject>() != null)
+        if (GetComponent<DestroyableObject>() != null)
             _tutorialQuest.AddProgress(1f);
     }
 }

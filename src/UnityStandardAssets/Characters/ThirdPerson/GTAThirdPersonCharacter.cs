@@ -1473,7 +1473,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 
             }
 
-            GameObject weaponGO = (GameObject)GameObject.Instantiate(weapon.gameObject);
+            GameObject weaponGO = GameObject.Instantiate(weapon.gameObject);
             currentWeapon = weaponGO.GetComponent<Weapon>();
             currentWeapon.OnReloading += ReloadHandler;
             currentWeapon.OnStaminaConsuming += ConsumeStamina;
