@@ -12,7 +12,7 @@ namespace UnityEngine
     {
         /// <summary>Where log lines, exceptions, URLs, scene loads ... are printed.</summary>
         public static Action<string> Output = Console.WriteLine;
-        /// <summary>Set by the host when Application.Quit is called.</summary>
+        /// <summary>Set when Application.Quit is called.</summary>
         public static bool QuitRequested { get; internal set; }
         /// <summary>Set when a scene was loaded; the host clears it and lays the new scene out.</summary>
         public static bool SceneLoaded { get; set; }

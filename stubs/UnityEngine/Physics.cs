@@ -602,9 +602,8 @@ namespace UnityEngine
                     bool isNew = !contacts.TryGetValue(k, out pair);
                     if (isNew) contacts[k] = pair = new Pair { a = a, b = b, trigger = trigger };
                     pair.seen = true;
-                    Pair captured = pair;
-                    if (trigger) messages.Add(() => SendTrigger(captured, isNew ? "OnTriggerEnter" : "OnTriggerStay"));
-                    else messages.Add(() => SendCollision(captured, isNew ? "OnCollisionEnter" : "OnCollisionStay"));
+                    if (trigger) messages.Add(() => SendTrigger(pair, isNew ? "OnTriggerEnter" : "OnTriggerStay"));
+                    else messages.Add(() => SendCollision(pair, isNew ? "OnCollisionEnter" : "OnCollisionStay"));
                 }
             }
             foreach (KeyValuePair<long, Pair> kv in new List<KeyValuePair<long, Pair>>(contacts))

@@ -154,7 +154,7 @@ namespace UnityEngine.EventSystems
             ExecuteEvents.Execute<IDeselectHandler>(old, pointer, (h, d) => h.OnDeselect(d));
             ExecuteEvents.Execute<ISelectHandler>(selected, pointer, (h, d) => h.OnSelect(d));
         }
-        /// <summary>No pointer is over the UI unless the host is pressing something.</summary>
+        /// <summary>No pointer is ever over the UI.</summary>
         public bool IsPointerOverGameObject() { return false; }
         public bool IsPointerOverGameObject(int pointerId) { return false; }
         public void RaycastAll(PointerEventData eventDataCurrentPosition, List<RaycastResult> raycastResults) { raycastResults.Clear(); }
