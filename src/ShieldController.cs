@@ -249,7 +249,7 @@ public class ShieldController : MonoBehaviour
         hitInfos = Physics.SphereCastAll(_owner.position, 5, _owner.forward, _throwingRange, 16);
         for (int i = 0; i < hitInfos.Length; i++)
         {
-            if (!hitInfos[i].collider.transform.Equals(_owner) && hitInfos[i].transform.root.GetComponent<GTAThirdPersonCharacter>() && !hitInfos[i].transform.root.GetComponent<RagdollHelper>().ragdolled)
+            if (!hitInfos[i].transform.root.Equals(_owner) && hitInfos[i].transform.root.GetComponent<GTAThirdPersonCharacter>() && !hitInfos[i].transform.root.GetComponent<RagdollHelper>().ragdolled)
             {
                 _shieldFlyingStage = ShieldFlyingStage.flyingToTarget;
                 return hitInfos[i].collider.transform;
@@ -305,6 +305,7 @@ public class ShieldController : MonoBehaviour
     {
         // Detaching first makes the flight independent of the owner's movement.
         transform.parent = null;
+        _currentFlyTime = 0;
         // Chosen while the hit count is zero, so this is always the first-target sweep.
         _target = ChooseTarget();
 

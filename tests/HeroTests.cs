@@ -79,7 +79,7 @@ public class HeroTests
     {
         string o = Run("throw.txt");
         Assert.StartsWith("Thug.CharLife.CurrentHealth = 228", o);
-        Assert.Contains("Thrown = True\nHUD/ShieldButton/Button.GameObject.activeSelf = False\nThug.CharLife.CurrentHealth = 139", o);
+        Assert.Contains("Thrown = True\nHUD/ShieldButton/Button.GameObject.activeSelf = False\nThug.CharLife.CurrentHealth = 137", o);
         Assert.Contains("Thrown = False\nHero/LeftLowerArm/Shield.ShieldController.Thrown = False\nerror: Not finding dataAniamtion!", o);
         Assert.Contains("MagicBall(Clone).Transform.position = (2.788, 1.2, 2.788)\nHero.CharLife.CurrentHealth = 70\n", o);
         Assert.EndsWith("Web [active] tag=Untagged layer=0 position=(0.3, 1.2, 0.3)\n  components: Transform, SpiderWebController, SphereCollider, Rigidbody\n  children: none\n", o);
