@@ -221,6 +221,8 @@ public class TaxiJob : MonoBehaviour
         passenger_charLige = passanger.GetComponent<CharLife>();
         tr_passenger = passanger.transform;
         botAIChar = passanger.GetComponent<AICharacter>();
+        _thirdPersonCharacter = null;
+        _aiCharacter = null;
 
         tr_playerCar = _targetCar;
 

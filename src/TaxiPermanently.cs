@@ -277,6 +277,8 @@ public class TaxiPermanently : MonoBehaviour
         passenger_charLige = passenger.GetComponent<CharLife>();
         tr_passenger = passenger.transform;
         botAIChar = passenger.GetComponent<AICharacter>();
+        _thirdPersonCharacter = null;
+        _aiCharacter = null;
 
         // Reuses the car the player is already in, so a passenger can spawn while the player is
         // driving.

@@ -28,6 +28,7 @@ public class StreetJobTests
         Assert.Contains("activeSelf = True\nNpcWalker(Clone).GameObject.activeSelf = False\nArrow_npc_green(Clone)/Arrow.MeshRenderer.enabled = False\n"
             + "Taxi(Clone)/Job [active] tag=Untagged layer=0 position=(0, 0, 0)\n  components: Transform, TaxiJob\n  children: S1 (inactive), E1, S2", o);
         Assert.Contains("NavMeshAgent, IsCameraFarAwayThenDestroyNPC\n", o);
+        Assert.Contains("children: S1 (inactive), E1 (inactive), S2, E2 (inactive)\nNpcWoman(Clone).GTAThirdPersonCharacter.mMove = (0, 0, 1)\n", o);
         Assert.Matches(@"NpcWoman\(Clone\).Transform.position = \(1[01].5, 0, 39\)\n.*\n.*\n  children: S1 \(inactive\), E1 \(inactive\), S2, E2 \(inactive\)\n"
             + @"NpcWoman\(Clone\).GameObject.activeSelf = False\nanalytics: quest_complete", o);
         Assert.Contains("prefs: CurQuest = 1\nprefs: PlayerGold = 100", o);
@@ -41,7 +42,7 @@ public class StreetJobTests
     {
         string o = HostRun.RunFile("taxi-endless.txt");
         Assert.Contains("prefs: PlayerGold = 100\nUINotification(Clone)/Panel/Message.Text.text = Gold earned 100", o);
-        Assert.Contains("children: S1 (inactive), E1 (inactive), S2, E2 (inactive)\nNpcWalker(Clone).Transform.position = (10, 0, 40)", o);
+        Assert.Contains("children: S1 (inactive), E1 (inactive), S2, E2 (inactive)\nNpcWalker(Clone).Transform.position = (10, 0, 40)\nNpcWalker(Clone).GTAThirdPersonCharacter.mMove = (0, 0, 1)", o);
         Assert.EndsWith("children: S1, E1 (inactive), S2 (inactive), E2 (inactive)\nNpcWalker(Clone).Transform.position = (-6, 0, 20)\n"
             + "HUD/Map/Marks/MiniMapMark(Clone).MiniMapMark.target = NpcWalker(Clone)\n", o);
         Assert.DoesNotContain("exception", o);
