@@ -40,6 +40,7 @@ public class PlayerListner : MonoBehaviour
     {
         if (_playersLife != null)
             _playersLife.OnHealthChanged -= HealthChanged;
+        _playersLife = null;
     }
 
     private void Update()
@@ -128,7 +129,6 @@ public class PlayerListner : MonoBehaviour
 
     private void OnHealthRestored()
     {
-        isTimeSlowedDown = false;
         UnHighlightButton(UIElement.aids);
     }
 
@@ -186,5 +186,6 @@ public class PlayerListner : MonoBehaviour
         // Time scale is reset to 1, not to the value it had before.
         Time.timeScale = 1;
         Time.fixedDeltaTime = standartFixedDeltaTime;
+        isTimeSlowedDown = false;
     }
 }

@@ -43,7 +43,7 @@ public class ProgressTests
     public void SecondChanceRevivesWithBonusesOrEndsTheLevel()
     {
         string o = HostRun.RunFile("second-chance.txt");
-        Assert.Contains("Time.timeScale = 0.5\nTime.timeScale = 0.5", o);
+        Assert.Contains("Time.timeScale = 0.5\nTime.timeScale = 0.5\nTime.timeScale = 0.5\n", o);
         Assert.Contains("SecondChanceDeathWindow(Clone)/TimeLost.Text.text = 04:130", o);
         Assert.Contains("currentHealth = 100\nTapContinueWindow(Clone)/Aid/Count.Text.text = 2\nTapContinueWindow(Clone)/Energy/Count.Text.text = 1", o);
         Assert.Contains("Player.CharInventory.AidKit = 2\nTime.timeScale = 1", o);
