@@ -44,8 +44,8 @@ public class HintWeapons : Hint
     private void OnNPCDied(CharLife charLife)
     {
         AICharacter AIChar = charLife.GetComponent<AICharacter>();
-        // goPlayer must have been found by Update before the first NPC death reaches this handler.
-        if (AIChar && AIChar.AttackTarget == goPlayer.transform && !stateShowing)
+        // A death counts only once Update has found the player (it does not look during a quest).
+        if (AIChar && goPlayer && AIChar.AttackTarget == goPlayer.transform && !stateShowing)
         {
             stateShowing = true;
             Show();
