@@ -56,8 +56,8 @@ public class HideWeaponBtn : MonoBehaviour
                     }
                 }
             }
-            // Once the object is inactive, Unity stops InvokeRepeating calls on it, so this script
-            // cannot turn the button back on by itself.
+            // The repeating poll goes on while the object is inactive, so the button shows again
+            // once a weapon is usable.
             gameObject.SetActive(false);
         }
     }
